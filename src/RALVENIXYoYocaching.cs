@@ -1,0 +1,116 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.SceneManagement;
+using System.IO;
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+public class RALVENIXYoYocaching : MonoBehaviour
+{
+    public static RALVENIXYoYocaching yoyo;
+    RawImage yoyoImage;
+    private Dictionary<int, byte[]> savedYoYos = new Dictionary<int, byte[]>();
+
+    public static bool yoyoLoaded = false;
+    public static string yoyoClickURL = null;
+
+    private void Awake()
+    {
+        //Create a singleton instance of the controller
+        if (yoyo == null)
+        {
+            DontDestroyOnLoad(gameObject);
+            yoyo = this;
+        }
+        else if (yoyo != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
+        SceneManager.sceneLoaded += OnSceneLoaded;
+    }
+
+    // Use this for initialization
+    private void Start()
+    {
+        StartCoroutine("FatchDynamicyoyo");
+    }
+
+    public bool GetLoadedSceneByName(string name)
+    {
+        for (int i = 0; i < SceneManager.sceneCount; i++)
+            if (SceneManager.GetSceneAt(i).name == name)
+                return true;
+        return false;
+    }
+
+    void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+    {
+        if (!yoyoLoaded)
+        {
+            Debug.Log("<UPSELL CACHING> START");
+            CheckForYoYo();
+        }
+    }
+
+    public void CheckForYoYo()
+    {
+        StartCoroutine("FatchDynamicyoyo");
+    }
+
+    IEnumerator FatchDynamicyoyo()
+    {
+        while (!Caching.ready)
+            yield return null;
+
+        if (Application.internetReachability != NetworkReachability.NotReachable)
+        {
+            WWW req = new WWW(RALVENIXGameConstants.dynamicDataLink);
+            yield return req;
+            if (req.error == null)
+            {
+                Hashtable reqData = (Hashtable)MiniJSON.jsonDecode(req.text);
+                Hashtable result = reqData["result"] as Hashtable;
+                if (result != null)
+                {
+                    Hashtable yoyo = result["ingame_multi_promo"] as Hashtable;
+                    if (yoyo != null)
+                    {
+                        for (int i = 0; i < yoyo.Count; i++)
+                        {
+                            Hashtable yoyo_ = yoyo[(i + 1).ToString()] as Hashtable;
+                            if (yoyo_ != null && PlayerPrefs.GetString("yoyo_image_url" + i) != yoyo_["image_url"].ToString())
+                            {
+                                WWW www_yoyoImage = new WWW(yoyo_["image_url"].ToString());
+                                yield return www_yoyoImage;
+
+                                WWW www_yoyoClickurl = new WWW(yoyo_["click_url"].ToString());
+                                yield return www_yoyoClickurl;
+
+                                WWW www_yoyoType = new WWW(yoyo_["campaign"].ToString());
+                                yield return www_yoyoType;
+
+                                if (!string.IsNullOrEmpty(www_yoyoImage.error))
+                                    yield return null;
+                                else
+                                {
+                                    yoyoLoaded = true;
+
+                                    PlayerPrefs.SetInt("yoyoCount", yoyo.Count);
+                                    PlayerPrefs.SetString("yoyo_image_url" + i, yoyo_["image_url"].ToString());
+                                    PlayerPrefs.SetString("yoyo_click_url" + i, yoyo_["click_url"].ToString());
+                                    PlayerPrefs.SetString("yoyo_type" + i, yoyo_["campaign"].ToString());
+                                    savedYoYos.Clear();
+                                    savedYoYos.Add(i, www_yoyoImage.texture.EncodeToPNG());
+                                    File.WriteAllBytes(Application.persistentDataPath + "/yoyoImg_" + i + ".yoyo", savedYoYos[i]);
+                                }
+                            }
+                            else
+                                yoyoLoaded = true;
+                        }
+                    }
+                }
+            }
+        }
+    }
+}

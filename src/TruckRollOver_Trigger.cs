@@ -1,0 +1,73 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class TruckRollOver_Trigger : MonoBehaviour
+{
+	VehicleControl vCar;
+	public int allowedSpeedLimit;
+	public bool isRollingRight = true;
+	/// <summary>
+	/// direction stays 1 until OnDrawGizmos sets it, which runs only in the editor, so
+	/// isRollingRight has no effect at runtime.
+	/// </summary>
+	float direction = 1;
+
+	// Use this for initialization
+	void Start()
+	{
+		vCar = GamePlayManager.gameManager.myCar;
+	}
+	void OnTriggerStay(Collider col)
+	{
+		if (vCar == null)
+		{
+			vCar = GamePlayManager.gameManager.myCar;
+			return;
+		}
+		if (col.gameObject.tag == "Car")
+		{
+			if (vCar.speed > allowedSpeedLimit)
+			{
+				Debug.Log("Rolling Over");
+				// Raises and shifts the centre of mass each frame above allowedSpeedLimit, so the
+				// tilt builds over time.
+				vCar.carSetting.shiftCentre += (Vector3.up + Vector3.left * direction) * Time.deltaTime;
+
+				Debug.Log("vehicle rolled" + Vector3.Dot(-vCar.transform.right * direction, Vector3.down) + "");
+			}
+
+
+			// Once the car's side faces mostly down, past a dot of 0.85, game over starts; it can
+			// start again every stay frame.
+			if (Vector3.Dot(-vCar.transform.right * direction, Vector3.down) > .85f)
+			{
+				StartCoroutine(GameOver());
+
+			}
+	
+		}
+		
+	}
+
+	private void OnDrawGizmos()
+	{
+		direction = isRollingRight ? -1f : 1f;
+
+
+		Gizmos.color = Color.magenta;
+		Gizmos.DrawSphere(transform.position + transform.right * -direction * 10f, 0.5f);
+		Gizmos.DrawRay(transform.position, transform.right * -direction * 10f);
+		Gizmos.DrawRay(transform.position, transform.forward * 10f);
+	}
+	IEnumerator GameOver()
+    {
+		// The one second wait lets the roll play out before the scene loads.
+		yield return new WaitForSeconds(1);
+		RALVENIXGameConstants.Level_win_lose = false;
+		GamePlayManager.gameManager.currentGameState = GamePlayManager.AllGameStates.GAMELOSE;
+		SceneManager.LoadScene("GameOver");
+	}
+	
+}
