@@ -1,0 +1,116 @@
+// Stand-in for UnityEngine.Transform and RectTransform: the hierarchy and plain position, rotation and scale maths.
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Transform : Component, IEnumerable
+	{
+		internal readonly List<Transform> children = new List<Transform>();
+		Transform parentField;
+
+		public Vector3 localPosition;
+		public Quaternion localRotation = Quaternion.identity;
+		public Vector3 localScale = Vector3.one;
+
+		internal void CopyLocal(Transform source)
+		{
+			localPosition = source.localPosition;
+			localRotation = source.localRotation;
+			localScale = source.localScale;
+		}
+
+		public Transform parent { get { return parentField; } set { SetParent(value); } }
+		public Transform root { get { return parentField == null ? this : parentField.root; } }
+		public int childCount { get { return children.Count; } }
+		public Transform GetChild(int index) { return children[index]; }
+		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
+		public int GetSiblingIndex() { return parentField == null ? 0 : parentField.children.IndexOf(this); }
+		public void SetAsLastSibling() { if (parentField != null) { parentField.children.Remove(this); parentField.children.Add(this); } }
+		public void SetAsFirstSibling() { if (parentField != null) { parentField.children.Remove(this); parentField.children.Insert(0, this); } }
+
+		public void SetParent(Transform newParent) { SetParent(newParent, true); }
+		public void SetParent(Transform newParent, bool worldPositionStays)
+		{
+			if (newParent == parentField) return;
+			Vector3 worldPosition = position;
+			Quaternion worldRotation = rotation;
+			bool wasActive = gameObject.activeInHierarchy;
+			if (parentField != null) parentField.children.Remove(this);
+			parentField = newParent;
+			if (newParent != null)
+			{
+				newParent.children.Add(this);
+				EngineHost.MoveToScene(gameObject, newParent.gameObject.sceneHandle);
+			}
+			if (worldPositionStays) { position = worldPosition; rotation = worldRotation; }
+			if (wasActive != gameObject.activeInHierarchy) EngineHost.ActivationChanged(gameObject, !wasActive);
+		}
+
+		internal void SetParentSilently(Transform newParent)
+		{
+			if (parentField != null) parentField.children.Remove(this);
+			parentField = newParent;
+		}
+
+		public Transform Find(string path)
+		{
+			Transform t = this;
+			foreach (string part in path.Split('/'))
+			{
+				t = t.children.FirstOrDefault(c => c.gameObject.name == part);
+				if (t == null) return null;
+			}
+			return t;
+		}
+		public Transform FindChild(string path) { return Find(path); }
+		public bool IsChildOf(Transform other) { for (Transform t = this; t != null; t = t.parentField) if (t == other) return true; return false; }
+
+		public Vector3 position
+		{
+			get { return parentField == null ? localPosition : parentField.TransformPoint(localPosition); }
+			set { localPosition = parentField == null ? value : parentField.InverseTransformPoint(value); }
+		}
+		public Quaternion rotation
+		{
+			get { return parentField == null ? localRotation : parentField.rotation * localRotation; }
+			set { localRotation = parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value; }
+		}
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+		public Vector3 lossyScale { get { return parentField == null ? localScale : Vector3.Scale(parentField.lossyScale, localScale); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
+
+		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+		public Vector3 InverseTransformPoint(Vector3 p)
+		{
+			Vector3 s = lossyScale;
+			Vector3 local = Quaternion.Inverse(rotation) * (p - position);
+			return new Vector3(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y, s.z == 0 ? 0 : local.z / s.z);
+		}
+		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
+		public void Translate(Vector3 translation) { localPosition += translation; }
+		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
+		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+		public void LookAt(Transform target) { LookAt(target.position); }
+		public void LookAt(Vector3 worldPosition)
+		{
+			Vector3 d = worldPosition - position;
+			if (d != Vector3.zero) rotation = Quaternion.LookRotation(d);
+		}
+	}
+
+	public class RectTransform : Transform
+	{
+		public Vector2 anchoredPosition;
+		public Vector2 sizeDelta;
+		public Vector2 anchorMin;
+		public Vector2 anchorMax;
+		public Vector2 pivot = new Vector2(0.5f, 0.5f);
+		public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
+	}
+}
