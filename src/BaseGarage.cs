@@ -194,7 +194,7 @@ public class BaseGarage : MonoBehaviour
         if (RALVENIXGameConstants.garageSource == "pause_screen")
         {
             RALVENIXFirebaseHelper.LogFireBaseEvent("end_level", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString().ToLower());
-            if (RALVENIXGameConstants.gameModePlayed == GameMode.Chapter_Mode)
+            if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
                 RALVENIXFirebaseHelper.LogFireBaseEvent("end_level", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString().ToLower());
 			else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme)
 				RALVENIXFirebaseHelper.LogFireBaseEvent("end_level", "chapter_played", "extreme");
@@ -326,7 +326,7 @@ public class BaseGarage : MonoBehaviour
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_view", "gameplays", RALVENIXGameConstants.GamePlayCounter);
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_view", "car_category", RALVENIXGameConstants.CurrentCarCategory);
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_view", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower ());
-		if (RALVENIXGameConstants.gameModePlayed == GameMode.Chapter_Mode)
+		if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("car_view", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower ());
 		else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme)
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("car_view", "chapter_played", "extreme");
@@ -730,7 +730,7 @@ public class BaseGarage : MonoBehaviour
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_view", "gameplays", RALVENIXGameConstants.GamePlayCounter);
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_view", "car_category", (RALVENIXGameConstants.CurrentCarCategory).ToString ());
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_view", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower ());
-		if (RALVENIXGameConstants.gameModePlayed == GameMode.Chapter_Mode)
+		if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("car_view", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower ());
 		else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme)
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("car_view", "chapter_played", "extreme");
@@ -789,7 +789,7 @@ public class BaseGarage : MonoBehaviour
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_view", "gameplays", RALVENIXGameConstants.GamePlayCounter);
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_view", "car_category", (RALVENIXGameConstants.CurrentCarCategory).ToString());
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_view", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower ());
-		if (RALVENIXGameConstants.gameModePlayed == GameMode.Chapter_Mode)
+		if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("car_view", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower ());
 		else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme)
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("car_view", "chapter_played", "extreme");
@@ -912,7 +912,7 @@ Debug.Log ("prev Category" + cateNo);
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_get","car_name", chosenCar._CarName );
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_get", "car_no", RALVENIXGameConstants.Last_Current_Index+1);
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_get", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower ());
-		if (RALVENIXGameConstants.gameModePlayed == GameMode.Chapter_Mode)
+		if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
 				RALVENIXFirebaseHelper.LogFireBaseEvent ("car_get", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower ());
 			else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme)
 				RALVENIXFirebaseHelper.LogFireBaseEvent ("car_get", "chapter_played", "extreme");
@@ -937,7 +937,7 @@ Debug.Log ("prev Category" + cateNo);
 								RALVENIXFirebaseHelper.LogFireBaseEvent ("car_buy","car_name", chosenCar._CarName );
 								RALVENIXFirebaseHelper.LogFireBaseEvent ("car_buy", "car_no", RALVENIXGameConstants.Last_Current_Index+1);
 								RALVENIXFirebaseHelper.LogFireBaseEvent ("car_buy", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower ());
-							if (RALVENIXGameConstants.gameModePlayed == GameMode.Chapter_Mode)
+							if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
 									RALVENIXFirebaseHelper.LogFireBaseEvent ("car_buy", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower ());
 								else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme)
 									RALVENIXFirebaseHelper.LogFireBaseEvent ("car_buy", "chapter_played", "extreme");
@@ -991,7 +991,7 @@ Debug.Log ("prev Category" + cateNo);
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock","car_name", LocalGarageOrder [RALVENIXGameConstants.Last_Current_Index]._CarName );
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock","car_no", RALVENIXGameConstants.Last_Current_Index+1);
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock","chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower ());
-					if (RALVENIXGameConstants.gameModePlayed == GameMode.Chapter_Mode)
+					if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
 					RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock","chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower ());
 						else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme)
 							RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock","chapter_played", "extreme");
@@ -1011,7 +1011,7 @@ Debug.Log ("prev Category" + cateNo);
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency","coins", LocalGarageOrder [RALVENIXGameConstants.Last_Current_Index]._CoinValue);
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency","coin_source", coin_source);
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency","chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower ());
-					if (RALVENIXGameConstants.gameModePlayed == GameMode.Chapter_Mode)
+					if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
 					RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency","chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower ());
 						else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme)
 							RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency","chapter_played", "extreme");
@@ -1043,7 +1043,7 @@ Debug.Log ("prev Category" + cateNo);
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock","car_name", LocalGarageOrder [RALVENIXGameConstants.Last_Current_Index]._CarName );
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock","car_no", RALVENIXGameConstants.Last_Current_Index+1);
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock","chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower ());
-					if (RALVENIXGameConstants.gameModePlayed == GameMode.Chapter_Mode)
+					if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
 					RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock","chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower ());
 						else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme)
 							RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock","chapter_played", "extreme");
@@ -1063,7 +1063,7 @@ Debug.Log ("prev Category" + cateNo);
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency","blueprints", LocalGarageOrder [RALVENIXGameConstants.Last_Current_Index]._BluePrintsValue);
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency","blueprints_source", bp_source);
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency","chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower ());
-					if (RALVENIXGameConstants.gameModePlayed == GameMode.Chapter_Mode)
+					if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
 					RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency","chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower ());
 						else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme)
 							RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency","chapter_played", "extreme");
@@ -1075,7 +1075,7 @@ Debug.Log ("prev Category" + cateNo);
 				else
 				{
 					
-					ShowNotEnoughCurrencyPopUp.Instance.Show (StorePreference.BLUEPRINTS);
+					ShowNotEnoughCurrencyPopUp.Instance.Show (StorePreference.BLUEPRINT);
 				}
 			}
 		}
@@ -1096,7 +1096,7 @@ Debug.Log ("prev Category" + cateNo);
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock","car_name", LocalGarageOrder [RALVENIXGameConstants.Last_Current_Index]._CarName );
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock","car_no", RALVENIXGameConstants.Last_Current_Index+1);
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock","chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower ());
-						if (RALVENIXGameConstants.gameModePlayed == GameMode.Chapter_Mode)
+						if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
 							RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock","chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower ());
 						else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme)
 							RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock","chapter_played", "extreme");
@@ -1116,7 +1116,7 @@ Debug.Log ("prev Category" + cateNo);
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency","keys", LocalGarageOrder [RALVENIXGameConstants.Last_Current_Index]._KeysValue);
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency","keys_source", keys_source);
 						RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency","chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower ());
-						if (RALVENIXGameConstants.gameModePlayed == GameMode.Chapter_Mode)
+						if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
 							RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency","chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower ());
 						else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme)
 							RALVENIXFirebaseHelper.LogFireBaseEvent ("spend_virtual_currency","chapter_played", "extreme");
@@ -1128,7 +1128,7 @@ Debug.Log ("prev Category" + cateNo);
 				else
 				{
 					
-					ShowNotEnoughCurrencyPopUp.Instance.Show (StorePreference.KEYS);
+					ShowNotEnoughCurrencyPopUp.Instance.Show (StorePreference.KEY);
 				}
 			}
 		}
@@ -1149,7 +1149,7 @@ Debug.Log ("prev Category" + cateNo);
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock_by_watchvideo","car_name",chosenCar._CarName);
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock_by_watchvideo","car_no", RALVENIXGameConstants.Last_Current_Index+1);
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock_by_watchvideo","chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower ());
-		if (RALVENIXGameConstants.gameModePlayed == GameMode.Chapter_Mode)
+		if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock_by_watchvideo","chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower ());
 		else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme)
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock_by_watchvideo","chapter_played", "extreme");
@@ -1165,7 +1165,7 @@ Debug.Log ("prev Category" + cateNo);
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock","car_name", LocalGarageOrder [RALVENIXGameConstants.Last_Current_Index]._CarName );
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock","car_no", RALVENIXGameConstants.Last_Current_Index+1);
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock","chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower ());
-			if (RALVENIXGameConstants.gameModePlayed == GameMode.Chapter_Mode)
+			if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock","chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower ());
 			else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme)
 				RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock","chapter_played", "extreme");
@@ -1250,7 +1250,7 @@ Debug.Log ("prev Category" + cateNo);
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_select","car_name", RALVENIXGameConstants.CurrentCar);
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_select","car_no", RALVENIXGameConstants.Last_Current_Index+1);
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_select","chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower ());
-		if (RALVENIXGameConstants.gameModePlayed == GameMode.Chapter_Mode)
+		if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
 				RALVENIXFirebaseHelper.LogFireBaseEvent ("car_select","chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower ());
 		else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme)
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("car_select","chapter_played", "extreme");

@@ -37,7 +37,7 @@ public class CustomPlayerController : MonoBehaviour {
         myVehicle = GetComponent<VehicleControl>();
 
 
-        if (RALVENIXGameConstants.gameMode == RALVENIXGameConstants.GameMode.NORMAL) {
+        if (RALVENIXGameConstants.gameMode == GameMode.Academy) {
             // In normal mode levels 1 to 4 get a lowered forward speed limit; e.g. a limit of 100
             // with SpeedReduction 0.5 becomes 50.
             if (Singleton<GameManager>.Instance.Levels.Selected.Number == 1 || Singleton<GameManager>.Instance.Levels.Selected.Number == 2 ||
@@ -69,7 +69,7 @@ public class CustomPlayerController : MonoBehaviour {
         if (other.collider.tag == "Street") {
             return;
         }
-        if (RALVENIXGameConstants.gameMode == RALVENIXGameConstants.GameMode.NORMAL) {
+        if (RALVENIXGameConstants.gameMode == GameMode.Academy) {
             // Levels 1 and 2 in normal mode take no collision damage at all.
             if (Singleton<GameManager>.Instance.Levels.Selected.Number == 1 || Singleton<GameManager>.Instance.Levels.Selected.Number == 2) {
                 return;

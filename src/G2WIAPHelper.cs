@@ -71,7 +71,7 @@ public class G2WIAPHelper : MonoBehaviour {
 			RALVENIXFirebaseHelper.LogFireBaseEvent("iap_get",
 				"chapter_name", RALVENIXGameConstants.gameModePlayed.ToString().ToLower());
 				
-			if(RALVENIXGameConstants.gameModePlayed == GameMode.Mission)
+			if(RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
 				RALVENIXFirebaseHelper.LogFireBaseEvent("iap_get", 
 					"chapter_played",
                     RALVENIXGameConstants.difficultyPlayed.ToString().ToLower());
@@ -130,7 +130,7 @@ public class G2WIAPHelper : MonoBehaviour {
 					RALVENIXFirebaseHelper.LogFireBaseEvent("iap_buy",
 						"chapter_name", RALVENIXGameConstants.gameModePlayed.ToString().ToLower());
 						
-					if(RALVENIXGameConstants.gameModePlayed == GameMode.Mission)
+					if(RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
 						RALVENIXFirebaseHelper.LogFireBaseEvent("iap_buy", 
 							"chapter_played",
 							RALVENIXGameConstants.difficultyPlayed.ToString().ToLower());
@@ -191,7 +191,7 @@ public class G2WIAPHelper : MonoBehaviour {
 				RALVENIXFirebaseHelper.LogFireBaseEvent("iap_get",
 					"chapter_name", RALVENIXGameConstants.gameModePlayed.ToString().ToLower());
 					
-				if(RALVENIXGameConstants.gameModePlayed == GameMode.Mission)
+				if(RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
 					RALVENIXFirebaseHelper.LogFireBaseEvent("iap_get", 
 						"chapter_played",
                             RALVENIXGameConstants.difficultyPlayed.ToString().ToLower());
@@ -247,7 +247,7 @@ public class G2WIAPHelper : MonoBehaviour {
 							RALVENIXFirebaseHelper.LogFireBaseEvent("iap_buy",
 								"chapter_name", RALVENIXGameConstants.gameModePlayed.ToString().ToLower());
 								
-							if(RALVENIXGameConstants.gameModePlayed == GameMode.Mission)
+							if(RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
 								RALVENIXFirebaseHelper.LogFireBaseEvent("iap_buy", 
 									"chapter_played",
 									RALVENIXGameConstants.difficultyPlayed.ToString().ToLower());

@@ -103,7 +103,7 @@ public class GridScroller : MonoBehaviour
         // children.
         elementLength = _arrayOfElements.Length;
         Debug.Log("World Selected" + GameManager.Instance.Worlds.Selected.Name);
-        if (RALVENIXGameConstants.gameMode == GameMode.Levels) {
+        if (RALVENIXGameConstants.gameMode == GameMode.Academy) {
             // The stored value is one-based, so subtracting 1 gives the element index; a stored 0
             // would give -1 and the Update lookup would fail.
             currentIndex = LevelDataManager.instance.GetLastUnlockedLevelRelativeForDifficulty(RALVENIXGameConstants.difficultyPlayed) - 1;

@@ -18,6 +18,7 @@ public class IAPButton : MonoBehaviour
     public Text _DisplayText;
 
     protected IAPPack _currIAPpack;
+    public IAP_StorePacks _storePack;
 
     public string SourceForGA;
 
@@ -25,6 +26,8 @@ public class IAPButton : MonoBehaviour
     public virtual void Awake()
     {
         _button = GetComponentInChildren<Button>();
+        if (G2WIAPHelper.instance)
+            _currIAPpack = G2WIAPHelper.instance.GetIAPPack(_storePack);
     }
 
     public IAPPack Get_IAPPack()
@@ -96,7 +99,7 @@ public class IAPButton : MonoBehaviour
         if (RALVENIXGameConstants.CurrentScene == "InterimScreen" && ShopMenu.instance == null) //For UpSell
         {
             RALVENIXFirebaseHelper.LogFireBaseEvent("interim_screen_upsell_popup_left", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString().ToLower());
-            if (RALVENIXGameConstants.gameModePlayed == GameMode.Classic)
+            if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
                 RALVENIXFirebaseHelper.LogFireBaseEvent("interim_screen_upsell_popup_left", "chapter_played",
                     RALVENIXGameConstants.difficultyPlayed.ToString().ToLower());
             else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme)
@@ -142,7 +145,7 @@ public class IAPButton : MonoBehaviour
             RALVENIXFirebaseHelper.LogFireBaseEvent("iap_get", "days_since_install",
                 DateMaster.instance.returnDays().ToString());
             RALVENIXFirebaseHelper.LogFireBaseEvent("iap_get", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString().ToLower());
-            if (RALVENIXGameConstants.gameModePlayed == GameMode.Classic)
+            if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
                 RALVENIXFirebaseHelper.LogFireBaseEvent("iap_get", "chapter_played",
                     RALVENIXGameConstants.difficultyPlayed.ToString().ToLower());
             else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme)
@@ -181,7 +184,7 @@ public class IAPButton : MonoBehaviour
                     RALVENIXFirebaseHelper.LogFireBaseEvent("iap_buy", "days_since_install",
                         DateMaster.instance.returnDays().ToString());
                     RALVENIXFirebaseHelper.LogFireBaseEvent("iap_buy", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString().ToLower());
-                    if (RALVENIXGameConstants.gameModePlayed == GameMode.Classic)
+                    if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
                         RALVENIXFirebaseHelper.LogFireBaseEvent("iap_buy", "chapter_played",
                             RALVENIXGameConstants.difficultyPlayed.ToString().ToLower());
                     else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme)
@@ -236,7 +239,7 @@ public class IAPButton : MonoBehaviour
             RALVENIXFirebaseHelper.LogFireBaseEvent("iap_get", "days_since_install",
                 DateMaster.instance.returnDays().ToString());
             RALVENIXFirebaseHelper.LogFireBaseEvent("iap_get", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString().ToLower());
-            if (RALVENIXGameConstants.gameModePlayed == GameMode.Classic)
+            if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
                 RALVENIXFirebaseHelper.LogFireBaseEvent("iap_get", "chapter_played",
                     RALVENIXGameConstants.difficultyPlayed.ToString().ToLower());
             else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme)
@@ -274,7 +277,7 @@ public class IAPButton : MonoBehaviour
                     RALVENIXFirebaseHelper.LogFireBaseEvent("iap_buy", "days_since_install",
                         DateMaster.instance.returnDays().ToString());
                     RALVENIXFirebaseHelper.LogFireBaseEvent("iap_buy", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString().ToLower());
-                    if (RALVENIXGameConstants.gameModePlayed == GameMode.Classic)
+                    if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
                         RALVENIXFirebaseHelper.LogFireBaseEvent("iap_buy", "chapter_played",
                             RALVENIXGameConstants.difficultyPlayed.ToString().ToLower());
                     else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme)

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using GameFramework.GameStructure;
 using GameFramework.Localisation;
 using GameFramework.Localisation.ObjectModel;
+using Prime31;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -22,8 +23,8 @@ public class LevelProgrssionPanel : MonoBehaviour
 
 	public GameObject[] ChapterLevelImages;			//Shows a car image which needs to be unlocked.
 
-	public List<IAPStorePackButton> CarPackButtons;
-	public IAPStorePackButton[] StorePackButtons;
+	public List<IAPButton> CarPackButtons;
+	public IAPButton[] StorePackButtons;
 	int currentLevelNumber;
 	int remainingLevelsForDifficulty;
 
@@ -61,7 +62,7 @@ public class LevelProgrssionPanel : MonoBehaviour
 	{
 		instance = this;
 
-		if (RALVENIXGameConstants.gameMode == GameMode.ACADEMY)
+		if (RALVENIXGameConstants.gameMode == GameMode.Academy)
 		{
 			currentDifficulty =
 				((AcademyLevel)GameManager.Instance.Levels.Selected).Difficulty;
@@ -92,7 +93,7 @@ public class LevelProgrssionPanel : MonoBehaviour
 	{
 		get
 		{
-			return RALVENIXGameConstants.gameMode == GameMode.ACADEMY &&
+			return RALVENIXGameConstants.gameMode == GameMode.Academy &&
 				currentDifficulty != ACADEMYDIFFICULTY.EXPERT &&
 				!P31Prefs.getBool(RALVENIXGameConstants.KEY_ISDIFFICULTYUNLOCKED + nextDiffficulty.ToString()) &&
 				remainingLevelsForDifficulty > 0 && remainingLevelsForDifficulty <= RALVENIXGameConstants.RemainingLevelsToShow;
@@ -123,7 +124,7 @@ public class LevelProgrssionPanel : MonoBehaviour
 			}
 		}
 
-		if (RALVENIXGameConstants.gameMode == GameMode.ACADEMY)
+		if (RALVENIXGameConstants.gameMode == GameMode.Academy)
 		{
 			if (currentDifficulty != ACADEMYDIFFICULTY.EXPERT)
 			{

@@ -13,7 +13,7 @@ public enum GameMode
     Academy,
     Grand_Demolition,
     Grand_Demolition_Infinite,
-    Free_Drive,
+    Open_World,
     Extreme,
 }
 
@@ -28,22 +28,23 @@ public enum StorePreference
 public enum MENUSTATE
 {
     Academy_Menu,
-    Freeride_MENU,
-    ReplayMenu,
-    NewMenu,
-    Extreme_Menu
+    FreeDrive_Menu,
+    Rewards,
+    Extreme_Menu,
+    Shop_Menu
 }
 
 public enum ControlType
 {
-    Tilt,
-    SteeringWheel,
+    TILTACCELEROMETER,
+    STEERING,
+    TOUCHBUTTONS,
 }
 
 public enum DrivingType
 {
-    Automatic = 0,
-    Manual = 1,
+    RIGHTHAND = 0,
+    LEFTHAND = 1,
 }
 #endregion ENUMS
 public class RALVENIXGameConstants : MonoBehaviour

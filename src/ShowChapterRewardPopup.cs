@@ -76,7 +76,7 @@ public class ShowChapterRewardPopup : Singleton<ShowChapterRewardPopup> {
             // The chapter_name parameter carries the played game mode, not _chapterSubChapterName.
             RALVENIXFirebaseHelper.LogFireBaseEvent("chapter_reward_popup", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString().ToLower());
 
-            if (RALVENIXGameConstants.gameModePlayed == GameMode.Day)
+            if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
             {
                 RALVENIXFirebaseHelper.LogFireBaseEvent("chapter_reward_popup", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString().ToLower());
             }
@@ -95,7 +95,7 @@ public class ShowChapterRewardPopup : Singleton<ShowChapterRewardPopup> {
 
     void CheckForChapterCompleted()
     {
-        if (RALVENIXGameConstants.gameMode == GameMode.Day)
+        if (RALVENIXGameConstants.gameMode == GameMode.Academy)
         {
             // Several unrewarded difficulties can qualify in one pass; each calls Show on the same
             // popup, and the last one's name and value are what DoneCallback pays.

@@ -297,7 +297,7 @@ public class UIManager : MonoBehaviour {
 	{
 	}
 
-	public void ShowNotificationPanel(string message,bool isImportant)
+	public void ShowNotificationPanel(string message,bool isImportant = false)
 	{
 		if (message == null) return;
 		
@@ -539,7 +539,7 @@ public class UIManager : MonoBehaviour {
         }
 
 		RALVENIXFirebaseHelper.LogFireBaseEvent("revive_popup_shown", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString().ToLower(), false);
-		if (RALVENIXGameConstants.gameModePlayed == GameMode.Normal)
+		if (RALVENIXGameConstants.gameModePlayed == GameMode.Academy)
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("revive_popup_shown", "chapter_played", RALVENIXGameConstants.difficultyPlayed.ToString ().ToLower (), false);
 		else if (RALVENIXGameConstants.gameModePlayed == GameMode.Extreme)
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("revive_popup_shown", "chapter_played", "extreme", false);
@@ -627,7 +627,7 @@ public class UIManager : MonoBehaviour {
             {
                 if (GamePlayManager.gameManager != null)
 				  {
-                    if ((RALVENIXGameConstants.gameMode == GameMode.Normal))
+                    if ((RALVENIXGameConstants.gameMode == GameMode.Academy))
                     {
                         if (LevelManager.Instance.Level.Number == 1 || LevelManager.Instance.Level.Number == 2 || LevelManager.Instance.Level.Number == 3)
                         {
@@ -690,7 +690,7 @@ public class UIManager : MonoBehaviour {
 				
 				if (value <= -0.01f)
 				{
-                    if ((RALVENIXGameConstants.gameMode == GameMode.Normal))
+                    if ((RALVENIXGameConstants.gameMode == GameMode.Academy))
                     {
                         if (LevelManager.Instance.Level.Number == 1 || LevelManager.Instance.Level.Number == 2 || LevelManager.Instance.Level.Number == 3)
                         {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.Events;
 using GameFramework.GameObjects.Components;
-using GameFramework.Localization;
+using GameFramework.Localisation;
 using GameFramework.UI.Dialogs.Components;
 
 public class WeightStation : MonoBehaviour

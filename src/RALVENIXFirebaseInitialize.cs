@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Starts Firebase for the app. FirebaseDependenciesChecked tells the push-notification code that
+/// Firebase is ready; the stand-in SDK needs nothing fixed, so the check passes as soon as this
+/// object wakes.
+/// </summary>
+public class RALVENIXFirebaseInitialize : MonoBehaviour
+{
+	public static bool FirebaseDependenciesChecked;
+
+	void Awake()
+	{
+		FirebaseDependenciesChecked = true;
+	}
+}
