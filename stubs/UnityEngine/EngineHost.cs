@@ -88,7 +88,7 @@ namespace UnityEngine
 			RunDestroys();
 		}
 
-		// Steps frames until the given span of game time (unscaled when the time scale is 0) has passed.
+		// Steps frames of the given length until that much unscaled time has passed.
 		public static void Run(float seconds, float deltaTime = 1f / 30f)
 		{
 			for (float t = 0; t < seconds - 1e-4f; t += deltaTime) Step(deltaTime);

@@ -93,8 +93,9 @@ namespace UnityEngine
 		{
 			if (!activeInHierarchy) return;
 			bool received = false;
+			// Disabled behaviours receive messages too, as in Unity.
 			foreach (Component c in components.ToList())
-				if (c is MonoBehaviour mb && mb.enabled && !mb.destroyed) received |= Messages.Send(mb, methodName, value);
+				if (c is MonoBehaviour mb && !mb.destroyed) received |= Messages.Send(mb, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}

@@ -97,6 +97,7 @@ namespace UnityEngine
 				var cc = (Component)c.MemberwiseClone();
 				cc.Reattach(copy);
 				map[c] = cc;
+				EngineHost.ComponentAdded(cc);
 			}
 			foreach (Transform child in source.transform.children.ToList())
 				CopyTree(child.gameObject, map).transform.SetParent(copy.transform, false);
@@ -108,23 +109,32 @@ namespace UnityEngine
 			for (Type t = c.GetType(); t != null && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || f.Name.StartsWith("<")) continue;
 					object v = f.GetValue(c);
 					if (v is Object o && map.TryGetValue(o, out Object mapped)) f.SetValue(c, mapped);
-					else if (v is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
+					// An event gets no listeners added at run time, and a list is the clone's own, as serialized copies are.
+					else if (v != null && IsEvent(v.GetType()))
+						f.SetValue(c, Activator.CreateInstance(v.GetType(), true));
+					else if (v is Array a)
 					{
 						var copy = (Array)a.Clone();
 						for (int i = 0; i < copy.Length; i++)
 							if (copy.GetValue(i) is Object e && map.TryGetValue(e, out Object me)) copy.SetValue(me, i);
 						f.SetValue(c, copy);
 					}
-					else if (v is IList list && v.GetType().IsGenericType && typeof(Object).IsAssignableFrom(v.GetType().GetGenericArguments()[0]))
+					else if (v is IList list && v.GetType().IsGenericType)
 					{
 						var copy = (IList)Activator.CreateInstance(v.GetType());
 						foreach (object e in list) copy.Add(e is Object oe && map.TryGetValue(oe, out Object me) ? me : e);
 						f.SetValue(c, copy);
 					}
 				}
+		}
+
+		static bool IsEvent(Type t)
+		{
+			for (; t != null; t = t.BaseType)
+				if (t.Namespace == "UnityEngine.Events") return true;
+			return false;
 		}
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }

@@ -99,7 +99,14 @@ namespace UnityEngine.SceneManagement
 					Time.LevelLoaded();
 				}
 				buildingHandle = scene.handle;
-				try { EngineHost.Build(() => sceneLoaded?.Invoke(scene, load.mode)); }
+				// Each handler's objects wake before the next handler runs, so the host's builder, subscribed
+				// first, leaves the scene awake for the game's own handlers, as Unity wakes a scene before sceneLoaded.
+				try
+				{
+					if (sceneLoaded != null)
+						foreach (Action<Scene, LoadSceneMode> handler in sceneLoaded.GetInvocationList())
+							EngineHost.Build(() => handler(scene, load.mode));
+				}
 				finally { buildingHandle = 0; }
 				load.op.Finish();
 			}
