@@ -70,7 +70,8 @@ namespace GameFramework.GameStructure
 		{
 			if (data.TryGetProperty("Type", out JsonElement typeName))
 				type = FindType(typeName.GetString());
-			var item = (GameItem)ScriptableObject.CreateInstance(type);
+			// ScriptableObject.CreateInstance<T> for a type known only at run time.
+			var item = (GameItem)typeof(ScriptableObject).GetMethod("CreateInstance", Type.EmptyTypes).MakeGenericMethod(type).Invoke(null, null);
 			item.Number = number;
 			foreach (JsonProperty entry in data.EnumerateObject())
 			{
