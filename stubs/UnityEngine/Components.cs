@@ -32,6 +32,7 @@ namespace UnityEngine
 		// Every clip played once over the current one, for the host to read.
 		public readonly List<AudioClip> oneShots = new List<AudioClip>();
 		public void Play() { isPlaying = true; }
+		public void PlayDelayed(float delay) { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip one) { oneShots.Add(one); }

@@ -31,6 +31,12 @@ namespace UnityEngine
 		public static void Reset(string persistentDataPath = null, params string[] buildScenes)
 		{
 			building = 0;
+			// What the last run left behind reads as destroyed, so statics that still hold it see null.
+			foreach (GameObject go in gameObjects)
+			{
+				go.destroyed = true;
+				foreach (Component c in go.components) c.destroyed = true;
+			}
 			gameObjects.Clear();
 			coroutines.Clear();
 			invokes.Clear();
@@ -50,6 +56,13 @@ namespace UnityEngine
 			SceneManager.Reset(buildScenes.Length > 0 ? buildScenes[0] : "Main");
 			SceneManager.ClearEvents();
 			Random.InitState(0);
+		}
+
+		// The player leaves the app: every object hears OnApplicationQuit and the prefs are saved, as Unity does on quit.
+		public static void Quit()
+		{
+			foreach (MonoBehaviour mb in Live()) Messages.Send(mb, "OnApplicationQuit", null);
+			PlayerPrefs.Save();
 		}
 
 		public static void RegisterAsset(string path, Object asset) { assets[path] = asset; }

@@ -53,6 +53,9 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
 		{
+			// What the type requires comes first, as Unity adds it.
+			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+				if (GetComponent(r.type) == null) AddComponent(r.type);
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.Reattach(this);
 			EngineHost.ComponentAdded(c);
