@@ -11,10 +11,13 @@ namespace UnityEngine
 	{
 		byte[] encoded = new byte[0];
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
 		internal static Texture2D FromBytes(byte[] bytes) { return new Texture2D(2, 2) { encoded = bytes }; }
 		public bool LoadImage(byte[] data) { encoded = data; return true; }
 		public byte[] EncodeToPNG() { return encoded; }
 	}
+
+	public enum TextureFormat { RGBA32 = 4 }
 
 	public class Sprite : Object
 	{

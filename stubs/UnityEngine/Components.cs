@@ -26,6 +26,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
+		public Audio.AudioMixerGroup outputAudioMixerGroup;
 		public float volume = 1f, pitch = 1f;
 		public bool loop, mute, playOnAwake = true;
 		public bool isPlaying { get; private set; }
@@ -91,6 +92,8 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f;
+		public bool useOcclusionCulling = true;
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public Vector3 ViewportToWorldPoint(Vector3 p)
 		{

@@ -130,6 +130,8 @@ namespace UnityEngine
 		public static void LoadLevel(string name) { SceneManager.LoadScene(name); }
 		public static void LoadLevel(int index) { SceneManager.LoadScene(index); }
 		public static void LoadLevelAdditive(string name) { SceneManager.LoadScene(name, LoadSceneMode.Additive); }
+		public static void LoadLevelAdditive(int index) { SceneManager.LoadScene(index, LoadSceneMode.Additive); }
+		public static AsyncOperation LoadLevelAsync(int index) { return SceneManager.LoadSceneAsync(SceneManager.NameOf(index)); }
 		public static AsyncOperation LoadLevelAsync(string name) { return SceneManager.LoadSceneAsync(name); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return SceneManager.LoadSceneAsync(name, LoadSceneMode.Additive); }
 	}

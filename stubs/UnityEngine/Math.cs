@@ -234,6 +234,15 @@ namespace UnityEngine
 		public override string ToString() { return "RGBA(" + r.ToString("F3") + ", " + g.ToString("F3") + ", " + b.ToString("F3") + ", " + a.ToString("F3") + ")"; }
 	}
 
+	public static class ColorUtility
+	{
+		public static string ToHtmlStringRGBA(Color c)
+		{
+			Color32 b = c;
+			return b.r.ToString("X2") + b.g.ToString("X2") + b.b.ToString("X2") + b.a.ToString("X2");
+		}
+	}
+
 	public struct Color32
 	{
 		public byte r, g, b, a;

@@ -65,7 +65,7 @@ namespace UnityEngine.SceneManagement
 			return scene;
 		}
 
-		static string NameOf(int index) { return index < EngineHost.BuildScenes.Count ? EngineHost.BuildScenes[index] : "Scene" + index; }
+		internal static string NameOf(int index) { return index < EngineHost.BuildScenes.Count ? EngineHost.BuildScenes[index] : "Scene" + index; }
 
 		public static void LoadScene(string name) { LoadScene(name, LoadSceneMode.Single); }
 		public static void LoadScene(int index) { LoadScene(NameOf(index), LoadSceneMode.Single); }
