@@ -26,12 +26,14 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
+		public Audio.AudioMixerGroup outputAudioMixerGroup;
 		public float volume = 1f, pitch = 1f;
 		public bool loop, mute, playOnAwake = true;
 		public bool isPlaying { get; private set; }
 		// Every clip played once over the current one, for the host to read.
 		public readonly List<AudioClip> oneShots = new List<AudioClip>();
 		public void Play() { isPlaying = true; }
+		public void PlayDelayed(float delay) { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip one) { oneShots.Add(one); }
@@ -90,6 +92,8 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f;
+		public bool useOcclusionCulling = true;
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public Vector3 ViewportToWorldPoint(Vector3 p)
 		{

@@ -53,6 +53,9 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
 		{
+			// What the type requires comes first, as Unity adds it.
+			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+				if (GetComponent(r.type) == null) AddComponent(r.type);
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.Reattach(this);
 			EngineHost.ComponentAdded(c);
@@ -93,8 +96,9 @@ namespace UnityEngine
 		{
 			if (!activeInHierarchy) return;
 			bool received = false;
+			// Disabled behaviours receive messages too, as in Unity.
 			foreach (Component c in components.ToList())
-				if (c is MonoBehaviour mb && mb.enabled && !mb.destroyed) received |= Messages.Send(mb, methodName, value);
+				if (c is MonoBehaviour mb && !mb.destroyed) received |= Messages.Send(mb, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
