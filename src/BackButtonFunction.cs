@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Base of the back buttons: a tap on its Button, or the device back key while its scene is the
-/// current one, calls GoBack. Each screen it wakes in becomes RALVENIXGameConstants.CurrentScene,
+/// last one loaded, calls GoBack. Each screen it wakes in becomes RALVENIXGameConstants.CurrentScene,
 /// and the screen before it PreviousScene.
 /// </summary>
 public class BackButtonFunction : MonoBehaviour
@@ -30,7 +30,8 @@ public class BackButtonFunction : MonoBehaviour
 
 	protected virtual void Update()
 	{
-		if (Input.GetKeyDown(KeyCode.Escape) && RALVENIXGameConstants.CurrentScene == gameObject.scene.name)
+		// Only the top screen, the last scene loaded, answers the back key.
+		if (Input.GetKeyDown(KeyCode.Escape) && SceneManager.GetSceneAt(SceneManager.sceneCount - 1) == gameObject.scene)
 		{
 			GoBack();
 		}
