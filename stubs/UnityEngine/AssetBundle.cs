@@ -7,5 +7,12 @@ namespace UnityEngine
 	{
 		public static AssetBundle LoadFromFile(string path) { return null; }
 		public Object LoadAsset(string name) { return null; }
+		public AssetBundleRequest LoadAssetAsync<T>(string name)
+		{
+			var request = new AssetBundleRequest();
+			request.Finish();
+			return request;
+		}
+		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 }
