@@ -83,26 +83,26 @@ public class MainController : MonoBehaviour
 
 		RALVENIXFirebaseHelper.UserProperty("advertising_id", RALVENIXAdHelper.instance.advertisingID);
 
-		// A value of 1 means the last saved date was yesterday, so the streak grows and today's
-		// date is saved. A value of 0 (same day) changes nothing.
+		// A value of 1 means the last saved date was yesterday, so the streak grows. A value of 0
+		// (same day) changes nothing.
 		if (DateMaster.instance.ConsecutiveDays() == 1)
 		{
 			RALVENIXGameConstants.ConsecutiveDay++;
 
 			RALVENIXFirebaseHelper.UserProperty("consec_days_played", RALVENIXGameConstants.ConsecutiveDay.ToString());
-			if (PlayerPrefs.GetString("lastSavedDateString") != System.DateTime.Now.Date.ToBinary().ToString())
-			{
-				PlayerPrefs.SetString("lastSavedDateString", System.DateTime.Now.Date.ToBinary().ToString());
-			}
 		}
 		else if (DateMaster.instance.ConsecutiveDays() > 1)
 		{
 
 
-			// After a gap of more than one day the old streak is reported and then reset to 0. The
-			// saved date is not updated on this path.
+			// After a gap of more than one day the old streak is reported and then reset to 0.
 			RALVENIXFirebaseHelper.UserProperty("days_since_lastplay", RALVENIXGameConstants.ConsecutiveDay.ToString());
 			RALVENIXGameConstants.ConsecutiveDay = 0;
+		}
+		// Today's date is saved on every start, so the next start counts its days from it.
+		if (PlayerPrefs.GetString("lastSavedDateString") != System.DateTime.Now.Date.ToBinary().ToString())
+		{
+			PlayerPrefs.SetString("lastSavedDateString", System.DateTime.Now.Date.ToBinary().ToString());
 		}
 
 		// The first run sets both flags, so the later branch runs only for installs that had
