@@ -11,11 +11,11 @@ public class SettingsBackButtonFunction : BackButtonFunction
 {
     public override void GoBack ()
     {    
-        // With more than one scene loaded, the screen at index 1 is the additive overlay, so only
+        // With more than one scene loaded, the last one loaded is the additive overlay, so only
         // that scene is unloaded and the menu under it stays.
         if (SceneManager.sceneCount > 1)
         {
-            SceneManager.UnloadSceneAsync (SceneManager.GetSceneAt(1));
+            SceneManager.UnloadSceneAsync (SceneManager.GetSceneAt(SceneManager.sceneCount - 1));
         }
         else
         {
