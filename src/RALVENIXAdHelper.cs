@@ -250,6 +250,7 @@ public class RALVENIXAdHelper : MonoBehaviour
     {
         if (SceneManager.GetActiveScene().name == "Menu")
         {
+            CheckForInterstitial();
         }
     }
 

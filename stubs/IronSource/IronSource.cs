@@ -131,6 +131,19 @@ public static class IronSourceEvents
 
 	// Host-side: the network's part.
 
+	/// <summary>Forgets the handlers, calls and video a run left behind (EngineHost.Reset does not reach the SDK).</summary>
+	public static void Reset()
+	{
+		onRewardedVideoAvailabilityChangedEvent = null;
+		onRewardedVideoAdOpenedEvent = null;
+		onRewardedVideoAdStartedEvent = null;
+		onRewardedVideoAdEndedEvent = null;
+		onRewardedVideoAdRewardedEvent = null;
+		onRewardedVideoAdClosedEvent = null;
+		IronSource.Agent.rewardedVideoAvailable = false;
+		IronSource.Calls.Clear();
+	}
+
 	/// <summary>A rewarded video becomes available (or not); isRewardedVideoAvailable answers accordingly.</summary>
 	public static void RaiseRewardedVideoAvailabilityChanged(bool available)
 	{

@@ -134,6 +134,25 @@ public static class MoPubManager
 
 	// Host-side: the network's part.
 
+	/// <summary>Forgets the handlers and calls a run left behind (EngineHost.Reset does not reach the SDK).</summary>
+	public static void Reset()
+	{
+		OnSdkInitializedEvent = null;
+		OnConsentStatusChangedEvent = null;
+		OnAdLoadedEvent = null;
+		OnAdFailedEvent = null;
+		OnAdClickedEvent = null;
+		OnAdExpandedEvent = null;
+		OnAdCollapsedEvent = null;
+		OnInterstitialLoadedEvent = null;
+		OnInterstitialFailedEvent = null;
+		OnInterstitialShownEvent = null;
+		OnInterstitialClickedEvent = null;
+		OnInterstitialDismissedEvent = null;
+		OnInterstitialExpiredEvent = null;
+		MoPubAndroid.Calls.Clear();
+	}
+
 	public static void RaiseSdkInitialized(string adUnitId)
 	{
 		if (OnSdkInitializedEvent != null)
