@@ -31,12 +31,10 @@ namespace UnityEngine
 		public static void Reset(string persistentDataPath = null, params string[] buildScenes)
 		{
 			building = 0;
-			// What the last run left behind reads as destroyed, so statics that still hold it see null.
-			foreach (GameObject go in gameObjects)
-			{
-				go.destroyed = true;
-				foreach (Component c in go.components) c.destroyed = true;
-			}
+			// What the last run left behind is torn down as on quit (OnDisable, OnDestroy), so it lets go of the
+			// events it joined, and reads as destroyed to statics that still hold it.
+			foreach (GameObject go in gameObjects.ToList())
+				if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
 			gameObjects.Clear();
 			coroutines.Clear();
 			invokes.Clear();
