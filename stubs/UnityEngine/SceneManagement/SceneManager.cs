@@ -105,7 +105,7 @@ namespace UnityEngine.SceneManagement
 				{
 					if (sceneLoaded != null)
 						foreach (Action<Scene, LoadSceneMode> handler in sceneLoaded.GetInvocationList())
-							EngineHost.Build(() => handler(scene, load.mode));
+							EngineHost.Build(() => Call(() => handler(scene, load.mode)));
 				}
 				finally { buildingHandle = 0; }
 				load.op.Finish();
@@ -115,7 +115,15 @@ namespace UnityEngine.SceneManagement
 		static void Unload(Scene scene)
 		{
 			scenes.Remove(scene);
-			sceneUnloaded?.Invoke(scene);
+			if (sceneUnloaded != null)
+				foreach (Action<Scene> handler in sceneUnloaded.GetInvocationList()) Call(() => handler(scene));
+		}
+
+		// A handler's error is logged and the others still run, as the engine does.
+		static void Call(Action handler)
+		{
+			try { handler(); }
+			catch (Exception e) { EngineHost.Report(e); }
 		}
 
 		public static bool UnloadScene(string name) { return UnloadScene(GetSceneByName(name)); }
