@@ -85,6 +85,7 @@ public class AcademyDifficultyButton : MonoBehaviour
 			RALVENIXFirebaseHelper.LogFireBaseEvent("select_chapter", "chapter_played", Adifficulty.ToString().ToLower(), true);
 			// Awake compares this stored value to light the Glow on the last chosen tier.
 			GameManager.Instance.Variables.GetInt("AcademyDifficulty").Value = (int)Adifficulty;
+			RALVENIXGameConstants.difficultyPlayed = Adifficulty;
 			GameManager.Instance.Variables.UpdatePlayerPrefs();
 
 			PlayerPrefs.Save();

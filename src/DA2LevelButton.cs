@@ -71,9 +71,8 @@ public class DA2LevelButton : LevelButton
 
     public override void ClickUnlocked()
     {
-        // Level position used for the free-play limit: mode index times one less than the mode's
-        // minimum level is subtracted from the global number.
-        int LevelNumberInChapter = GameItem.Number - ((int)RALVENIXGameConstants.gameMode) * (Singleton<GameManager>.Instance.WorldLevelNumbers[(int)RALVENIXGameConstants.gameMode].Min - 1);
+        // Level position within the mode's chapter, used for the free-play limit.
+        int LevelNumberInChapter = GameItem.Number - (Singleton<GameManager>.Instance.WorldLevelNumbers[(int)RALVENIXGameConstants.gameMode].Min - 1);
 
         RALVENIXGameConstants.levelFromSource = "level_select";
 

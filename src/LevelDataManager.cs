@@ -129,23 +129,18 @@ public class LevelDataManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The position, from 1, of the difficulty's highest unlocked level among that difficulty's
-	/// levels; 1 when none is unlocked.
+	/// The difficulty's highest unlocked level, or its first level when none is unlocked, numbered
+	/// within the academy chapter (from 1) as the level grid holds them.
 	/// </summary>
 	public int GetLastUnlockedLevelRelativeForDifficulty(ACADEMYDIFFICULTY difficulty)
 	{
-		int position = 0;
-		int last = 1;
+		int last = 0;
 		foreach (Level level in LevelsOf(GameMode.Academy))
 		{
-			if (IsOfDifficulty(level, difficulty))
-			{
-				position++;
-				if (level.IsUnlocked)
-					last = position;
-			}
+			if (IsOfDifficulty(level, difficulty) && (last == 0 || level.IsUnlocked))
+				last = level.Number;
 		}
-		return last;
+		return last - FirstLevelNumber(GameMode.Academy) + 1;
 	}
 
 	/// <summary>

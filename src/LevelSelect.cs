@@ -117,7 +117,8 @@ public class LevelSelect : MonoBehaviour
 
     public void StartLevel(string levelNo)
     {
-        string _permission = string.Empty;
+        // The level's number is the name's last part, e.g. 2 for "Level_1_2".
+        string _permission = levelNo.Substring(levelNo.LastIndexOf('_') + 1);
         Debug.Log("String replace " + _permission);
         if (int.Parse(_permission) > RALVENIXGameConstants.Grace_plays && Application.internetReachability == NetworkReachability.NotReachable)
             noInternetPopup.SetActive(true);

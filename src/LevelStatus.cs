@@ -28,7 +28,13 @@ public class LevelStatus : MonoBehaviour
 		// Convert.ToInt16 throws when the name has no leading digits after the letters, because
 		// the numeric part is then empty.
 		CurrentLevelNumber = Convert.ToInt16 (numericPart);
-
+		// Saved as SelectLevelButtons reads it: 0 locked (level 1 is always open), n is n-1 stars.
+		int saved = PlayerPrefs.GetInt(alphaPart + CurrentLevelNumber);
+		stars = Mathf.Max(0, saved - 1);
+		if (saved == 0 && CurrentLevelNumber != 1)
+			Lock();
+		else
+			Unlock();
 
 	}
 

@@ -106,7 +106,7 @@ public class ShowChapterRewardPopup : Singleton<ShowChapterRewardPopup> {
                     // A difficulty with zero levels and zero wins also counts as complete.
                     if (LevelDataManager.instance.GetTotalLevelsForDifficulty(diff) == LevelDataManager.instance.GetTotalLevelsWonForDifficulty(diff))
                     {
-                        P31Prefs.setBool(RALVENIXGameConstants.KEY_ISDIFFICULTYUNLOCKED + diff.ToString(), true);
+                        P31Prefs.setBool(RALVENIXGameConstants.KEY_ISDIFFICULTYUNLOCKED + (diff + 1).ToString(), true);
                         // The reward comes from the "<difficulty>_KeysReward" pref and is 0 when
                         // that pref is missing.
                         Show(PlayerPrefs.GetInt(diff.ToString() + "_KeysReward", 0), diff);
