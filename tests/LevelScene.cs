@@ -1,0 +1,162 @@
+using System;
+using System.Collections.Generic;
+using GameFramework.GameStructure;
+using GameFramework.Localisation.ObjectModel;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.UI;
+
+// A level scene as the game's level scenes hold it: the GamePlayManager and LevelManager, the HUD (UIManager with the
+// panels, buttons and texts its code touches), the player car (VehicleControl, Cars, CustomPlayerController, a Rigidbody,
+// a collider tagged "Car") and the main camera with CarCameras. The game-wide managers a level finds from earlier scenes
+// (GameManager, AudioManager) are made when missing. All is built in one EngineHost.Build, so fields are set before Awake;
+// `more` runs inside the same Build to add the level's other objects.
+class LevelScene
+{
+	public GamePlayManager Manager;
+	public LevelManager Level;
+	public UIManager UI;
+	public GameObject Hud;
+	public GameObject CarObject;
+	public VehicleControl Car;
+	public Cars Cars;
+	public CustomPlayerController Controller;
+	public Collider CarCollider;
+	public Camera Camera;
+	public CarCameras CarCameras;
+	public InstructorData Instructors;
+	public Sprite HappyFace, SternFace;
+
+	public static LevelScene Build(Action<LevelScene> more = null)
+	{
+		var s = new LevelScene();
+		EngineHost.Build(() =>
+		{
+			if (!GameManager.Instance) Scene.Make("GameManager").AddComponent<GameManager>();
+			if (!AudioManager.instance)
+			{
+				var audio = Scene.Make("AudioManager").AddComponent<AudioManager>();
+				audio._audioMaster = new AudioMixer();
+				audio.honkAudio = new AudioClip { name = "Honk" };
+				audio.blipAudio = new AudioClip { name = "Blip" };
+			}
+			s.Level = Scene.Make("LevelManager").AddComponent<LevelManager>();
+			s.Manager = Scene.Make("GamePlayManager").AddComponent<GamePlayManager>();
+
+			s.HappyFace = new Sprite { name = "Happy" };
+			s.SternFace = new Sprite { name = "Stern" };
+			s.Instructors = ScriptableObject.CreateInstance<InstructorData>();
+			s.Instructors._InstructorGroups = new List<InstructorGroup> { new InstructorGroup() };
+			s.Instructors._InstructorGroups[0]._Instructors.Add(new Instructor { Happy = s.HappyFace, Stern = s.SternFace });
+
+			GameObject cam = Scene.Make("Main Camera", null, "MainCamera");
+			s.Camera = cam.AddComponent<Camera>();
+			s.CarCameras = cam.AddComponent<CarCameras>();
+
+			s.BuildCar();
+			s.BuildHud();
+			if (more != null) more(s);
+		});
+		return s;
+	}
+
+	void BuildCar()
+	{
+		CarObject = Scene.Make("PlayerCar", null, "Car");
+		CarObject.AddComponent<Rigidbody>();
+		CarCollider = CarObject.AddComponent<BoxCollider>();
+		Car = CarObject.AddComponent<VehicleControl>();
+		Cars = CarObject.AddComponent<Cars>();
+		Cars.carName = "Sedan";
+		Cars.body = Scene.Make("Body", CarObject).AddComponent<MeshRenderer>();
+		Cars.myMaterials = new[] { new Material(), new Material(), new Material(), new Material(), new Material() };
+		Cars.myDecalMaterials = new Material[0];
+		Cars.ToHide = new GameObject[0];
+		Cars.interiorPoint = Scene.Make("InteriorPoint", CarObject).transform;
+		Cars.interiorPoint2 = Scene.Make("BonnetPoint", CarObject).transform;
+		Cars.speedometer = Scene.Make("Speedometer", CarObject).transform;
+		Cars.tacometer = Scene.Make("Tacometer", CarObject).transform;
+		GameObject skid = Scene.Make("Skidmarks");
+		skid.AddComponent<Skidmarks>();
+		skid.SetActive(false);
+		Cars.SkidMarksPrefab = skid;
+		Controller = CarObject.AddComponent<CustomPlayerController>();
+	}
+
+	void BuildHud()
+	{
+		Hud = Scene.Make("HUD");
+		UIManager ui = UI = Hud.AddComponent<UIManager>();
+		ui.onScreenUIPanel = Scene.Make("OnScreenUI", Hud);
+		GameObject ctl = ui.onScreenUIPanel;
+		ui.LHPanel = Scene.Make("LHPanel", ctl);
+		ui.RHPanel = Scene.Make("RHPanel", ctl);
+		GameObject lh = ui.LHPanel, rh = ui.RHPanel;
+		ui.LeftBrakeButton = Make<Button>("BrakeButton", lh);
+		ui.LeftSteering = Make<Steering>("Steering", lh);
+		ui.touchButtonsLeft = Scene.Make("TouchButtons", lh);
+		ui.LeftSeatBeltButton = Make<Button>("SeatBeltButton", lh).gameObject;
+		ui.LeftManualButton = Scene.Make("ManualButton", lh);
+		ui.LHgearOn = Scene.Make("GearOn", lh);
+		ui.LHgearReverse = Scene.Make("GearReverse", lh);
+		ui.leftBlinkersNotification = Notice("BlinkersNotification", lh);
+		ui.LeftTiltPanel = Scene.Make("TiltPanel", lh);
+		ui.LeftControlPanel = Scene.Make("ControlPanel", lh);
+		ui.LeftTutorialPanel = Scene.Make("TutorialPanel", lh);
+		ui.RightBrakeButton = Make<Button>("BrakeButton", rh);
+		ui.RightSteering = Make<Steering>("Steering", rh);
+		ui.touchButtonsRight = Scene.Make("TouchButtons", rh);
+		ui.RightSeatBeltButton = Make<Button>("SeatBeltButton", rh).gameObject;
+		ui.RightManualButton = Scene.Make("ManualButton", rh);
+		ui.RHgearOn = Scene.Make("GearOn", rh);
+		ui.RHgearReverse = Scene.Make("GearReverse", rh);
+		ui.rightBlinkersNotification = Notice("BlinkersNotification", rh);
+		ui.RightTiltPanel = Scene.Make("TiltPanel", rh);
+		ui.RightControlPanel = Scene.Make("ControlPanel", rh);
+		ui.RightTutorialPanel = Scene.Make("TutorialPanel", rh);
+		ui.LeftTutorialPanel.SetActive(false);
+		ui.RightTutorialPanel.SetActive(false);
+
+		ui.notificationPanel = Notice("NotificationPanel", Hud);
+		ui.notificationTextCenter = Make<Text>("NotificationText", ui.notificationPanel);
+		ui.revivePanel = Scene.Make("RevivePanel", Hud);
+		ui.revivePanel.SetActive(false);
+		ui.DamageFill = Make<Image>("DamageFill", ctl);
+		ui.FullHealthColor = Color.green;
+		ui.NoHealthColor = Color.red;
+		ui.speedText = Make<Text>("SpeedText", ctl);
+		ui.headlightButtonImage = Make<Image>("HeadlightButton", ctl);
+		ui.headlightButtonImage.gameObject.AddComponent<Animator>().enabled = false;
+		ui.headlightOff = new Sprite { name = "HeadlightOff" };
+		ui.headlightUpper = new Sprite { name = "HeadlightUpper" };
+		ui.headlightDipper = new Sprite { name = "HeadlightDipper" };
+		ui.carTypetext = Make<Text>("CarTypeText", ctl);
+		ui.engineButton = Make<Button>("EngineButton", ctl);
+		ui.engineButton.gameObject.AddComponent<Image>();
+		ui.engineStartedSprite = new Sprite { name = "EngineStarted" };
+		ui.engineStoppedSprite = new Sprite { name = "EngineStopped" };
+		ui.CoinsAddedText = new LocalisableText(false, "coins added");
+		ui.CoinsLostText = new LocalisableText(false, "coins lost");
+		ui.rewardPenaltyNotification = Notice("RewardPenaltyNotification", Hud);
+		ui.rewardText = Make<Text>("RewardText", ui.rewardPenaltyNotification);
+		ui.coinsRewardText = Make<Text>("CoinsRewardText", ui.rewardPenaltyNotification);
+		ui.greenCoinsColor = Color.green;
+		ui.redCoinsColor = Color.red;
+	}
+
+	// A notice panel, hidden, with the instructor's portrait in it.
+	GameObject Notice(string name, GameObject parent)
+	{
+		GameObject panel = Scene.Make(name, parent);
+		GameObject face = Scene.Make("Instructor", panel);
+		face.AddComponent<Image>();
+		face.AddComponent<LoadInstructorImage>()._instructorData = Instructors;
+		panel.SetActive(false);
+		return panel;
+	}
+
+	static T Make<T>(string name, GameObject parent) where T : Component
+	{
+		return Scene.Make(name, parent).AddComponent<T>();
+	}
+}
