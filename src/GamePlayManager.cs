@@ -1,8 +1,13 @@
+using GameFramework.GameStructure;
+using GameFramework.GameStructure.Levels.ObjectModel;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// The running level's state: its car, the damage left and whether the drive is on, won or lost.
-/// The HUD and the road rules write the state; one instance per level scene.
+/// The HUD and the road rules write the state; one instance per level scene. It acts on the state:
+/// damage run out with revive on offers the revive, a loss opens GameOver, a win scores the stars,
+/// unlocks the next level and opens the level end (Interim).
 /// </summary>
 public class GamePlayManager : MonoBehaviour
 {
@@ -46,6 +51,9 @@ public class GamePlayManager : MonoBehaviour
 	[HideInInspector]
 	public float buttonSensitivity;
 
+	bool reviveOffered;
+	bool ended;
+
 	void Awake()
 	{
 		gameManager = this;
@@ -68,5 +76,56 @@ public class GamePlayManager : MonoBehaviour
 		{
 			myCar = FindObjectOfType<VehicleControl>();
 		}
+	}
+
+	void Update()
+	{
+		if (ended)
+		{
+			return;
+		}
+		if (currentGameState == AllGameStates.GAMELOSE)
+		{
+			ended = true;
+			RALVENIXGameConstants.Level_win_lose = false;
+			SceneManager.LoadScene("GameOver");
+		}
+		else if (currentGameState == AllGameStates.GAMEWIN)
+		{
+			ended = true;
+			WinLevel();
+		}
+		else if (currentDamage <= 0 && GameConstants.isReviveOn)
+		{
+			if (!reviveOffered)
+			{
+				reviveOffered = true;
+				UIManager.ui.ShowRevivePanel(true);
+			}
+		}
+		else
+		{
+			reviveOffered = false;
+		}
+	}
+
+	/// <summary>
+	/// Stars are the damage left (at most 3); the level keeps its best, the next level is unlocked and both are saved.
+	/// </summary>
+	void WinLevel()
+	{
+		RALVENIXGameConstants.Level_win_lose = true;
+		RALVENIXGameConstants.currentStarCount = Mathf.Clamp(currentDamage, 1, 3);
+		Level level = LevelManager.Instance.Level;
+		level.StarsWon = Mathf.Max(level.StarsWon, RALVENIXGameConstants.currentStarCount);
+		level.UpdatePlayerPrefs();
+		Level next = GameManager.Instance.Levels.GetItem(level.Number + 1);
+		if (next != null)
+		{
+			next.IsUnlocked = true;
+			next.UpdatePlayerPrefs();
+		}
+		PlayerPrefs.Save();
+		SceneManager.LoadScene("Interim");
 	}
 }

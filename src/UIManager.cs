@@ -301,7 +301,7 @@ public class UIManager : MonoBehaviour {
 	{
 		if (message == null) return;
 		
-		notificationPanel.GetComponentInChildren<LoadInstructorImage>().SetProperInstructorMood();
+		notificationPanel.GetComponentInChildren<LoadInstructorImage>(true).SetProperInstructorMood();
 		
 		if(isImportant)
 		{
@@ -350,6 +350,7 @@ public class UIManager : MonoBehaviour {
 		}
 		else
 		{
+			notificationPanel.SetActive(false);
 			return;
 		}
 		
@@ -512,6 +513,8 @@ public class UIManager : MonoBehaviour {
 	{
 		if (revivePanel != null && show)
 		{
+            Time.timeScale = 0;
+            onScreenUIPanel.SetActive(false);
 
 			if (IronSource.Agent.isRewardedVideoAvailable())
 				revivePanel.SetActive(true);
@@ -520,9 +523,6 @@ public class UIManager : MonoBehaviour {
 				revivePanel.SetActive(false);
 				NoThanksOnRevive();
 			}
-
-            Time.timeScale = 0;
-            onScreenUIPanel.SetActive(false);
         }
 		else if (revivePanel != null)
 		{

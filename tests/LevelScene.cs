@@ -6,11 +6,9 @@ using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;
 
-// A level scene as the game's level scenes hold it: the GamePlayManager and LevelManager, the HUD (UIManager with the
-// panels, buttons and texts its code touches), the player car (VehicleControl, Cars, CustomPlayerController, a Rigidbody,
-// a collider tagged "Car") and the main camera with CarCameras. The game-wide managers a level finds from earlier scenes
-// (GameManager, AudioManager) are made when missing. All is built in one EngineHost.Build, so fields are set before Awake;
-// `more` runs inside the same Build to add the level's other objects.
+// A level scene as the game's level scenes hold it: GamePlayManager, LevelManager, the HUD (UIManager with the panels,
+// buttons and texts its code touches), the player car and the main camera; GameManager and AudioManager when missing.
+// All is built in one EngineHost.Build, so fields are set before Awake; `more` adds the level's other objects in it.
 class LevelScene
 {
 	public GamePlayManager Manager;
@@ -42,6 +40,8 @@ class LevelScene
 			}
 			s.Level = Scene.Make("LevelManager").AddComponent<LevelManager>();
 			s.Manager = Scene.Make("GamePlayManager").AddComponent<GamePlayManager>();
+			// The level's music, which the ad helper turns back on after a video.
+			s.Manager.gameObject.AddComponent<AudioSource>();
 
 			s.HappyFace = new Sprite { name = "Happy" };
 			s.SternFace = new Sprite { name = "Stern" };
@@ -93,34 +93,31 @@ class LevelScene
 		ui.RHPanel = Scene.Make("RHPanel", ctl);
 		GameObject lh = ui.LHPanel, rh = ui.RHPanel;
 		ui.LeftBrakeButton = Make<Button>("BrakeButton", lh);
-		ui.LeftSteering = Make<Steering>("Steering", lh);
-		ui.touchButtonsLeft = Scene.Make("TouchButtons", lh);
-		ui.LeftSeatBeltButton = Make<Button>("SeatBeltButton", lh).gameObject;
-		ui.LeftManualButton = Scene.Make("ManualButton", lh);
-		ui.LHgearOn = Scene.Make("GearOn", lh);
-		ui.LHgearReverse = Scene.Make("GearReverse", lh);
-		ui.leftBlinkersNotification = Notice("BlinkersNotification", lh);
-		ui.LeftTiltPanel = Scene.Make("TiltPanel", lh);
-		ui.LeftControlPanel = Scene.Make("ControlPanel", lh);
-		ui.LeftTutorialPanel = Scene.Make("TutorialPanel", lh);
 		ui.RightBrakeButton = Make<Button>("BrakeButton", rh);
+		ui.LeftSteering = Make<Steering>("Steering", lh);
 		ui.RightSteering = Make<Steering>("Steering", rh);
-		ui.touchButtonsRight = Scene.Make("TouchButtons", rh);
+		ui.LeftSeatBeltButton = Make<Button>("SeatBeltButton", lh).gameObject;
 		ui.RightSeatBeltButton = Make<Button>("SeatBeltButton", rh).gameObject;
-		ui.RightManualButton = Scene.Make("ManualButton", rh);
-		ui.RHgearOn = Scene.Make("GearOn", rh);
-		ui.RHgearReverse = Scene.Make("GearReverse", rh);
+		ui.leftBlinkersNotification = Notice("BlinkersNotification", lh);
 		ui.rightBlinkersNotification = Notice("BlinkersNotification", rh);
+		ui.touchButtonsLeft = Scene.Make("TouchButtons", lh);
+		ui.touchButtonsRight = Scene.Make("TouchButtons", rh);
+		ui.LeftManualButton = Scene.Make("ManualButton", lh);
+		ui.RightManualButton = Scene.Make("ManualButton", rh);
+		ui.LHgearOn = Scene.Make("GearOn", lh);
+		ui.RHgearOn = Scene.Make("GearOn", rh);
+		ui.LHgearReverse = Scene.Make("GearReverse", lh);
+		ui.RHgearReverse = Scene.Make("GearReverse", rh);
+		ui.LeftTiltPanel = Scene.Make("TiltPanel", lh);
 		ui.RightTiltPanel = Scene.Make("TiltPanel", rh);
+		ui.LeftControlPanel = Scene.Make("ControlPanel", lh);
 		ui.RightControlPanel = Scene.Make("ControlPanel", rh);
-		ui.RightTutorialPanel = Scene.Make("TutorialPanel", rh);
-		ui.LeftTutorialPanel.SetActive(false);
-		ui.RightTutorialPanel.SetActive(false);
+		(ui.LeftTutorialPanel = Scene.Make("TutorialPanel", lh)).SetActive(false);
+		(ui.RightTutorialPanel = Scene.Make("TutorialPanel", rh)).SetActive(false);
 
 		ui.notificationPanel = Notice("NotificationPanel", Hud);
 		ui.notificationTextCenter = Make<Text>("NotificationText", ui.notificationPanel);
-		ui.revivePanel = Scene.Make("RevivePanel", Hud);
-		ui.revivePanel.SetActive(false);
+		(ui.revivePanel = Scene.Make("RevivePanel", Hud)).SetActive(false);
 		ui.DamageFill = Make<Image>("DamageFill", ctl);
 		ui.FullHealthColor = Color.green;
 		ui.NoHealthColor = Color.red;
