@@ -13,7 +13,7 @@ namespace GameFramework.GameStructure
 {
 	/// <summary>
 	/// Reads the worlds and levels from a JSON TextAsset in Resources: { "Worlds": [ { "Type": ..., field: value, ...,
-	/// "Levels": [ { "Type": ..., field: value, ... }, ... ] }, ... ] }. "Type" names the asset class (World or Level
+	/// "Levels": [ { "Type": ..., field: value, ... }, ... ] }, ... ] }. "Type" names the asset class, assembly-qualified (World or Level
 	/// by default, or a class derived from them such as a game's own level asset); the other entries set that class's
 	/// fields or properties by name, as the asset's inspector would. Worlds are numbered from 1 in file order and levels
 	/// from 1 across all worlds, so WorldLevelNumbers follows from the file. Saved state is then read over the file's.
@@ -82,15 +82,13 @@ namespace GameFramework.GameStructure
 			return item;
 		}
 
+		// An assembly-qualified name ("AcademyLevel, Game") loads the game's assembly if nothing has yet.
 		static Type FindType(string name)
 		{
-			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type type = assembly.GetType(name);
-				if (type != null)
-					return type;
-			}
-			throw new ArgumentException("No asset class named " + name);
+			Type type = Type.GetType(name);
+			if (type == null)
+				throw new ArgumentException("No asset class named " + name);
+			return type;
 		}
 
 		static void SetMember(object target, string name, JsonElement value)
