@@ -26,8 +26,8 @@ public class IAPPack
     [SerializeField]
     public bool _isConsumable; // different consumable reward types can be defined
 
-    public IntEvent OnPurchase;
-    public UnityEngine.Events.UnityEvent OnUnlock;
+    public IntEvent OnPurchase = new IntEvent();
+    public UnityEngine.Events.UnityEvent OnUnlock = new UnityEngine.Events.UnityEvent();
 
     public IAPPack()
     {
