@@ -35,7 +35,7 @@ public class ControlSelect : MonoBehaviour {
 			ControlsTypePanel.selectedSegmentIndex = (int)RALVENIXGameConstants.CurrentControlType;
 		}
 		ManualToggle.isOn = RALVENIXGameConstants.IsManualTransmission;
-		FlipToggle.isOn = RALVENIXGameConstants.CurrentDrivingType==DrivingType.LEFTHAND;
+		FlipToggle.isOn = RALVENIXGameConstants.CurrentDrivingType==DrivingType.RIGHTHAND;
 		// The slider selects an index into the sensitivity table, so its maximum is the table
 		// length minus one.
 		SteerSensitivity.maxValue = RALVENIXGameConstants.sensitivity.Length-1;
@@ -82,8 +82,7 @@ public class ControlSelect : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// A true value means the right-hand layout; the flip toggle is on for left-hand, yet logs
-	/// "flip_on" for the default.
+	/// A true value (the flip toggle on) means the default right-hand layout and logs "flip_on".
 	/// </summary>
 	public void SelectDrivingType(bool isDefault){
 		RALVENIXGameConstants.CurrentDrivingType = isDefault ? DrivingType.RIGHTHAND : DrivingType.LEFTHAND;
