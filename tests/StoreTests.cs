@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using Firebase.Analytics;
-using GameFramework.GameObjects.Components;
 using GameFramework.GameStructure;
 using GameFramework.Localisation.ObjectModel;
 using Prime31;
