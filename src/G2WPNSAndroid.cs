@@ -44,10 +44,12 @@ public class G2WPNSAndroid : MonoBehaviour
         }
     }
 
-    void SubscribetoEvents()
+    public void SubscribetoEvents()
     {
         Debug.Log("<FIREBASE PNS>: Checking for dependencies = " + RALVENIXFirebaseInitialize.FirebaseDependenciesChecked);
         Debug.Log("<FIREBASE PNS>: Checked for dependencies, returned = " + RALVENIXFirebaseInitialize.FirebaseDependenciesChecked);
+        FirebaseMessaging.TokenReceived -= onRegistrationReceived;
+        FirebaseMessaging.MessageReceived -= onNotificationReceived;
         FirebaseMessaging.TokenReceived += onRegistrationReceived;
         FirebaseMessaging.MessageReceived += onNotificationReceived;
     }

@@ -5,7 +5,7 @@ public class GameServicesHelper : MonoBehaviour
 {
     public static void authenticate()
     {
-        PlayGameServices.authenticate();
+        SignIn(shouldShowAchievement);
     }
 
     public static bool isAuthenticated()

@@ -1,17 +1,23 @@
 using System.Collections.Generic;
 using Firebase.Analytics;
+using UnityEngine;
 
 /// <summary>
 /// Reports analytics to Firebase. An event's parameters are gathered call by call and sent as one
 /// event by the call whose last argument is true. A call for another event, or one that repeats a
-/// parameter already gathered, first sends what was gathered, so a single call without true is
-/// sent when the next event begins.
+/// parameter already gathered, first sends what was gathered, and what is still gathered at the end
+/// of the frame is sent then, so a single call without true is not held back.
 /// </summary>
 public static class RALVENIXFirebaseHelper
 {
 	static string pendingEvent;
 	static List<string> pendingNames = new List<string>();
 	static List<Parameter> pendingParameters = new List<Parameter>();
+
+	static RALVENIXFirebaseHelper()
+	{
+		Application.onBeforeRender += SendPendingEvent;
+	}
 
 	public static void LogFireBaseEvent(string eventName)
 	{

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Starts Firebase for the app. FirebaseDependenciesChecked tells the push-notification code that
 /// Firebase is ready; the stand-in SDK needs nothing fixed, so the check passes as soon as this
-/// object wakes.
+/// object wakes, and the push-notification object subscribes then.
 /// </summary>
 public class RALVENIXFirebaseInitialize : MonoBehaviour
 {
@@ -12,5 +12,10 @@ public class RALVENIXFirebaseInitialize : MonoBehaviour
 	void Awake()
 	{
 		FirebaseDependenciesChecked = true;
+		G2WPNSAndroid pns = FindObjectOfType<G2WPNSAndroid>();
+		if (pns != null)
+		{
+			pns.SubscribetoEvents();
+		}
 	}
 }

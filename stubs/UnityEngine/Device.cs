@@ -1,5 +1,6 @@
 // Stand-ins for Time, Input, Screen, SystemInfo, Application and QualitySettings: what the device tells the code, set by the host.
 using System.Collections.Generic;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -106,6 +107,13 @@ namespace UnityEngine
 		public static string version = "1.6";
 		public static int targetFrameRate = -1;
 		public static bool quitRequested;
+		// Raised once a frame, after LateUpdate, as before rendering.
+		public static event UnityAction onBeforeRender;
+
+		internal static void RaiseBeforeRender()
+		{
+			if (onBeforeRender != null) onBeforeRender();
+		}
 
 		internal static void Reset()
 		{

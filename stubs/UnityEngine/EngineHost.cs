@@ -97,6 +97,7 @@ namespace UnityEngine
 			RunInvokes();
 			RunCoroutines(false);
 			Each("LateUpdate");
+			Application.RaiseBeforeRender();
 			RunCoroutines(true);
 			RunDestroys();
 		}

@@ -1,0 +1,325 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using Firebase.Analytics;
+using Firebase.Messaging;
+using GameFramework.GameStructure;
+using Prime31;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ServicesTests : IDisposable
+{
+	const string NoInternet = "NO INTERNET CONNECTION.: YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.";
+	G2WPNSAndroid pns;
+
+	public ServicesTests()
+	{
+		EngineHost.Reset();
+		// The analytics, alert and push stand-ins and these statics outlive a reset.
+		FirebaseAnalytics.Events.Clear();
+		EtceteraAndroid.Alerts.Clear();
+		// Answers any alert an earlier run left the sign-in helper waiting on.
+		EtceteraAndroidManager.RaiseAlertButtonClicked("OK!");
+		GameServicesHelper.shouldShowAchievement = false;
+		RALVENIXGameConstants.isPNSURLOpened = false;
+		RALVENIXFirebaseInitialize.FirebaseDependenciesChecked = false;
+		RALVENIXYoYocaching.yoyoLoaded = false;
+		GameConstants.dynamic_rateus = false;
+	}
+
+	// The push object unsubscribes when disabled, as it would on leaving the app.
+	public void Dispose()
+	{
+		if (pns != null) pns.gameObject.SetActive(false);
+	}
+
+	static T Tappable<T>(string name) where T : Component
+	{
+		GameObject go = Scene.Make(name);
+		go.AddComponent<Button>();
+		return go.AddComponent<T>();
+	}
+
+	static void Tap(Component c) { c.GetComponent<Button>().onClick.Invoke(); }
+
+	// The menu's promo slots, more-games button and rate-us/purchase pair, with the managers they read.
+	static (MoreGamesManager promos, OnButtonClickMoreGames more, DynamicRateUs rate) Menu()
+	{
+		MoreGamesManager promos = null;
+		OnButtonClickMoreGames more = null;
+		DynamicRateUs rate = null;
+		EngineHost.Build(() =>
+		{
+			Scene.Make("GameManager").AddComponent<GameManager>();
+			Scene.Make("DateMaster").AddComponent<DateMaster>();
+			promos = Scene.Make("AlsoPlay").AddComponent<MoreGamesManager>();
+			RawImage[] slots = Enumerable.Range(1, 6).Select(i => Scene.Make("Slot" + i, promos.gameObject).AddComponent<RawImage>()).ToArray();
+			(promos.alsoPlayImg01, promos.alsoPlayImg02, promos.alsoPlayImg03) = (slots[0], slots[1], slots[2]);
+			(promos.alsoPlayImg04, promos.alsoPlayImg05, promos.alsoPlayImg06) = (slots[3], slots[4], slots[5]);
+			more = Tappable<OnButtonClickMoreGames>("MoreGames");
+			rate = Scene.Make("RateOrBuy").AddComponent<DynamicRateUs>();
+			rate.rateUsButton = Scene.Make("RateUs", rate.gameObject);
+			rate.puchaseButton = Scene.Make("Purchase", rate.gameObject);
+			rate.rateUsButton.SetActive(false);
+			rate.puchaseButton.SetActive(false);
+		});
+		EngineHost.Step();
+		return (promos, more, rate);
+	}
+
+	[Fact]
+	public void AnalyticsButtonsLogOnStartAndOnTapAndTheGarageButtonRecordsWhereTheGarageWasOpenedFrom()
+	{
+		EngineHost.Build(() =>
+		{
+			var rate = Tappable<FireAnalyticsEvent>("Rate");
+			(rate.EventLabel, rate.EventParameter, rate.EventValue, rate.FireOnStart) = ("screen_button_tap", "rate_us", "settings", true);
+			var garage = Tappable<FireGarageOpenEvent>("Garage");
+			(garage.EventLabel, garage.EventParameter, garage.EventValue) = ("screen_button_tap", "garage", "home_screen");
+		});
+		EngineHost.Step();
+		RALVENIXGameConstants.garageSource = null;
+
+		Tap(GameObject.Find("Garage").GetComponent<FireGarageOpenEvent>());
+
+		Assert.Equal(new[] { "screen_button_tap(rate_us=settings)", "screen_button_tap(garage=home_screen)" }, FirebaseAnalytics.Events.Select(e => e.ToString()));
+		Assert.Equal("home_screen", RALVENIXGameConstants.garageSource);
+	}
+
+	[Fact]
+	public void AnEventWithoutAClosingTrueIsSentByTheEndOfItsFrameAndTwoTapsAreTwoEvents()
+	{
+		Toggle abs = null;
+		RALVENIXGameConstants.ABSOn = false;
+		EngineHost.Build(() =>
+		{
+			abs = Scene.Make("ABS").AddComponent<Toggle>();
+			abs.gameObject.AddComponent<ABSToggle>().Screenname = "settings";
+		});
+		EngineHost.Step();
+
+		abs.isOn = true;
+		EngineHost.Step();
+		Assert.Equal("screen_button_tap(abs_on=settings)", FirebaseAnalytics.Events.Single().ToString());
+		abs.isOn = false;
+		EngineHost.Step();
+		Assert.Equal("screen_button_tap(abs_off=settings)", FirebaseAnalytics.Events.Last().ToString());
+		Assert.Equal(2, FirebaseAnalytics.Events.Count);
+	}
+
+	[Fact]
+	public void PushMessagesAreHeardOnceFirebaseIsReadyAndATappedNotificationOpensItsLinkOnce()
+	{
+		// The push object wakes before Firebase's dependency check has passed.
+		EngineHost.Build(() =>
+		{
+			pns = Scene.Make("PNS").AddComponent<G2WPNSAndroid>();
+			Scene.Make("Firebase").AddComponent<RALVENIXFirebaseInitialize>();
+		});
+		EngineHost.Step();
+		var tapped = new FirebaseMessage { NotificationOpened = true };
+		tapped.Data["open_url"] = "market://details?id=com.example.promo";
+
+		FirebaseMessaging.RaiseTokenReceived("device-token");
+		FirebaseMessaging.RaiseMessageReceived(tapped);
+		FirebaseMessaging.RaiseMessageReceived(tapped);
+
+		Assert.Equal(new[] { "market://details?id=com.example.promo" }, EngineHost.OpenedUrls);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void APushThatArrivesWhileTheGameIsOpenOrHasNoLinkOpensNothing()
+	{
+		EngineHost.Build(() =>
+		{
+			Scene.Make("Firebase").AddComponent<RALVENIXFirebaseInitialize>();
+			pns = Scene.Make("PNS").AddComponent<G2WPNSAndroid>();
+		});
+		EngineHost.Step();
+		var arrived = new FirebaseMessage();
+		arrived.Data["open_url"] = "market://details?id=com.example.promo";
+
+		FirebaseMessaging.RaiseMessageReceived(arrived);
+		FirebaseMessaging.RaiseMessageReceived(new FirebaseMessage { NotificationOpened = true });
+
+		Assert.Empty(EngineHost.OpenedUrls);
+		Assert.False(RALVENIXGameConstants.isPNSURLOpened);
+	}
+
+	[Fact]
+	public void ThePlayGamesButtonSignsInThroughTheHelperWhichHearsTheFailureAndAlertsOnARetryOffline()
+	{
+		var button = Scene.Make("PlayGames").AddComponent<OnButtonClickGameCenter>();
+		EngineHost.Step();
+
+		Tap(button);
+		Assert.False(PlayGameServices.isSignedIn());
+		// Kept for the achievements to open once a sign-in succeeds.
+		Assert.True(GameServicesHelper.shouldShowAchievement);
+		Assert.Empty(EtceteraAndroid.Alerts);
+
+		Application.internetReachability = NetworkReachability.NotReachable;
+		EtceteraAndroidManager.RaiseAlertButtonClicked("Retry");
+
+		Assert.Contains("Google+ sign in: Unable to Connect to the Internet", EtceteraAndroid.Alerts);
+	}
+
+	[Fact]
+	public void OfflineThePlayGamesButtonOnlyAlertsAndWithoutSignInAnAchievementIsLeftToUnlockLater()
+	{
+		Scene.Make("GameManager").AddComponent<GameManager>();
+		var button = Scene.Make("PlayGames").AddComponent<OnButtonClickGameCenter>();
+		EngineHost.Step();
+		Application.internetReachability = NetworkReachability.NotReachable;
+
+		Tap(button);
+		RALVENIXGameConstants.totalXPCount = 20;
+
+		Assert.Equal(new[] { NoInternet }, EtceteraAndroid.Alerts);
+		Assert.False(GameServicesHelper.shouldShowAchievement);
+		Assert.False(PlayerPrefs.HasKey(RALVENIXGameConstants.ACH_Experience_gained));
+	}
+
+	[Fact]
+	public void PromoSlotsShowTheCachedImagesAndOpenTheirLinksMoreGamesOpensThePublisherAndRateUsShows()
+	{
+		for (int i = 1; i <= 6; i++) File.WriteAllBytes(Application.persistentDataPath + "/alsoPlayImg_" + i + ".alsoplay", new[] { (byte)i });
+		PlayerPrefs.SetString("also_play_click_url_2", "market://details?id=com.example.two");
+		PlayerPrefs.SetString("also_play_campaign_2", "two_in_da2");
+		GameConstants.dynamic_rateus = true;
+		var (promos, more, rate) = Menu();
+
+		Assert.Equal(new byte[] { 6 }, ((Texture2D)promos.alsoPlayImg06.texture).EncodeToPNG());
+		promos.promoClick2();
+		Tap(more);
+		EngineHost.Step();
+
+		Assert.Equal(new[] { "market://details?id=com.example.two", "http://www.publisher.example/en/android-games/android-game-apps.asp" }, EngineHost.OpenedUrls);
+		LoggedEvent promo = FirebaseAnalytics.Events.Single(e => e.Name == "also_play_homescreen");
+		Assert.Equal(new object[] { "two_in_da2", "2", "academy", 1L }, new[] { promo["image_url"], promo["slot"], promo["chapter_name"], promo["current_level_played"] });
+		Assert.Equal("tap", FirebaseAnalytics.Events.Single(e => e.Name == "options")["more_game"]);
+		Assert.True(rate.rateUsButton.activeSelf);
+		Assert.False(rate.puchaseButton.activeSelf);
+	}
+
+	[Fact]
+	public void OfflineThePromosAndMoreGamesOnlyAlertRateUsGivesWayToPurchaseAndNoPromoListIsFetched()
+	{
+		Application.internetReachability = NetworkReachability.NotReachable;
+		GameConstants.dynamic_rateus = true;
+		var (promos, more, rate) = Menu();
+		Scene.Make("YoYo").AddComponent<RALVENIXYoYocaching>();
+
+		promos.promoClick1();
+		Tap(more);
+		EngineHost.Run(0.5f);
+
+		Assert.Equal(new[] { NoInternet, NoInternet }, EtceteraAndroid.Alerts);
+		Assert.Empty(EngineHost.OpenedUrls);
+		Assert.DoesNotContain(FirebaseAnalytics.Events, e => e.Name == "also_play_homescreen" || e.Name == "options");
+		Assert.True(rate.puchaseButton.activeSelf);
+		Assert.False(rate.rateUsButton.activeSelf || GameConstants.dynamic_rateus);
+		Assert.False(PlayerPrefs.HasKey("yoyoCount"));
+	}
+
+	[Fact]
+	public void ThePromoListIsFetchedFromTheDynamicDataLinkAndItsImagesAndLinksAreCached()
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		string site = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+		probe.Stop();
+		string promo(int i) => "\"" + i + "\": {\"image_url\": \"" + site + "img" + i + "\", \"click_url\": \"" + site + "click" + i + "\", \"campaign\": \"promo" + i + "\"}";
+		byte[] list = Encoding.UTF8.GetBytes("{\"result\": {\"ingame_multi_promo\": {" + promo(1) + ", " + promo(2) + "}}}");
+		using var server = new HttpListener();
+		server.Prefixes.Add(site);
+		server.Start();
+		new Thread(() =>
+		{
+			try
+			{
+				while (server.IsListening)
+				{
+					HttpListenerContext c = server.GetContext();
+					string path = c.Request.Url.AbsolutePath;
+					byte[] body = path == "/init" ? list : path.StartsWith("/img") ? new[] { (byte)path[4] } : new byte[0];
+					c.Response.OutputStream.Write(body, 0, body.Length);
+					c.Response.Close();
+				}
+			}
+			catch (Exception) { }
+		}) { IsBackground = true }.Start();
+		RALVENIXGameConstants.dynamicDataLink = site + "init";
+
+		Scene.Make("YoYo").AddComponent<RALVENIXYoYocaching>();
+		DateTime until = DateTime.Now.AddSeconds(10);
+		while (!PlayerPrefs.HasKey("yoyo_type1") && DateTime.Now < until)
+		{
+			EngineHost.Step();
+			Thread.Sleep(5);
+		}
+		server.Stop();
+
+		Assert.Equal(2, PlayerPrefs.GetInt("yoyoCount"));
+		Assert.Equal(new[] { site + "click1", site + "click2" }, new[] { PlayerPrefs.GetString("yoyo_click_url0"), PlayerPrefs.GetString("yoyo_click_url1") });
+		Assert.Equal("promo2", PlayerPrefs.GetString("yoyo_type1"));
+		Assert.Equal(new[] { (byte)'2' }, File.ReadAllBytes(Application.persistentDataPath + "/yoyoImg_1.yoyo"));
+		Assert.True(RALVENIXYoYocaching.yoyoLoaded);
+	}
+
+	// Sets a field the way the inspector does.
+	static void Inspector(object asset, string field, object value)
+	{
+		asset.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(asset, value);
+	}
+
+	[Fact]
+	public void TheCatalogueAssetsLoadTheirJsonWriteItBackAndTheChapterAssetsAnswerTheirQueries()
+	{
+		var cars = ScriptableObject.CreateInstance<CarData>();
+		cars.txtCD = Resources.Load<TextAsset>("Android/Car_Data_DA2_android_1_1");
+		cars.LoadValues();
+		Assert.Equal(new[] { "ts_suv_002", "ts_suv_007", "ts_suv_005", "ts_muscle_001", "ts_muscle_003", "ts_muscle_006", "ts_bus_001" }, cars.cardata.Select(c => c._CarName));
+		Assert.Equal(2, cars.GetVehicleIndexinCategory("ts_suv_007"));
+		cars.cardata.RemoveAt(5);
+		_DynamicCarProperties bus = cars.cardata[5];
+		bus._CoinValue = 900;
+		cars.cardata[5] = bus;
+		cars.UpdateValues();
+		Assert.Equal(8, cars.carDynamic_Data.Count);
+		Assert.Equal(("ts_bus_001", 900), ((string)cars.carDynamic_Data["6"]["CarName"], cars.carDynamic_Data["6"]["CoinValue"].AsInt));
+
+		var events = ScriptableObject.CreateInstance<GameEventsData>();
+		events.txtCD = Resources.Load<TextAsset>("GameEventsData");
+		events.LoadValues();
+		Assert.Equal(new[] { 500, 2, 300 }, events.hourlyEventData.Select(e => e._rewardValue));
+		events.hourlyEventData[0]._rewardValue = 800;
+		events.hourlyEventData.RemoveAt(2);
+		events.UpdateValues();
+		Assert.Equal((4, 800), (events.hourlyEventsDynamic_Data.Count, events.hourlyEventsDynamic_Data["1"]["RewardValue"].AsInt));
+
+		var chapter = ScriptableObject.CreateInstance<ChapterConfig>();
+		chapter.name = "Academy";
+		chapter._vehicleCategory = VehicleCategory.BUS;
+		Inspector(chapter, "_City1Scenes", new List<string> { "Academy_Level_1" });
+		Inspector(chapter, "_City2Scenes", new List<string> { "Academy_level_2" });
+		Inspector(chapter, "_environmentScenes", new List<string> { "City1", "City2" });
+		Inspector(chapter, "IntroSettings", new[] { new ChapterConfig.CharIntroSettings { IntroText = "Buckle up", AnimNo = 3 } });
+		Assert.Equal(new[] { "City2", "City1" }, new[] { chapter.GetCityScene(2), chapter.GetCityScene(1) });
+		Assert.Equal(("Buckle up", 3, ""), (chapter.GetIntroTexts(1), chapter.GetIntroAnimNo(1), chapter.GetIntroTexts(2)));
+		Assert.Equal(new[] { true, false }, new[] { chapter.isVehicleCategory(VehicleCategory.BUS), chapter.isVehicleCategory(VehicleCategory.SUV) });
+
+		Scene.Make("GameManager").AddComponent<GameManager>();
+		var academy = (DA2Chapter)GameManager.Instance.Worlds.Items[0];
+		Assert.Equal(ACADEMYDIFFICULTY.SKILLED, ((AcademyLevel)academy.Levels.Items[3]).Difficulty);
+	}
+}
