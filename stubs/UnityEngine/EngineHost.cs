@@ -95,6 +95,7 @@ namespace UnityEngine
 			RunInvokes();
 			RunCoroutines(false);
 			Each("LateUpdate");
+			Application.RaiseBeforeRender();
 			RunCoroutines(true);
 			RunDestroys();
 		}
