@@ -256,7 +256,8 @@ public class TrafficRuleTests
 
 		s.CarObject.transform.rotation = Quaternion.Euler(0, 90, 0);
 		Drive(crossing, car, "OnTriggerEnter");
-		Assert.Equal(0, Coins + broke);
+		Assert.Equal(0, Coins);
+		Assert.Equal(0, broke);
 		s.CarObject.transform.rotation = Quaternion.identity;
 		Drive(crossing, car, "OnTriggerEnter");
 		Assert.Equal(-20, Coins);
