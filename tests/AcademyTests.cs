@@ -22,6 +22,7 @@ public class AcademyTests
 		RALVENIXGameConstants.currentStarCount = 0;
 		SceneManager.sceneLoaded += (scene, mode) => loaded.Add(scene.name);
 		Scene.Make("GameManager").AddComponent<GameManager>();
+		Scene.Store();
 	}
 
 	static Level Academy(int number)

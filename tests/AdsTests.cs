@@ -25,8 +25,7 @@ public class AdsTests
 	// The start scene's store (pack 11 removes the ads) and ad helper, both kept across scenes.
 	static void StartAds()
 	{
-		var store = Scene.Make("IAP").AddComponent<G2WIAPHelper>();
-		store.Store_IAPPacks = Enumerable.Range(0, 12).Select(i => new IAPPack { IAPName = "PACK" + i, OnPurchase = new IntEvent(), OnUnlock = new UnityEngine.Events.UnityEvent() }).ToList();
+		Scene.Store();
 		Scene.Make("Ads").AddComponent<RALVENIXAdHelper>();
 		EngineHost.Step();
 	}

@@ -131,7 +131,7 @@ public class LevelTests
 	public void J10_PauseHidesTheHudShowsItsPanelsResumeBringsTheHudBackAndRestartEndsTheLevel()
 	{
 		Scene.Make("Ads").AddComponent<RALVENIXAdHelper>();
-		Scene.Make("IAP").AddComponent<G2WIAPHelper>().Store_IAPPacks = Enumerable.Range(0, 12).Select(i => new IAPPack()).ToList();
+		Scene.Store();
 		MoPubManager.RaiseAdLoaded(RALVENIXGameConstants.mopubBannerPhoneID, 50);
 		DA2PauseWindow pause = null;
 		LevelScene s = Level(1, l => pause = PauseWindow(l));

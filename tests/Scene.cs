@@ -1,3 +1,5 @@
+using System.Linq;
+using Firebase.Analytics;
 using UnityEngine;
 using Xunit;
 
@@ -12,6 +14,23 @@ static class Scene
 		var go = new GameObject(name) { tag = tag };
 		if (parent != null) go.transform.SetParent(parent.transform, false);
 		return go;
+	}
+
+	// The store helper that the first scene keeps for the whole run, with the twelve packs the ad helper reads
+	// (pack 11 removes the ads).
+	public static G2WIAPHelper Store()
+	{
+		var store = Make("IAP").AddComponent<G2WIAPHelper>();
+		store.Store_IAPPacks = Enumerable.Range(0, 12).Select(i => new IAPPack { IAPName = "PACK" + i, OnPurchase = new IntEvent(), OnUnlock = new UnityEngine.Events.UnityEvent() }).ToList();
+		return store;
+	}
+
+	// The analytics helper sends an event left open at the end of a frame, so a frame is stepped to send what an
+	// earlier test left before the recorded events are forgotten.
+	public static void ForgetAnalytics()
+	{
+		EngineHost.Step();
+		FirebaseAnalytics.Events.Clear();
 	}
 
 	// The player's car: a body and a collider tagged "Car", as the rule triggers meet it.

@@ -24,7 +24,7 @@ public class ServicesTests : IDisposable
 	{
 		EngineHost.Reset();
 		// The analytics, alert and push stand-ins and these statics outlive a reset.
-		FirebaseAnalytics.Events.Clear();
+		Scene.ForgetAnalytics();
 		EtceteraAndroid.Alerts.Clear();
 		// Answers any alert an earlier run left the sign-in helper waiting on.
 		EtceteraAndroidManager.RaiseAlertButtonClicked("OK!");

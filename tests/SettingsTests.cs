@@ -18,7 +18,7 @@ public class SettingsTests
 	public SettingsTests()
 	{
 		EngineHost.Reset(null, "Settings");
-		FirebaseAnalytics.Events.Clear();
+		Scene.ForgetAnalytics();
 		EtceteraAndroid.Alerts.Clear();
 	}
 

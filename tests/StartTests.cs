@@ -17,7 +17,7 @@ public class StartTests
 	public StartTests()
 	{
 		EngineHost.Reset(folder);
-		FirebaseAnalytics.Events.Clear();
+		Scene.ForgetAnalytics();
 		RALVENIXGameConstants.HasBeenAskedToLogin = false;
 	}
 
@@ -32,7 +32,7 @@ public class StartTests
 			Scene.Make("AudioManager").AddComponent<AudioManager>().BGAudio = new[] { new AudioClip(), new AudioClip() };
 			Scene.Make("MainController").AddComponent<MainController>();
 			Scene.Make("DateMaster").AddComponent<DateMaster>();
-			Scene.Make("G2WIAPHelper").AddComponent<G2WIAPHelper>().Store_IAPPacks = Enumerable.Range(0, 12).Select(i => new IAPPack { IAPName = "PACK" + i }).ToList();
+			Scene.Store();
 			Scene.Make("RALVENIXAdHelper").AddComponent<RALVENIXAdHelper>();
 			Scene.Make("ScreenResManager").AddComponent<ScreenResManager>();
 			Scene.Make("DeviceSize").AddComponent<DeviceSize>();

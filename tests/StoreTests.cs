@@ -19,7 +19,7 @@ public class StoreTests
 		IAP.TestProducts.Clear();
 		IAP.androidPurchasedItems.Clear();
 		EtceteraAndroid.Alerts.Clear();
-		FirebaseAnalytics.Events.Clear();
+		Scene.ForgetAnalytics();
 		RALVENIXGameConstants.CurrentScene = null;
 		RALVENIXGameConstants._storepreference = StorePreference.COINS;
 		G2WIAPHelper.currencycode = string.Empty;
