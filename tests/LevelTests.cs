@@ -188,8 +188,19 @@ public class LevelTests
 		SeamlessLevelManager cityIn = null, cityOut = null;
 		ParticleSpawner effects = null;
 		tempCar temp = null;
+		DynamicRange range = null;
+		ColorChanger colours = null;
+		UnityEngine.EventSystems.EventSystem events = null;
+		DisableObject hidden = null;
 		LevelScene s = Level(4, l =>
 		{
+			Scene.Make("Canvas").transform.localScale = new Vector3(2, 2, 2);
+			events = Add<dpi>("EventSystem").gameObject.AddComponent<UnityEngine.EventSystems.EventSystem>();
+			range = Add<TSTrafficSpawner>("Spawner").gameObject.AddComponent<DynamicRange>();
+			colours = Add<ColorChanger>("Colours");
+			colours.myMaterial = new Material();
+			colours.myColors = new[] { Color.red, Color.blue };
+			hidden = Add<DisableObject>("Hidden");
 			l.CarObject.transform.position = new Vector3(10, 2, 30);
 			l.Camera.transform.position = new Vector3(50, 0, 0);
 			rain = Add<WeatherParticles>("Weather");
@@ -229,6 +240,14 @@ public class LevelTests
 		Assert.False(SceneManager.GetSceneByName("cityday").isLoaded);
 		Assert.True(effects.spawnedParticle.name.StartsWith("Snow") && PlayerPrefs.GetInt("pindex") == 0);
 		Assert.False(temp);
+		Assert.Equal(17, events.pixelDragThreshold);
+		Input.PressKey(KeyCode.W);
+		Input.touchCount = 4;
+		EngineHost.Step();
+		Assert.Equal(180, range.tst.MaxDistance);
+		Assert.Equal(Color.red, colours.myMaterial.color);
+		hidden.DisableThisObject();
+		Assert.False(hidden.gameObject.activeSelf);
 	}
 
 	static T Add<T>(string name) where T : Component
