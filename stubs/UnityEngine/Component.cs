@@ -59,8 +59,6 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
-
 		public static void print(object message) { Debug.Log(message); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine, null); }
@@ -79,7 +77,5 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { EngineHost.invokes.RemoveAll(i => i.owner == this); }
 		public void CancelInvoke(string methodName) { EngineHost.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-		public bool IsInvoking() { return EngineHost.invokes.Any(i => i.owner == this); }
-		public bool IsInvoking(string methodName) { return EngineHost.invokes.Any(i => i.owner == this && i.method == methodName); }
 	}
 }

@@ -14,13 +14,10 @@ namespace UnityEngine
 		public string playing;
 		public void Play(string stateName) { playing = stateName; }
 		public void SetTrigger(string name) { triggers.Add(name); parameters[name] = true; }
-		public void ResetTrigger(string name) { parameters.Remove(name); }
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
 		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
 		public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-		public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
 	}
 
 	public class AudioSource : Behaviour
@@ -28,7 +25,7 @@ namespace UnityEngine
 		public AudioClip clip;
 		public Audio.AudioMixerGroup outputAudioMixerGroup;
 		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake = true;
+		public bool mute;
 		public bool isPlaying { get; private set; }
 		// Every clip played once over the current one, for the host to read.
 		public readonly List<AudioClip> oneShots = new List<AudioClip>();
@@ -44,7 +41,7 @@ namespace UnityEngine
 	{
 		public Vector3 velocity, angularVelocity, centerOfMass;
 		public float mass = 1f, drag;
-		public bool isKinematic, useGravity = true;
+		public bool useGravity = true;
 		// Every force added, for the host to read.
 		public readonly List<Vector3> forces = new List<Vector3>();
 		public void AddForce(Vector3 force) { forces.Add(force); }
@@ -64,22 +61,20 @@ namespace UnityEngine
 
 	public struct WheelFrictionCurve
 	{
-		public float extremumSlip, extremumValue, asymptoteSlip, asymptoteValue, stiffness;
+		public float stiffness;
 	}
 
 	public class WheelCollider : Collider
 	{
-		public WheelFrictionCurve forwardFriction, sidewaysFriction;
+		public WheelFrictionCurve sidewaysFriction;
 	}
 
 	public class Collision
 	{
 		public Collider collider { get; private set; }
-		public Vector3 relativeVelocity;
 		public Collision(Collider collider) { this.collider = collider; }
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public class HingeJoint : Component
@@ -120,7 +115,6 @@ namespace UnityEngine
 		public bool enabled = true;
 		Material[] materialsField = { new Material() };
 		public Material material { get { return materialsField[0]; } set { materialsField[0] = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 		public Material[] materials { get { return materialsField; } set { materialsField = value; } }
 		public Material[] sharedMaterials { get { return materialsField; } set { materialsField = value; } }
 	}
@@ -135,7 +129,6 @@ namespace UnityEngine
 
 	public class Light : Behaviour
 	{
-		public float intensity = 1f;
 		public Color color = Color.white;
 	}
 

@@ -54,7 +54,6 @@ namespace UnityEngine
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
@@ -76,13 +75,6 @@ namespace UnityEngine
 		readonly Func<bool> predicate;
 		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
 		public override bool keepWaiting { get { return !predicate(); } }
-	}
-
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return predicate(); } }
 	}
 
 	public class AsyncOperation : YieldInstruction

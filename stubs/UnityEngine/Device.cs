@@ -8,7 +8,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
@@ -18,7 +17,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = timeSinceLevelLoad = 0;
+			deltaTime = time = unscaledTime = realtimeSinceStartup = timeSinceLevelLoad = 0;
 			frameCount = 0;
 			timeScale = 1f;
 		}
@@ -26,7 +25,6 @@ namespace UnityEngine
 		internal static void Advance(float delta)
 		{
 			frameCount++;
-			unscaledDeltaTime = delta;
 			deltaTime = delta * timeScale;
 			time += deltaTime;
 			unscaledTime += delta;
@@ -106,7 +104,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static string version = "1.6";
 		public static int targetFrameRate = -1;
-		public static bool quitRequested;
 		// Raised once a frame, after LateUpdate, as before rendering.
 		public static event UnityAction onBeforeRender;
 
@@ -120,7 +117,6 @@ namespace UnityEngine
 			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			version = "1.6";
 			targetFrameRate = -1;
-			quitRequested = false;
 		}
 
 		public static void OpenURL(string url)
@@ -132,7 +128,6 @@ namespace UnityEngine
 		public static void Quit()
 		{
 			Debug.Log("Application.Quit");
-			quitRequested = true;
 		}
 
 		public static void LoadLevel(string name) { SceneManager.LoadScene(name); }

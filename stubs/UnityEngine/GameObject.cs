@@ -38,7 +38,6 @@ namespace UnityEngine
 		public bool activeSelf { get { return activeSelfField; } }
 		public bool activeInHierarchy { get { return !destroyed && activeSelfField && (transformField.parent == null || transformField.parent.gameObject.activeInHierarchy); } }
 		public Scene scene { get { return EngineHost.SceneByHandle(sceneHandle); } }
-		public bool isStatic;
 
 		public void SetActive(bool value)
 		{
@@ -119,8 +118,6 @@ namespace UnityEngine
 			}
 			return EngineHost.gameObjects.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return EngineHost.gameObjects.Where(g => g.activeInHierarchy && g.tag == tag).ToArray(); }
 	}
 }

@@ -50,23 +50,11 @@ namespace UnityEngine
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-		public void Normalize() { this = normalized; }
 		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
-		{
-			Vector3 d = target - current;
-			float m = d.magnitude;
-			return m <= maxDelta || m == 0 ? target : current + d / m * maxDelta;
-		}
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-		public static float Angle(Vector3 from, Vector3 to)
-		{
-			float d = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-			return d < 1e-15f ? 0 : (float)Math.Acos(Mathf.Clamp(Dot(from, to) / d, -1, 1)) * Mathf.Rad2Deg;
-		}
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
@@ -175,9 +163,7 @@ namespace UnityEngine
 		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float InverseLerp(float a, float b, float v) { return a == b ? 0 : Clamp01((v - a) / (b - a)); }
 		public static float Repeat(float t, float length) { return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length); }
-		public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Math.Abs(t - length); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
@@ -187,14 +173,8 @@ namespace UnityEngine
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
-		public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
-		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static float Sign(float f) { return f >= 0 ? 1f : -1f; }
-		public static bool Approximately(float a, float b) { return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1e-45f * 8); }
-		public static float MoveTowards(float current, float target, float maxDelta) { return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta; }
 	}
 
 	public static class Random
@@ -218,7 +198,6 @@ namespace UnityEngine
 		public static Color blue { get { return new Color(0, 0, 1); } }
 		public static Color yellow { get { return new Color(1, 0.92156863f, 0.015686275f); } }
 		public static Color magenta { get { return new Color(1, 0, 1); } }
-		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f); } }
 		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 		public static Color Lerp(Color a, Color b, float t)
 		{

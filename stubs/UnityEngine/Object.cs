@@ -7,8 +7,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideAndDontSave = 61 }
-
 	public class Object
 	{
 		static int nextId;
@@ -17,9 +15,7 @@ namespace UnityEngine
 		string objectName = "";
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
-		public HideFlags hideFlags;
 
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
@@ -36,7 +32,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) EngineHost.ScheduleDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) EngineHost.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{

@@ -1,11 +1,10 @@
 // Stand-in for UnityEngine.Transform and RectTransform: the hierarchy and plain position, rotation and scale maths.
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal readonly List<Transform> children = new List<Transform>();
 		Transform parentField;
@@ -25,10 +24,7 @@ namespace UnityEngine
 		public Transform root { get { return parentField == null ? this : parentField.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 		public int GetSiblingIndex() { return parentField == null ? 0 : parentField.children.IndexOf(this); }
-		public void SetAsLastSibling() { if (parentField != null) { parentField.children.Remove(this); parentField.children.Add(this); } }
-		public void SetAsFirstSibling() { if (parentField != null) { parentField.children.Remove(this); parentField.children.Insert(0, this); } }
 
 		public void SetParent(Transform newParent) { SetParent(newParent, true); }
 		public void SetParent(Transform newParent, bool worldPositionStays)
@@ -64,8 +60,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) { return Find(path); }
-		public bool IsChildOf(Transform other) { for (Transform t = this; t != null; t = t.parentField) if (t == other) return true; return false; }
 
 		public Vector3 position
 		{
@@ -91,25 +85,12 @@ namespace UnityEngine
 			Vector3 local = Quaternion.Inverse(rotation) * (p - position);
 			return new Vector3(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y, s.z == 0 ? 0 : local.z / s.z);
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-		public void Translate(Vector3 translation) { localPosition += translation; }
-		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void LookAt(Transform target) { LookAt(target.position); }
-		public void LookAt(Vector3 worldPosition)
-		{
-			Vector3 d = worldPosition - position;
-			if (d != Vector3.zero) rotation = Quaternion.LookRotation(d);
-		}
 	}
 
 	public class RectTransform : Transform
 	{
 		public Vector2 anchoredPosition;
 		public Vector2 sizeDelta;
-		public Vector2 anchorMin;
-		public Vector2 anchorMax;
 		public Vector2 pivot = new Vector2(0.5f, 0.5f);
 		public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
 	}

@@ -5,18 +5,12 @@ namespace UnityEngine.EventSystems
 	{
 		public static EventSystem current;
 		public int pixelDragThreshold = 10;
-		public GameObject currentSelectedGameObject { get; private set; }
-		public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
 	}
 
-	public class BaseEventData { }
-
-	public class PointerEventData : BaseEventData
+	public class PointerEventData
 	{
 		public Vector2 position;
-		public GameObject pointerPress;
 	}
 
-	public interface IEventSystemHandler { }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+	public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
 }

@@ -13,9 +13,7 @@ namespace UnityEngine.SceneManagement
 	{
 		internal int handle;
 		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
 		public bool isLoaded { get { int h = handle; return SceneManager.scenes.Any(s => s.handle == h); } }
-		public bool IsValid() { return handle != 0; }
 		public GameObject[] GetRootGameObjects()
 		{
 			int h = handle;
@@ -60,7 +58,7 @@ namespace UnityEngine.SceneManagement
 
 		static Scene Add(string name)
 		{
-			var scene = new Scene { handle = ++nextHandle, name = name, buildIndex = EngineHost.BuildScenes.IndexOf(name) };
+			var scene = new Scene { handle = ++nextHandle, name = name };
 			scenes.Add(scene);
 			return scene;
 		}

@@ -8,8 +8,6 @@ namespace UnityEngine.UI
 	{
 		public Color color = Color.white;
 		public Material material;
-		public bool raycastTarget = true;
-		public RectTransform rectTransform { get { return (RectTransform)transform; } }
 	}
 
 	public class MaskableGraphic : Graphic { }
@@ -17,23 +15,19 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 	}
 
 	public class Image : MaskableGraphic
 	{
 		public enum Type { Simple, Sliced, Tiled, Filled }
 		public Sprite sprite;
-		public Sprite overrideSprite;
 		public Type type;
 		public float fillAmount = 1f;
-		public bool preserveAspect;
 	}
 
 	public class RawImage : MaskableGraphic
 	{
 		public Texture texture;
-		public Rect uvRect = new Rect(0, 0, 1, 1);
 	}
 
 	public class Selectable : MonoBehaviour
@@ -143,19 +137,9 @@ namespace UnityEngine.UI
 
 	public class ScrollRect : MonoBehaviour
 	{
-		public class ScrollRectEvent : UnityEvent<Vector2> { }
 		public RectTransform content;
 		public RectTransform viewport;
-		public bool horizontal = true, vertical = true;
 		public Vector2 velocity;
-		public float horizontalNormalizedPosition, verticalNormalizedPosition;
-		public ScrollRectEvent onValueChanged = new ScrollRectEvent();
-		public Vector2 normalizedPosition
-		{
-			get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); }
-			set { horizontalNormalizedPosition = value.x; verticalNormalizedPosition = value.y; }
-		}
-		public void StopMovement() { velocity = Vector2.zero; }
 	}
 }
 
