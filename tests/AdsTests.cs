@@ -33,7 +33,7 @@ public class AdsTests
 	static void Watch(bool rewarded)
 	{
 		IronSourceEvents.RaiseRewardedVideoAdOpened();
-		if (rewarded) IronSourceEvents.RaiseRewardedVideoAdRewarded(new IronSourcePlacement("p"));
+		if (rewarded) IronSourceEvents.RaiseRewardedVideoAdRewarded(new IronSourcePlacement());
 		IronSourceEvents.RaiseRewardedVideoAdClosed();
 	}
 

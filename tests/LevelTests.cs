@@ -293,7 +293,7 @@ public class LevelTests
 		Assert.Equal("4", popup.CounterText.text);
 
 		s.UI.WatchAd();
-		IronSourceEvents.RaiseRewardedVideoAdRewarded(new IronSourcePlacement("Revive"));
+		IronSourceEvents.RaiseRewardedVideoAdRewarded(new IronSourcePlacement());
 		IronSourceEvents.RaiseRewardedVideoAdClosed();
 		EngineHost.Run(1f);
 

@@ -11,19 +11,9 @@ public static class IronSourceAdUnits
 	public const string INTERSTITIAL = "interstitial";
 }
 
+// The placement a reward came from; the game reads nothing of it.
 public class IronSourcePlacement
 {
-	readonly string placementName;
-
-	public IronSourcePlacement(string placementName)
-	{
-		this.placementName = placementName;
-	}
-
-	public string getPlacementName()
-	{
-		return placementName;
-	}
 }
 
 public class IronSourceError

@@ -153,18 +153,6 @@ public static class MoPubManager
 		MoPubAndroid.Calls.Clear();
 	}
 
-	public static void RaiseSdkInitialized(string adUnitId)
-	{
-		if (OnSdkInitializedEvent != null)
-			OnSdkInitializedEvent(adUnitId);
-	}
-
-	public static void RaiseConsentStatusChanged(MoPubBase.Consent.Status oldStatus, MoPubBase.Consent.Status newStatus, bool canCollectPersonalInfo)
-	{
-		if (OnConsentStatusChangedEvent != null)
-			OnConsentStatusChangedEvent(oldStatus, newStatus, canCollectPersonalInfo);
-	}
-
 	public static void RaiseAdLoaded(string adUnitId, float height)
 	{
 		if (OnAdLoadedEvent != null)
@@ -175,17 +163,5 @@ public static class MoPubManager
 	{
 		if (OnInterstitialLoadedEvent != null)
 			OnInterstitialLoadedEvent(adUnitId);
-	}
-
-	public static void RaiseInterstitialFailed(string adUnitId, string error)
-	{
-		if (OnInterstitialFailedEvent != null)
-			OnInterstitialFailedEvent(error, adUnitId);
-	}
-
-	public static void RaiseInterstitialDismissed(string adUnitId)
-	{
-		if (OnInterstitialDismissedEvent != null)
-			OnInterstitialDismissedEvent(adUnitId);
 	}
 }
