@@ -52,7 +52,6 @@ namespace UnityEngine
 			Application.persistentDataPath = persistentDataPath ?? Directory.CreateTempSubdirectory("engine").FullName;
 			PlayerPrefs.Reset();
 			SceneManager.Reset(buildScenes.Length > 0 ? buildScenes[0] : "Main");
-			SceneManager.ClearEvents();
 			Random.InitState(0);
 		}
 
@@ -339,9 +338,6 @@ namespace UnityEngine
 		}
 
 		// Scenes
-
-		internal static int SceneForNewObjects { get { return SceneManager.SceneForNewObjects; } }
-		internal static Scene SceneByHandle(int handle) { return SceneManager.ByHandle(handle); }
 
 		internal static void MoveToScene(GameObject go, int handle)
 		{

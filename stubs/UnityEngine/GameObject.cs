@@ -24,7 +24,7 @@ namespace UnityEngine
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
-			sceneHandle = EngineHost.SceneForNewObjects;
+			sceneHandle = SceneManager.SceneForNewObjects;
 			// Every object carries a RectTransform, so UI code finds one wherever it looks.
 			transformField = new RectTransform();
 			transformField.Reattach(this);
@@ -37,7 +37,7 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return activeSelfField; } }
 		public bool activeInHierarchy { get { return !destroyed && activeSelfField && (transformField.parent == null || transformField.parent.gameObject.activeInHierarchy); } }
-		public Scene scene { get { return EngineHost.SceneByHandle(sceneHandle); } }
+		public Scene scene { get { return SceneManager.ByHandle(sceneHandle); } }
 
 		public void SetActive(bool value)
 		{

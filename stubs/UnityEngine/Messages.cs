@@ -19,8 +19,6 @@ namespace UnityEngine
 			return cache[key] = found;
 		}
 
-		public static bool Has(object target, string name) { return Find(target.GetType(), name, 0) != null || Find(target.GetType(), name, 1) != null; }
-
 		// Calls the method with the value when it takes one, else without; false when there is none.
 		public static bool Send(object target, string name, object value)
 		{

@@ -39,22 +39,11 @@ namespace UnityEngine
 			if (go != null) go.transform.root.gameObject.keepOnLoad = true;
 		}
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Place(Clone(original, null), position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Place(Clone(original, parent), position, rotation); }
-		public static Object Instantiate(Object original) { return Clone(original, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Place(Clone(original, null), position, rotation); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, Quaternion.identity); }
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, position, rotation); }
 
-		static Object Place(Object clone, Vector3 position, Quaternion rotation)
-		{
-			Transform t = (clone as GameObject)?.transform ?? (clone as Component)?.transform;
-			if (t != null) { t.position = position; t.rotation = rotation; }
-			return clone;
-		}
-
-		static Object Clone(Object original, Transform parent)
+		// A placed copy takes its position and rotation before it wakes, as Unity's does.
+		static Object Clone(Object original, Vector3? position, Quaternion rotation)
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject sourceObject = original as GameObject ?? (original as Component)?.gameObject;
@@ -72,7 +61,11 @@ namespace UnityEngine
 				clone.name = sourceObject.name + "(Clone)";
 				foreach (Object copy in map.Values.ToList())
 					if (copy is Component c && !(c is Transform)) Remap(c, map);
-				clone.transform.SetParent(parent, false);
+				if (position.HasValue)
+				{
+					clone.transform.position = position.Value;
+					clone.transform.rotation = rotation;
+				}
 			});
 			return original is GameObject ? clone : map[original];
 		}

@@ -48,10 +48,6 @@ namespace UnityEngine.SceneManagement
 			pending.Clear();
 			nextHandle = buildingHandle = 0;
 			activeHandle = Add(firstScene).handle;
-		}
-
-		internal static void ClearEvents()
-		{
 			sceneLoaded = null;
 			sceneUnloaded = null;
 		}
