@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The crossroads trigger that the TurnSubColliders around it share: once the car has driven in,
-/// it is active and holds the car, and the exit trigger then scores the car's blinkers.
+/// it is active and holds the car, and the exit trigger then scores the car's blinkers. When the car
+/// leaves, it and its sides forget the crossing.
 /// </summary>
 public class BlinkerReward : MonoBehaviour
 {
@@ -15,6 +16,16 @@ public class BlinkerReward : MonoBehaviour
 		{
 			isActive = true;
 			myCar = col.GetComponentInParent<VehicleControl>();
+		}
+	}
+
+	void OnTriggerExit(Collider col)
+	{
+		if (col.gameObject.tag == "Car")
+		{
+			isActive = false;
+			foreach (TurnSubColliders side in GetComponentsInChildren<TurnSubColliders>())
+				side.enterFromThisSide = false;
 		}
 	}
 }

@@ -9,14 +9,14 @@ public class TruckRollOver_Trigger : MonoBehaviour
 	public int allowedSpeedLimit;
 	public bool isRollingRight = true;
 	/// <summary>
-	/// direction stays 1 until OnDrawGizmos sets it, which runs only in the editor, so
-	/// isRollingRight has no effect at runtime.
+	/// -1 rolls the truck to its right, 1 to its left; set from isRollingRight when the trigger starts.
 	/// </summary>
 	float direction = 1;
 
 	// Use this for initialization
 	void Start()
 	{
+		direction = isRollingRight ? -1f : 1f;
 		vCar = GamePlayManager.gameManager.myCar;
 	}
 	void OnTriggerStay(Collider col)

@@ -302,6 +302,24 @@ public class TrafficRuleTests
 		Assert.Equal("USE CORRECT BLINKERS AT CROSS ROADS!", Notice);
 	}
 
+	[Fact]
+	public void ASecondCrossingOfTheSameCrossroadsIsScoredAfresh()
+	{
+		TurnSubColliders[] sides = null;
+		Level(l => sides = Crossroads());
+
+		s.Car.isLeftBlinkerOn = true;
+		TurnLeft(sides);
+		TurnLeft(sides);
+		Assert.Equal(40, Coins);
+
+		s.Car.isLeftBlinkerOn = false;
+		Drive(sides[1], car, "OnTriggerEnter");
+		Drive(sides[1].transform.parent, car, "OnTriggerEnter");
+		Drive(sides[3], car, "OnTriggerEnter");
+		Assert.Equal(60, Coins);
+	}
+
 	// A crossroads: its centre and the south, east, north and west approaches, each knowing the others as seen from it.
 	static TurnSubColliders[] Crossroads()
 	{
@@ -317,12 +335,13 @@ public class TrafficRuleTests
 		return d;
 	}
 
-	// In from the east approach, through the centre, out to the south: a left turn.
+	// In from the east approach, through the centre, out to the south and away: a left turn.
 	void TurnLeft(TurnSubColliders[] sides)
 	{
 		Drive(sides[1], car, "OnTriggerEnter");
 		Drive(sides[1].transform.parent, car, "OnTriggerEnter");
 		Drive(sides[0], car, "OnTriggerEnter");
+		Drive(sides[1].transform.parent, car, "OnTriggerExit");
 	}
 
 	// J17
@@ -496,9 +515,9 @@ public class TrafficRuleTests
 		Drive(curve, car, "OnTriggerStay");
 		EngineHost.Step();
 		Drive(curve, car, "OnTriggerStay");
-		Assert.True(s.Car.carSetting.shiftCentre.y > 0);
-		// The physics' part: the raised centre tips the truck onto its side.
-		s.CarObject.transform.rotation = Quaternion.Euler(0, 0, 90);
+		Assert.True(s.Car.carSetting.shiftCentre.y > 0 && s.Car.carSetting.shiftCentre.x > 0);
+		// The physics' part: the raised centre tips the truck onto its right side, the curve's default.
+		s.CarObject.transform.rotation = Quaternion.Euler(0, 0, -90);
 		Drive(curve, car, "OnTriggerStay");
 		Assert.Null(loaded);
 		EngineHost.Run(1.2f);
