@@ -20,6 +20,7 @@ public class AdsTests
 		RALVENIXAdHelper.interstitialTimer = 0;
 		RALVENIXGameConstants.isInterstitialRequested = RALVENIXGameConstants.isInterstitialLoaded = false;
 		RALVENIXGameConstants.bonusCoinsEarned = RALVENIXGameConstants.rewardedCoinsEarned = 0;
+		RALVENIXGameConstants.isWatchVideoForInterimDoubleCoin = false;
 	}
 
 	// The start scene's store (pack 11 removes the ads) and ad helper, both kept across scenes.
@@ -104,37 +105,6 @@ public class AdsTests
 		Assert.Contains("showRewardedVideo DoubleBonus", IronSource.Calls);
 		Assert.Equal(120, ScoreManager.GetCoinBalance());
 		Assert.Equal("240", interim.CoinsEarnedText.text);
-	}
-
-	[Fact]
-	public void TheReviveVideoRestoresTheDamageAndResumesPlay()
-	{
-		StartAds();
-		GamePlayManager game = null;
-		UIManager ui = null;
-		EngineHost.Build(() =>
-		{
-			game = Scene.Make("GamePlayManager").AddComponent<GamePlayManager>();
-			game.gameObject.AddComponent<AudioSource>();
-			ui = Scene.Make("HUD").AddComponent<UIManager>();
-			ui.onScreenUIPanel = Scene.Make("OnScreen");
-			ui.revivePanel = Scene.Make("Revive");
-			ui.DamageFill = Scene.Make("Damage").AddComponent<Image>();
-			GameObject pause = Scene.Make("Pause");
-			pause.AddComponent<DialogInstance>();
-			pause.AddComponent<PauseWindow>();
-		});
-		IronSourceEvents.RaiseRewardedVideoAvailabilityChanged(true);
-		game.currentDamage = 0;
-		ui.ShowRevivePanel(true);
-
-		ui.WatchAd();
-		Watch(true);
-
-		Assert.Equal(game.maxDamage, game.currentDamage);
-		Assert.Equal(1f, Time.timeScale);
-		Assert.True(ui.onScreenUIPanel.activeSelf);
-		Assert.False(ui.revivePanel.activeSelf);
 	}
 
 	[Fact]

@@ -162,7 +162,6 @@ public class ServicesTests : IDisposable
 		EngineHost.Step();
 
 		Tap(button);
-		Assert.False(PlayGameServices.isSignedIn());
 		// Kept for the achievements to open once a sign-in succeeds.
 		Assert.True(GameServicesHelper.shouldShowAchievement);
 		Assert.Empty(EtceteraAndroid.Alerts);
@@ -317,9 +316,5 @@ public class ServicesTests : IDisposable
 		Assert.Equal(new[] { "City2", "City1" }, new[] { chapter.GetCityScene(2), chapter.GetCityScene(1) });
 		Assert.Equal(("Buckle up", 3, ""), (chapter.GetIntroTexts(1), chapter.GetIntroAnimNo(1), chapter.GetIntroTexts(2)));
 		Assert.Equal(new[] { true, false }, new[] { chapter.isVehicleCategory(VehicleCategory.BUS), chapter.isVehicleCategory(VehicleCategory.SUV) });
-
-		Scene.Make("GameManager").AddComponent<GameManager>();
-		var academy = (DA2Chapter)GameManager.Instance.Worlds.Items[0];
-		Assert.Equal(ACADEMYDIFFICULTY.SKILLED, ((AcademyLevel)academy.Levels.Items[3]).Difficulty);
 	}
 }

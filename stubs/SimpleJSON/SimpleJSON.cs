@@ -160,10 +160,6 @@ namespace SimpleJSON
 					return d;
 				return 0;
 			}
-			set
-			{
-				Put(JsonValue.Create(value));
-			}
 		}
 
 		public bool AsBool

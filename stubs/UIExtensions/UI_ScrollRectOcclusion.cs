@@ -1,13 +1,10 @@
-// Stand-in for UI Extensions' UI_ScrollRectOcclusion: nothing is drawn, so Init only notes that it ran.
+// Stand-in for UI Extensions' UI_ScrollRectOcclusion: nothing is drawn, so Init has nothing to do.
 namespace UnityEngine.UI.Extensions
 {
 	public class UI_ScrollRectOcclusion : MonoBehaviour
 	{
-		public bool initialised;
-
 		public void Init()
 		{
-			initialised = true;
 		}
 	}
 }

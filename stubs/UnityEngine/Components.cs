@@ -25,7 +25,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public Audio.AudioMixerGroup outputAudioMixerGroup;
 		public float volume = 1f, pitch = 1f;
-		public bool mute;
 		public bool isPlaying { get; private set; }
 		// Every clip played once over the current one, for the host to read.
 		public readonly List<AudioClip> oneShots = new List<AudioClip>();
@@ -39,9 +38,8 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity, centerOfMass;
-		public float mass = 1f, drag;
-		public bool useGravity = true;
+		public Vector3 velocity, angularVelocity;
+		public float mass = 1f;
 		// Every force added, for the host to read.
 		public readonly List<Vector3> forces = new List<Vector3>();
 		public void AddForce(Vector3 force) { forces.Add(force); }
@@ -59,15 +57,7 @@ namespace UnityEngine
 		public Vector3 center, size = Vector3.one;
 	}
 
-	public struct WheelFrictionCurve
-	{
-		public float stiffness;
-	}
-
-	public class WheelCollider : Collider
-	{
-		public WheelFrictionCurve sidewaysFriction;
-	}
+	public class WheelCollider : Collider { }
 
 	public class Collision
 	{
@@ -80,16 +70,15 @@ namespace UnityEngine
 	public class HingeJoint : Component
 	{
 		public Rigidbody connectedBody;
-		public Vector3 anchor, connectedAnchor;
+		public Vector3 connectedAnchor;
 		public bool autoConfigureConnectedAnchor = true;
 	}
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f;
+		public float fieldOfView = 60f, nearClipPlane = 0.3f;
 		public bool useOcclusionCulling = true;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
-		public Rect rect = new Rect(0, 0, 1, 1);
 		public Vector3 ViewportToWorldPoint(Vector3 p)
 		{
 			float h = 2f * p.z * Mathf.Sin(fieldOfView * Mathf.Deg2Rad / 2f) / Mathf.Cos(fieldOfView * Mathf.Deg2Rad / 2f);
@@ -116,7 +105,6 @@ namespace UnityEngine
 		Material[] materialsField = { new Material() };
 		public Material material { get { return materialsField[0]; } set { materialsField[0] = value; } }
 		public Material[] materials { get { return materialsField; } set { materialsField = value; } }
-		public Material[] sharedMaterials { get { return materialsField; } set { materialsField = value; } }
 	}
 
 	public class MeshRenderer : Renderer { }

@@ -41,7 +41,6 @@ namespace UnityEngine
 	{
 		static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), pressing = new HashSet<KeyCode>();
 		static readonly HashSet<int> buttonsDown = new HashSet<int>(), buttonsDownNext = new HashSet<int>();
-		static readonly HashSet<int> buttonsUp = new HashSet<int>(), buttonsUpNext = new HashSet<int>();
 
 		public static Vector3 mousePosition;
 		public static int touchCount;
@@ -49,17 +48,15 @@ namespace UnityEngine
 		// The host presses a key or a mouse button: it reads as down for the next frame only.
 		public static void PressKey(KeyCode key) { pressing.Add(key); }
 		public static void PressMouseButton(int button) { buttonsDownNext.Add(button); }
-		public static void ReleaseMouseButton(int button) { buttonsUpNext.Add(button); }
 
 		public static bool GetKeyDown(KeyCode key) { return pressed.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return buttonsDown.Contains(button); }
-		public static bool GetMouseButtonUp(int button) { return buttonsUp.Contains(button); }
+		public static bool GetMouseButtonUp(int button) { return false; }
 
 		internal static void BeginFrame()
 		{
 			Move(pressing, pressed);
 			Move(buttonsDownNext, buttonsDown);
-			Move(buttonsUpNext, buttonsUp);
 		}
 
 		static void Move<T>(HashSet<T> next, HashSet<T> now)
@@ -72,7 +69,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			pressed.Clear(); pressing.Clear();
-			buttonsDown.Clear(); buttonsDownNext.Clear(); buttonsUp.Clear(); buttonsUpNext.Clear();
+			buttonsDown.Clear(); buttonsDownNext.Clear();
 			mousePosition = Vector3.zero;
 			touchCount = 0;
 		}

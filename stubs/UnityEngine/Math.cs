@@ -156,7 +156,6 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public const float Infinity = float.PositiveInfinity;
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
@@ -239,8 +238,6 @@ namespace UnityEngine
 		public Vector2 position { get { return new Vector2(x, y); } }
 		public Vector2 size { get { return new Vector2(width, height); } }
 		public Vector2 center { get { return new Vector2(x + width / 2, y + height / 2); } }
-		public float xMin { get { return x; } }
-		public float yMin { get { return y; } }
 		public float xMax { get { return x + width; } }
 		public float yMax { get { return y + height; } }
 		public bool Contains(Vector2 p) { return p.x >= x && p.x < xMax && p.y >= y && p.y < yMax; }

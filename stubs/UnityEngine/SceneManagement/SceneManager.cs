@@ -14,11 +14,6 @@ namespace UnityEngine.SceneManagement
 		internal int handle;
 		public string name { get; internal set; }
 		public bool isLoaded { get { int h = handle; return SceneManager.scenes.Any(s => s.handle == h); } }
-		public GameObject[] GetRootGameObjects()
-		{
-			int h = handle;
-			return EngineHost.gameObjects.Where(g => g.transform.parent == null && g.sceneHandle == h).ToArray();
-		}
 		public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
 		public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
 		public override bool Equals(object o) { return o is Scene s && s.handle == handle; }
@@ -32,7 +27,6 @@ namespace UnityEngine.SceneManagement
 		static int nextHandle, activeHandle, buildingHandle;
 
 		public static event Action<Scene, LoadSceneMode> sceneLoaded;
-		public static event Action<Scene> sceneUnloaded;
 
 		public static int sceneCount { get { return scenes.Count; } }
 		public static Scene GetActiveScene() { return ByHandle(activeHandle); }
@@ -49,7 +43,6 @@ namespace UnityEngine.SceneManagement
 			nextHandle = buildingHandle = 0;
 			activeHandle = Add(firstScene).handle;
 			sceneLoaded = null;
-			sceneUnloaded = null;
 		}
 
 		static Scene Add(string name)
@@ -109,8 +102,6 @@ namespace UnityEngine.SceneManagement
 		static void Unload(Scene scene)
 		{
 			scenes.Remove(scene);
-			if (sceneUnloaded != null)
-				foreach (Action<Scene> handler in sceneUnloaded.GetInvocationList()) Call(() => handler(scene));
 		}
 
 		// A handler's error is logged and the others still run, as the engine does.

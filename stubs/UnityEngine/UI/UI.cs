@@ -148,7 +148,7 @@ namespace UnityEngine
 	public class CanvasGroup : Behaviour
 	{
 		public float alpha = 1f;
-		public bool interactable = true, blocksRaycasts = true;
+		public bool interactable = true;
 	}
 
 	public class Canvas : Behaviour { }

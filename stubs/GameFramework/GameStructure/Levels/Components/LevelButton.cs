@@ -1,4 +1,4 @@
-// Stand-in for the Game Framework's LevelButton: shows a level's lock state and stars and handles its tap.
+// Stand-in for the Game Framework's LevelButton: shows a level's lock state and handles its tap.
 using GameFramework.GameObjects.Components;
 using GameFramework.GameStructure.Levels.ObjectModel;
 using UnityEngine;
@@ -11,9 +11,6 @@ namespace GameFramework.GameStructure.Levels.Components
 		[Tooltip("Number of the level this button stands for, looked up in GameManager's Levels.")]
 		public int Number;
 		public GameObject LockedDisplay;
-		public GameObject UnlockedDisplay;
-		[Tooltip("Star objects; as many are shown as the level has stars won.")]
-		public GameObject[] Stars = new GameObject[0];
 
 		public GameItem GameItem { get; private set; }
 
@@ -40,9 +37,6 @@ namespace GameFramework.GameStructure.Levels.Components
 		public virtual void SetupDisplay()
 		{
 			GameObjectHelper.SafeSetActive(LockedDisplay, !GameItem.IsUnlocked);
-			GameObjectHelper.SafeSetActive(UnlockedDisplay, GameItem.IsUnlocked);
-			for (int i = 0; i < Stars.Length; i++)
-				GameObjectHelper.SafeSetActive(Stars[i], i < GetGameItem<Level>().StarsWon);
 		}
 
 		/// <summary>Tap on an unlocked level: selects it.</summary>
