@@ -1,6 +1,7 @@
-// The start: plays the host's part for the game's first scene (Intro) and prints the log.
+// The start: plays the host's part for the game's first scene (Intro) and the instructor choice, and prints the log.
 // Usage: dotnet run --project example [-- folder]   (the folder holds the saved prefs; run it twice to see them kept)
 using System;
+using System.Collections.Generic;
 using System.IO;
 using GameFramework.GameStructure;
 using GameFramework.UI.Dialogs.Components;
@@ -9,6 +10,8 @@ using UnityEngine.SceneManagement;
 
 static class Program
 {
+	static InstructorSelect instructors;
+
 	static void Main(string[] args)
 	{
 		string folder = args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "driving-school-example");
@@ -31,7 +34,13 @@ static class Program
 			Make("RALVENIXAdHelper").AddComponent<RALVENIXAdHelper>();
 			Make("ScreenResManager").AddComponent<ScreenResManager>();
 			Make("DeviceSize").AddComponent<DeviceSize>();
-			Make("G2WIAPHelper").AddComponent<G2WIAPHelper>();
+			// The store helper's packs from Resources/IAPConfig.json, as the editor fills its inspector lists.
+			G2WIAPHelper store = Make("G2WIAPHelper").AddComponent<G2WIAPHelper>();
+			store.IAPConfig = Resources.Load<TextAsset>("IAPConfig");
+			store.Store_IAPPacks = new List<IAPPack>();
+			store.Category_IAPPacks = new List<IAPCategoryPack>();
+			store.LoadIAPConfigFile();
+			store.LoadIAPData();
 			// The car catalogue's holder, with its per-category slots filled as the inspector holds them.
 			CarDynamicData cars = Make("CarDynamicData").AddComponent<CarDynamicData>();
 			for (int i = 0; i < cars.SortedCategoryCars.Length; i++) cars.SortedCategoryCars[i] = new _SortedCarsPerCategory();
@@ -57,6 +66,12 @@ static class Program
 			consent.DoneOk();
 		}
 		EngineHost.Run(2f);
+		if (instructors)
+		{
+			Console.WriteLine("== The player taps the first instructor");
+			instructors.SelectInstructorGroup(0);
+			EngineHost.Run(1f);
+		}
 		EngineHost.Quit();
 
 		Console.WriteLine("== Session " + RALVENIXGameConstants.SessionCounter + ", coins " + ScoreManager.GetCoinBalance()
@@ -64,11 +79,16 @@ static class Program
 			+ ", scene " + SceneManager.GetActiveScene().name + ", errors " + EngineHost.Exceptions.Count);
 	}
 
-	// The next scene's objects: its camera; the managers of the first scene are kept across the load.
+	// The next scene's objects: its camera, and InstructorScene's instructor buttons; the managers of the first scene
+	// are kept across the load.
 	static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
 	{
 		Console.WriteLine("== " + scene.name + " scene loaded");
-		EngineHost.Build(() => Make("Main Camera", "MainCamera").AddComponent<Camera>());
+		EngineHost.Build(() =>
+		{
+			Make("Main Camera", "MainCamera").AddComponent<Camera>();
+			if (scene.name == "InstructorScene") instructors = Make("Instructors").AddComponent<InstructorSelect>();
+		});
 	}
 
 	static GameObject Make(string name, string tag = "Untagged")

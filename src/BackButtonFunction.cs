@@ -16,11 +16,7 @@ public class BackButtonFunction : MonoBehaviour
 
 	protected virtual void Awake()
 	{
-		if (RALVENIXGameConstants.CurrentScene != gameObject.scene.name)
-		{
-			RALVENIXGameConstants.PreviousScene = RALVENIXGameConstants.CurrentScene;
-			RALVENIXGameConstants.CurrentScene = gameObject.scene.name;
-		}
+		RALVENIXGameConstants.ShiftScenes(gameObject.scene);
 		Button button = GetComponent<Button>();
 		if (button)
 		{

@@ -63,6 +63,11 @@ public class MainController : MonoBehaviour
 		{
 			Prime31.P31Prefs.setBool(RALVENIXGameConstants.KEY_ISCARUNLOCKED + RALVENIXGameConstants.DefaultCar, true);
 		}
+		// The first chapter likewise, so the Intro reads the academy unlocked from the first run.
+		if (!PlayerPrefs.HasKey(RALVENIXGameConstants.KEY_ISCHAPTERUNLOCKED + GameMode.Academy))
+		{
+			Prime31.P31Prefs.setBool(RALVENIXGameConstants.KEY_ISCHAPTERUNLOCKED + GameMode.Academy, true);
+		}
 
 		RALVENIXFirebaseHelper.LogFireBaseEvent("app_open");
 

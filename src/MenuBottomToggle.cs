@@ -31,6 +31,7 @@ public class MenuBottomToggle : MonoBehaviour {
     void Awake()
     {
         instance = this;
+        RALVENIXGameConstants.ShiftScenes(gameObject.scene);
 
         // Coming back from MainScene always opens the Academy menu, whatever state was stored
         // before.

@@ -796,6 +796,21 @@ public class RALVENIXGameConstants : MonoBehaviour
 
     private static string _previousScene;
     private static string _currentScene;
+    private static int _currentSceneHandle;
+
+    /// <summary>
+    /// Called from Awake by each object that reads CurrentScene or PreviousScene: the first of a
+    /// loaded scene's objects to wake shifts them, once per load (a reload of the same scene too),
+    /// so the wake order does not matter.
+    /// </summary>
+    public static void ShiftScenes(UnityEngine.SceneManagement.Scene scene)
+    {
+        if (scene.handle == _currentSceneHandle)
+            return;
+        _currentSceneHandle = scene.handle;
+        PreviousScene = CurrentScene;
+        CurrentScene = scene.name;
+    }
 
     #region Ads
 

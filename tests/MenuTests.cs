@@ -13,6 +13,7 @@ public class MenuTests
 {
 	SegmentedControl tabs;
 	GameObject[] shopPopups;
+	bool menuBackWakesFirst;
 
 	public MenuTests()
 	{
@@ -30,9 +31,12 @@ public class MenuTests
 		switch (scene)
 		{
 			case "Menu":
+				GameObject exit = Scene.Make("Exit");
+				if (menuBackWakesFirst) exit.AddComponent<BackButtonFunction>();
 				GameObject bar = Scene.Make("MenuButtons");
 				tabs = bar.AddComponent<SegmentedControl>();
 				tabs.onValueChanged.AddListener(bar.AddComponent<MenuBottomToggle>().LoadMenu);
+				if (!menuBackWakesFirst) exit.AddComponent<BackButtonFunction>();
 				Button("Settings").gameObject.AddComponent<OnButtonClickLoadSceneAdditive>().SceneName = "Settings";
 				Button("Store").gameObject.AddComponent<OpenShop>();
 				break;
@@ -88,6 +92,27 @@ public class MenuTests
 		Assert.Equal("Extreme", world.Name);
 		Assert.Same(world.Levels, GameManager.Instance.Levels);
 		Assert.True(GameObject.Find("Shown").activeSelf);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	// J3: home from a level opens the academy tab; the store from the rewards tab reloads the menu on the shop tab.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void AfterALevelHomeThenRewardsThenStoreOpensTheShopTabWhicheverMenuObjectWakesFirst(bool backWakesFirst)
+	{
+		menuBackWakesFirst = backWakesFirst;
+		RALVENIXGameConstants.MainMenuState = MENUSTATE.Extreme_Menu;
+		Open("MainScene");
+		Open("Menu");
+		Assert.Equal(new[] { "Menu", "Academy_Menu" }, Loaded());
+
+		tabs.selectedSegmentIndex = (int)MENUSTATE.Rewards;
+		EngineHost.Run(0.2f);
+		Tap("Store");
+		EngineHost.Run(0.2f);
+
+		Assert.Equal(new[] { "Menu", "Shop_Menu" }, Loaded());
 		Assert.Empty(EngineHost.Exceptions);
 	}
 

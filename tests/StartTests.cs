@@ -53,7 +53,7 @@ public class StartTests
 	static string Today { get { return DateTime.Now.Date.ToBinary().ToString(); } }
 
 	[Fact]
-	public void TheFirstStartCountsTheSessionUnlocksTheDefaultCarAndGivesOfflineCoinsThenTheNextDayGrowsTheStreak()
+	public void TheFirstStartCountsTheSessionUnlocksTheDefaultCarAndTheAcademyAndGivesOfflineCoinsThenTheNextDayGrowsTheStreak()
 	{
 		Application.internetReachability = NetworkReachability.NotReachable;
 		SystemInfo.systemMemorySize = 1536;
@@ -63,6 +63,7 @@ public class StartTests
 		Assert.Equal(30, Application.targetFrameRate);
 		Assert.Equal(1, RALVENIXGameConstants.SessionCounter);
 		Assert.True(P31Prefs.getBool("CarIsUnlock_ts_suv_002"));
+		Assert.True(GameManager.Instance.Worlds.Items[(int)GameMode.Academy].IsUnlocked);
 		Assert.Equal(2000, ScoreManager.GetCoinBalance());
 		Assert.Equal(Today, PlayerPrefs.GetString("lastSavedDateString"));
 		Assert.Contains(FirebaseAnalytics.Events, e => e.Name == "app_open");
@@ -95,7 +96,7 @@ public class StartTests
 		StartIntroScene();
 
 		bool[] unlocked = GameManager.Instance.Worlds.Items.Select(w => w.IsUnlocked).ToArray();
-		Assert.Equal(new[] { false, false, false, true, false }, unlocked);
+		Assert.Equal(new[] { true, false, false, true, false }, unlocked);
 		Assert.Equal(new[] { 500, 3, 2 }, new[] { ScoreManager.GetCoinBalance(), ScoreManager.GetBluePrintsBalance(), ScoreManager.GetKeysBalance() });
 		Assert.True(GameManager.Instance.BackGroundAudioSource.isPlaying);
 		Assert.True(RALVENIXGameConstants.HasBeenAskedToLogin);
@@ -121,7 +122,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void WithConsentShownAndNoInstructorChosenTheTapGoesStraightToInstructorScene()
+	public void WithConsentShownAndNoInstructorChosenTheTapGoesStraightToInstructorSceneWhereAnInstructorOpensTheMenu()
 	{
 		RALVENIXGameConstants.G2WGDPRPopupShown = true;
 		StartIntroScene();
@@ -131,6 +132,11 @@ public class StartTests
 
 		Assert.False(consent.IsShown);
 		Assert.Equal("InstructorScene", SceneManager.GetActiveScene().name);
+		Scene.Make("Instructors").AddComponent<InstructorSelect>().SelectInstructorGroup(2);
+		EngineHost.Step();
+		Assert.Equal(2, RALVENIXGameConstants.SelectedInstructorGroup);
+		Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	[Fact]

@@ -11,7 +11,7 @@ namespace UnityEngine.SceneManagement
 
 	public struct Scene
 	{
-		internal int handle;
+		public int handle { get; internal set; }
 		public string name { get; internal set; }
 		public bool isLoaded { get { int h = handle; return SceneManager.scenes.Any(s => s.handle == h); } }
 		public GameObject[] GetRootGameObjects()
@@ -46,7 +46,8 @@ namespace UnityEngine.SceneManagement
 		{
 			scenes.Clear();
 			pending.Clear();
-			nextHandle = buildingHandle = 0;
+			// Handles go on counting, as Unity never gives two loads the same handle while the process lives.
+			buildingHandle = 0;
 			activeHandle = Add(firstScene).handle;
 			sceneLoaded = null;
 			sceneUnloaded = null;
