@@ -11,7 +11,7 @@ namespace UnityEngine.SceneManagement
 
 	public struct Scene
 	{
-		internal int handle;
+		public int handle { get; internal set; }
 		public string name { get; internal set; }
 		public bool isLoaded { get { int h = handle; return SceneManager.scenes.Any(s => s.handle == h); } }
 		public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
@@ -40,7 +40,8 @@ namespace UnityEngine.SceneManagement
 		{
 			scenes.Clear();
 			pending.Clear();
-			nextHandle = buildingHandle = 0;
+			// Handles go on counting, as Unity never gives two loads the same handle while the process lives.
+			buildingHandle = 0;
 			activeHandle = Add(firstScene).handle;
 			sceneLoaded = null;
 		}
