@@ -4,11 +4,12 @@ using GameFramework.GameStructure;
 
 public class DistanceCalculator : MonoBehaviour {
     float distanceDriven;
+    float distanceAtStart;
     float timeinHours;
     // Use this for initialization
     void Start() {
         // Distance resumes from the saved counter, so it accumulates across sessions.
-        distanceDriven = Singleton<GameManager>.Instance.Player.GetCounter("DistanceDriven").FloatAmountSaved;
+        distanceAtStart = distanceDriven = Singleton<GameManager>.Instance.Player.GetCounter("DistanceDriven").FloatAmountSaved;
     }
 
     // Update is called once per frame
@@ -30,7 +31,7 @@ public class DistanceCalculator : MonoBehaviour {
         Singleton<GameManager>.Instance.Player.GetCounter("DistanceDriven").Set(distanceDriven);
         Singleton<GameManager>.Instance.Player.UpdatePlayerPrefs();
         // Distance is reported in hundredths as an int; e.g. 1.234 becomes 123.
-        GameEventsManager.instance.RegisterHourlyEvent(GameEventType.Distance, (int)(distanceDriven * 100));
+        GameEventsManager.instance.RegisterHourlyEvent(GameEventType.Distance, (int)((distanceDriven - distanceAtStart) * 100));
     }
 
 

@@ -48,8 +48,6 @@ public class G2WPNSAndroid : MonoBehaviour
     {
         Debug.Log("<FIREBASE PNS>: Checking for dependencies = " + RALVENIXFirebaseInitialize.FirebaseDependenciesChecked);
         Debug.Log("<FIREBASE PNS>: Checked for dependencies, returned = " + RALVENIXFirebaseInitialize.FirebaseDependenciesChecked);
-        FirebaseMessaging.TokenReceived -= onRegistrationReceived;
-        FirebaseMessaging.MessageReceived -= onNotificationReceived;
         FirebaseMessaging.TokenReceived += onRegistrationReceived;
         FirebaseMessaging.MessageReceived += onNotificationReceived;
     }

@@ -54,7 +54,7 @@ public class GameEventsData : ScriptableObject
 						hourlyEventsDynamic_Data [i.ToString ()] ["RewardType"] = (SimpleJSON.JSONNode)(hourlyEventData [i - 1]._rewardType.ToString ());
 						hourlyEventsDynamic_Data [i.ToString ()] ["RewardValue"].AsInt = hourlyEventData [i - 1]._rewardValue;
 						hourlyEventsDynamic_Data [i.ToString ()] ["EventType"] = (SimpleJSON.JSONNode)(hourlyEventData [i - 1]._eventType.ToString ());
-						hourlyEventsDynamic_Data [i.ToString ()] ["ValueToCheck"].AsInt = hourlyEventData [i - 1]._valueToCheck;
+						hourlyEventsDynamic_Data [i.ToString ()] ["ValueToCheck"].AsInt = hourlyEventData [i - 1]._eventType == GameEventType.Distance ? hourlyEventData [i - 1]._valueToCheck / 100 : hourlyEventData [i - 1]._valueToCheck;
 						hourlyEventsDynamic_Data [i.ToString ()] ["EventDuration"].AsInt = hourlyEventData [i - 1].EventDuration;
 				}
 	}

@@ -19,6 +19,8 @@ public class GameServicesHelper : MonoBehaviour
         Debug.LogError("BUG --> GPGS SignIN");
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
+            GPGManager.authenticationSucceededEvent -= authenticationSucceededEvent;
+            GPGManager.authenticationFailedEvent -= authenticationFailedEvent;
             GPGManager.authenticationSucceededEvent += authenticationSucceededEvent;
             GPGManager.authenticationFailedEvent += authenticationFailedEvent;
 
@@ -29,6 +31,7 @@ public class GameServicesHelper : MonoBehaviour
         }
         else
         {
+            EtceteraAndroidManager.alertButtonClickedEvent -= SignInHandler;
             EtceteraAndroidManager.alertButtonClickedEvent += SignInHandler;
             EtceteraAndroid.showAlert("Google+ sign in", "Unable to Connect to the Internet", "OK!", "Retry");
         }
@@ -116,6 +119,7 @@ public class GameServicesHelper : MonoBehaviour
             PlayerPrefs.SetInt("StopAutoSignIn", 1);
         }
 
+        EtceteraAndroidManager.alertButtonClickedEvent -= SignInHandler;
         EtceteraAndroidManager.alertButtonClickedEvent += SignInHandler;
         if (error.Contains("SERVICE_VERSION_UPDATE_REQUIRED"))
         {

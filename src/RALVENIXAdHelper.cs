@@ -447,6 +447,7 @@ public class RALVENIXAdHelper : MonoBehaviour
                     RALVENIXFirebaseHelper.LogFireBaseEvent("revive_popup_shown", "current_level_played", RALVENIXGameConstants.LastPlayedLevelNo, false);
                     RALVENIXFirebaseHelper.LogFireBaseEvent("revive_popup_shown", "popup", "no_ads", true);
                 }
+                RALVENIXGameConstants.isWatchVideoForRewardDoubleCoin = RALVENIXGameConstants.isWatchVideoForInterimDoubleCoin = RALVENIXGameConstants.isWatchVideoForRewardScreen = RALVENIXGameConstants.isWatchVideoForCarUnlock = RALVENIXGameConstants.isWatchVideoforFreeDriveUnlock = RALVENIXGameConstants.isWatchReviveVideo = false;
                 Prime31.EtceteraAndroid.showAlert("No Video Available.", "Please Try Again Later.", "OK");
             }
         }
@@ -491,6 +492,7 @@ public class RALVENIXAdHelper : MonoBehaviour
                 RALVENIXFirebaseHelper.LogFireBaseEvent("revive_popup_shown", "current_level_played", RALVENIXGameConstants.LastPlayedLevelNo, false);
                 RALVENIXFirebaseHelper.LogFireBaseEvent("revive_popup_shown", "popup", "no_internet", true);
             }
+            RALVENIXGameConstants.isWatchVideoForRewardDoubleCoin = RALVENIXGameConstants.isWatchVideoForInterimDoubleCoin = RALVENIXGameConstants.isWatchVideoForRewardScreen = RALVENIXGameConstants.isWatchVideoForCarUnlock = RALVENIXGameConstants.isWatchVideoforFreeDriveUnlock = RALVENIXGameConstants.isWatchReviveVideo = false;
             Prime31.EtceteraAndroid.showAlert("NO INTERNET CONNECTION.", "YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", "OK");
 
         }

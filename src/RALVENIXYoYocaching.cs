@@ -98,11 +98,11 @@ public class RALVENIXYoYocaching : MonoBehaviour
 
                                     PlayerPrefs.SetInt("yoyoCount", yoyo.Count);
                                     PlayerPrefs.SetString("yoyo_image_url" + i, yoyo_["image_url"].ToString());
-                                    PlayerPrefs.SetString("yoyo_click_url" + i, yoyo_["click_url"].ToString());
-                                    PlayerPrefs.SetString("yoyo_type" + i, yoyo_["campaign"].ToString());
+                                    PlayerPrefs.SetString("also_play_click_url_" + (i + 1), yoyo_["click_url"].ToString());
+                                    PlayerPrefs.SetString("also_play_campaign_" + (i + 1), yoyo_["campaign"].ToString());
                                     savedYoYos.Clear();
                                     savedYoYos.Add(i, www_yoyoImage.texture.EncodeToPNG());
-                                    File.WriteAllBytes(Application.persistentDataPath + "/yoyoImg_" + i + ".yoyo", savedYoYos[i]);
+                                    File.WriteAllBytes(Application.persistentDataPath + "/alsoPlayImg_" + (i + 1) + ".alsoplay", savedYoYos[i]);
                                 }
                             }
                             else

@@ -19,6 +19,7 @@ public class AdsTests
 		Prime31.EtceteraAndroid.Alerts.Clear();
 		RALVENIXAdHelper.interstitialTimer = 0;
 		RALVENIXGameConstants.isInterstitialRequested = RALVENIXGameConstants.isInterstitialLoaded = false;
+		RALVENIXGameConstants.isWatchVideoForRewardScreen = false;
 		RALVENIXGameConstants.bonusCoinsEarned = RALVENIXGameConstants.rewardedCoinsEarned = 0;
 	}
 
@@ -60,6 +61,22 @@ public class AdsTests
 	}
 
 	[Fact]
+	public void AFailedInterstitialIsAskedForAgainAnExpiredOneStillShowsAndADismissedOneRestartsTheTimerAndAsksForTheNext()
+	{
+		StartAds();
+		RALVENIXAdHelper.instance.CheckForInterstitial();
+		MoPubManager.RaiseInterstitialFailed(Interstitial, "no fill");
+		MoPubManager.RaiseInterstitialLoaded(Interstitial);
+		EngineHost.Run(RALVENIXGameConstants.InterstitialTimer);
+		MoPubManager.RaiseInterstitialExpired(Interstitial);
+		EngineHost.Run(1.5f);
+		MoPubManager.RaiseInterstitialDismissed(Interstitial);
+
+		Assert.Equal(new[] { "Request", "Request", "Show", "Request" }, MoPubAndroid.Calls.Where(c => c.EndsWith("InterstitialAd " + Interstitial)).Select(c => c.Substring(0, c.IndexOf("Interstitial"))));
+		Assert.Equal(0f, RALVENIXAdHelper.interstitialTimer);
+	}
+
+	[Fact]
 	public void WithTheNoAdsPackOwnedNoBannerOrInterstitialIsMade()
 	{
 		StartAds();
@@ -75,15 +92,22 @@ public class AdsTests
 	}
 
 	[Fact]
-	public void WithNoVideoTheTapAlertsAndNothingPlays()
+	public void WithNoVideoOrOfflineTheTapAlertsNothingPlaysAndTheNextVideoPlaysAsItsOwn()
 	{
 		StartAds();
 		var interim = Scene.Make("Interim").AddComponent<InterimScreen>();
+		var gift = Scene.Make("FreeGift").AddComponent<RewardInterface>();
 
 		interim.WatchVideoForDoubleCoins();
-
-		Assert.Contains("No Video Available.", Prime31.EtceteraAndroid.Alerts.Single());
+		Application.internetReachability = NetworkReachability.NotReachable;
+		gift.WatchVideoForDoubleCoins();
+		Assert.Equal(new[] { "No Video Available.: Please Try Again Later.", "NO INTERNET CONNECTION.: YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER." }, Prime31.EtceteraAndroid.Alerts);
 		Assert.DoesNotContain(IronSource.Calls, c => c.StartsWith("showRewardedVideo"));
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		IronSourceEvents.RaiseRewardedVideoAvailabilityChanged(true);
+		gift.WatchVideoToUnlockRewards();
+
+		Assert.Equal("showRewardedVideo Collect_Now", IronSource.Calls.Single(c => c.StartsWith("showRewardedVideo")));
 	}
 
 	[Fact]

@@ -48,7 +48,7 @@ public class ChallengeTests
 	}
 
 	[Fact]
-	public void DrivingTheChallengeCarCompletesTheDailyChallengeAndClaimPaysAndMovesOn()
+	public void EachDriveInTheChallengeCarCountsOnceCompletesTheDailyChallengeAndClaimPaysAndMovesOn()
 	{
 		StartManagers();
 		SceneManager.sceneLoaded += (s, m) =>
@@ -62,10 +62,17 @@ public class ChallengeTests
 				Scene.Make("Distance").AddComponent<DistanceCalculator>();
 			});
 		};
-		SceneManager.LoadScene("Level");
-		EngineHost.Run(6.5f);
-		SceneManager.LoadScene("Menu");
-		EngineHost.Step();
+		void Drive(float seconds)
+		{
+			SceneManager.LoadScene("Level");
+			EngineHost.Run(seconds);
+			SceneManager.LoadScene("Menu");
+			EngineHost.Step();
+		}
+		Drive(4f);
+		Drive(1f);
+		Assert.InRange(GameEventsManager.instance.currentDailyEvent.EventProgress, 0.8f, 0.85f);
+		Drive(1.5f);
 
 		DailyGameEventButton button = Button();
 		Assert.StartsWith("Drive 3 miles with Big_Bus", button.Content.text);
@@ -76,7 +83,7 @@ public class ChallengeTests
 		EngineHost.Run(0.6f);
 
 		Assert.Equal(500, ScoreManager.GetCoinBalance());
-		Assert.StartsWith("Follow 10 Roadsigns with hm_bus_005", button.Content.text);
+		Assert.StartsWith("Drive 2 miles with hm_bus_005", button.Content.text);
 		Assert.Equal(0f, button.EventProgressbar.fillAmount);
 		Assert.True(button.SkipButton.gameObject.activeSelf);
 		Assert.False(button.ClaimButton.gameObject.activeSelf);
@@ -90,19 +97,19 @@ public class ChallengeTests
 		button.SkipButton.onClick.Invoke();
 		GameEventsManager events = GameEventsManager.instance;
 
-		events.RegisterHourlyEvent(GameEventType.RoadSigns, 10);
+		events.RegisterHourlyEvent(GameEventType.Distance, 200);
 		RALVENIXGameConstants.CurrentCar = "hm_bus_005";
-		events.RegisterHourlyEvent(GameEventType.Distance, 1000);
+		events.RegisterHourlyEvent(GameEventType.RoadSigns, 1000);
 		Assert.Equal(0f, events.currentDailyEvent.EventProgress);
-		events.RegisterHourlyEvent(GameEventType.RoadSigns, 4);
-		events.RegisterHourlyEvent(GameEventType.RoadSigns, 9);
+		events.RegisterHourlyEvent(GameEventType.Distance, 40);
+		events.RegisterHourlyEvent(GameEventType.Distance, 190);
 		EngineHost.Run(0.6f);
 		Assert.True(button.ClaimButton.gameObject.activeSelf);
 		button.ClaimButton.onClick.Invoke();
 
 		Assert.Equal(2, ScoreManager.GetKeysBalance());
 		Assert.Equal(2, RALVENIXGameConstants.TotalKeysEarned);
-		Assert.StartsWith("Collect 5 Blueprints", button.Content.text);
+		Assert.StartsWith("Drive 5 miles with gw_bus_002", button.Content.text);
 	}
 
 	[Fact]
@@ -113,7 +120,7 @@ public class ChallengeTests
 
 		DailyGameEventButton button = Button();
 
-		Assert.StartsWith("Follow 10 Roadsigns with hm_bus_005", button.Content.text);
+		Assert.StartsWith("Drive 2 miles with hm_bus_005", button.Content.text);
 		Assert.True(button.SkipButton.gameObject.activeSelf);
 		Assert.Equal(1, PlayerPrefs.GetInt("CurrentGameEventIndex"));
 	}

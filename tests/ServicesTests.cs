@@ -137,7 +137,7 @@ public class ServicesTests : IDisposable
 	}
 
 	[Fact]
-	public void APushThatArrivesWhileTheGameIsOpenOrHasNoLinkOpensNothing()
+	public void APushThatArrivesWhileTheGameIsOpenHasNoLinkOrComesOnceThePushObjectHasStoppedOpensNothing()
 	{
 		EngineHost.Build(() =>
 		{
@@ -150,13 +150,16 @@ public class ServicesTests : IDisposable
 
 		FirebaseMessaging.RaiseMessageReceived(arrived);
 		FirebaseMessaging.RaiseMessageReceived(new FirebaseMessage { NotificationOpened = true });
+		pns.gameObject.SetActive(false);
+		arrived.NotificationOpened = true;
+		FirebaseMessaging.RaiseMessageReceived(arrived);
 
 		Assert.Empty(EngineHost.OpenedUrls);
 		Assert.False(RALVENIXGameConstants.isPNSURLOpened);
 	}
 
 	[Fact]
-	public void ThePlayGamesButtonSignsInThroughTheHelperWhichHearsTheFailureAndAlertsOnARetryOffline()
+	public void ThePlayGamesButtonSignsInThroughTheHelperWhichHearsEachFailureOnceAndAlertsOnceOnARetryOffline()
 	{
 		var button = Scene.Make("PlayGames").AddComponent<OnButtonClickGameCenter>();
 		EngineHost.Step();
@@ -167,10 +170,11 @@ public class ServicesTests : IDisposable
 		Assert.True(GameServicesHelper.shouldShowAchievement);
 		Assert.Empty(EtceteraAndroid.Alerts);
 
+		Tap(button);
 		Application.internetReachability = NetworkReachability.NotReachable;
 		EtceteraAndroidManager.RaiseAlertButtonClicked("Retry");
 
-		Assert.Contains("Google+ sign in: Unable to Connect to the Internet", EtceteraAndroid.Alerts);
+		Assert.Equal(new[] { "Google+ sign in: Unable to Connect to the Internet" }, EtceteraAndroid.Alerts);
 	}
 
 	[Fact]
@@ -232,14 +236,14 @@ public class ServicesTests : IDisposable
 	}
 
 	[Fact]
-	public void ThePromoListIsFetchedFromTheDynamicDataLinkAndItsImagesAndLinksAreCached()
+	public void ThePromosFetchedFromTheDynamicDataLinkShowInTheMenusSlotsAndOpenTheirLinks()
 	{
 		var probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();
 		string site = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
 		probe.Stop();
 		string promo(int i) => "\"" + i + "\": {\"image_url\": \"" + site + "img" + i + "\", \"click_url\": \"" + site + "click" + i + "\", \"campaign\": \"promo" + i + "\"}";
-		byte[] list = Encoding.UTF8.GetBytes("{\"result\": {\"ingame_multi_promo\": {" + promo(1) + ", " + promo(2) + "}}}");
+		byte[] list = Encoding.UTF8.GetBytes("{\"result\": {\"ingame_multi_promo\": {" + string.Join(", ", Enumerable.Range(1, 6).Select(promo)) + "}}}");
 		using var server = new HttpListener();
 		server.Prefixes.Add(site);
 		server.Start();
@@ -262,18 +266,18 @@ public class ServicesTests : IDisposable
 
 		Scene.Make("YoYo").AddComponent<RALVENIXYoYocaching>();
 		DateTime until = DateTime.Now.AddSeconds(10);
-		while (!PlayerPrefs.HasKey("yoyo_type1") && DateTime.Now < until)
+		while (!File.Exists(Application.persistentDataPath + "/alsoPlayImg_6.alsoplay") && DateTime.Now < until)
 		{
 			EngineHost.Step();
 			Thread.Sleep(5);
 		}
 		server.Stop();
+		MoreGamesManager promos = Menu().promos;
+		promos.promoClick2();
 
-		Assert.Equal(2, PlayerPrefs.GetInt("yoyoCount"));
-		Assert.Equal(new[] { site + "click1", site + "click2" }, new[] { PlayerPrefs.GetString("yoyo_click_url0"), PlayerPrefs.GetString("yoyo_click_url1") });
-		Assert.Equal("promo2", PlayerPrefs.GetString("yoyo_type1"));
-		Assert.Equal(new[] { (byte)'2' }, File.ReadAllBytes(Application.persistentDataPath + "/yoyoImg_1.yoyo"));
-		Assert.True(RALVENIXYoYocaching.yoyoLoaded);
+		Assert.Equal("123456", string.Concat(promos.GetComponentsInChildren<RawImage>().Select(r => (char)((Texture2D)r.texture).EncodeToPNG().Single())));
+		Assert.Equal(site + "click2", EngineHost.OpenedUrls.Single());
+		Assert.Equal("promo2", FirebaseAnalytics.Events.Single(e => e.Name == "also_play_homescreen")["image_url"]);
 	}
 
 	// Sets a field the way the inspector does.
@@ -305,7 +309,7 @@ public class ServicesTests : IDisposable
 		events.hourlyEventData[0]._rewardValue = 800;
 		events.hourlyEventData.RemoveAt(2);
 		events.UpdateValues();
-		Assert.Equal((4, 800), (events.hourlyEventsDynamic_Data.Count, events.hourlyEventsDynamic_Data["1"]["RewardValue"].AsInt));
+		Assert.Equal((4, 800, 3), (events.hourlyEventsDynamic_Data.Count, events.hourlyEventsDynamic_Data["1"]["RewardValue"].AsInt, events.hourlyEventsDynamic_Data["1"]["ValueToCheck"].AsInt));
 
 		var chapter = ScriptableObject.CreateInstance<ChapterConfig>();
 		chapter.name = "Academy";

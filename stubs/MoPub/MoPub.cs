@@ -164,4 +164,22 @@ public static class MoPubManager
 		if (OnInterstitialLoadedEvent != null)
 			OnInterstitialLoadedEvent(adUnitId);
 	}
+
+	public static void RaiseInterstitialFailed(string adUnitId, string error)
+	{
+		if (OnInterstitialFailedEvent != null)
+			OnInterstitialFailedEvent(error, adUnitId);
+	}
+
+	public static void RaiseInterstitialDismissed(string adUnitId)
+	{
+		if (OnInterstitialDismissedEvent != null)
+			OnInterstitialDismissedEvent(adUnitId);
+	}
+
+	public static void RaiseInterstitialExpired(string adUnitId)
+	{
+		if (OnInterstitialExpiredEvent != null)
+			OnInterstitialExpiredEvent(adUnitId);
+	}
 }
