@@ -32,7 +32,7 @@ public class GameConstants
 
 	public static int citydamage;
 	public static int signaldemage;
-	public static bool isReviveOn;
+	public static bool isReviveOn = true;
 	public static bool dynamic_rateus;
 	public static int collectedStars;
 	public static int gamesPlayed;

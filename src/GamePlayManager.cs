@@ -59,6 +59,10 @@ public class GamePlayManager : MonoBehaviour
 		gameManager = this;
 		levelEnd = false;
 		currentDamage = maxDamage;
+		// The level's coins are counted from 0; the mode and the level's number in its chapter are kept for the events.
+		RALVENIXGameConstants.RoadsignsCoinsEarned = 0;
+		RALVENIXGameConstants.gameModePlayed = RALVENIXGameConstants.gameMode;
+		RALVENIXGameConstants.LastPlayedLevelNo = RALVENIXGameConstants.CurrentLevelNumber;
 		if (RALVENIXGameConstants.gameMode == GameMode.Open_World)
 		{
 			isFreeMode = true;
@@ -110,12 +114,14 @@ public class GamePlayManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Stars are the damage left (at most 3); the level keeps its best, the next level is unlocked and both are saved.
+	/// Stars are 3 with at least percent3_Star percent of maxDamage left, 2 with percent2_Star, else 1; the level keeps
+	/// its best, the next level is unlocked and both are saved.
 	/// </summary>
 	void WinLevel()
 	{
 		RALVENIXGameConstants.Level_win_lose = true;
-		RALVENIXGameConstants.currentStarCount = Mathf.Clamp(currentDamage, 1, 3);
+		int percentLeft = currentDamage * 100 / maxDamage;
+		RALVENIXGameConstants.currentStarCount = percentLeft >= RALVENIXGameConstants.percent3_Star ? 3 : percentLeft >= RALVENIXGameConstants.percent2_Star ? 2 : 1;
 		Level level = LevelManager.Instance.Level;
 		level.StarsWon = Mathf.Max(level.StarsWon, RALVENIXGameConstants.currentStarCount);
 		level.UpdatePlayerPrefs();

@@ -33,7 +33,7 @@ public class InterimScreen : MonoBehaviour
 
 	public void GiveDoubleCoins()
 	{
-		int coins = RALVENIXGameConstants.GetDoubleCoinAmount(RALVENIXGameConstants.totallevelCoinsEarned);
+		int coins = RALVENIXGameConstants.GetDoubleCoinAmount(RALVENIXGameConstants.RoadsignsCoinsEarned);
 		ScoreManager.UpdateCoinBalance(coins);
 		RALVENIXGameConstants.CoinsEarned += coins;
 		RALVENIXGameConstants.interimDoubleCoinsEarned = coins;
@@ -48,7 +48,7 @@ public class InterimScreen : MonoBehaviour
 	{
 		if (CoinsEarnedText)
 		{
-			CoinsEarnedText.text = (RALVENIXGameConstants.totallevelCoinsEarned + RALVENIXGameConstants.interimDoubleCoinsEarned).ToString();
+			CoinsEarnedText.text = (RALVENIXGameConstants.RoadsignsCoinsEarned + RALVENIXGameConstants.interimDoubleCoinsEarned).ToString();
 		}
 	}
 }

@@ -1,37 +1,17 @@
 using UnityEngine;
-using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 
 /// <summary>
-/// The Loading screen's driving tips: a random one is shown, and the next every TipDuration
-/// seconds.
+/// The Loading screen: loaded on its own, it loads RALVENIXGameConstants.LevelSceneToLoad; added over
+/// a menu, the menu loads its own target.
 /// </summary>
 public class LoadingTips : MonoBehaviour
 {
-	public Text TipText;
-	public string[] Tips = new string[0];
-	public float TipDuration = 3f;
-
-	int currentTip;
-
 	void Start()
 	{
-		if (Tips.Length == 0)
+		if (SceneManager.sceneCount == 1)
 		{
-			return;
+			SceneManager.LoadScene(RALVENIXGameConstants.LevelSceneToLoad);
 		}
-		currentTip = Random.Range(0, Tips.Length);
-		ShowTip();
-		InvokeRepeating("NextTip", TipDuration, TipDuration);
-	}
-
-	void NextTip()
-	{
-		currentTip = (currentTip + 1) % Tips.Length;
-		ShowTip();
-	}
-
-	void ShowTip()
-	{
-		TipText.text = Tips[currentTip];
 	}
 }

@@ -21,6 +21,7 @@ public class AcademyTests
 		RALVENIXGameConstants.noInternetPopupShown = false;
 		RALVENIXGameConstants.currentStarCount = 0;
 		SceneManager.sceneLoaded += (scene, mode) => loaded.Add(scene.name);
+		Scene.Loading();
 		Scene.Make("GameManager").AddComponent<GameManager>();
 		Scene.Store();
 	}
@@ -178,8 +179,8 @@ public class AcademyTests
 		Assert.Same(Academy(4), GameManager.Instance.Levels.Selected);
 		Assert.Equal(1, PlayerPrefs.GetInt("academy_played"));
 		Assert.Equal(1, PlayerPrefs.GetInt("skilled_played"));
-		Assert.Equal("Level_4", RALVENIXGameConstants.LevelSceneToLoad);
-		Assert.Equal("Loading", SceneManager.GetActiveScene().name);
+		Assert.Equal(new[] { "Loading", "Level_4" }, loaded);
+		Assert.Equal("Level_4", SceneManager.GetActiveScene().name);
 	}
 
 	[Fact]
@@ -203,7 +204,7 @@ public class AcademyTests
 	[Fact]
 	public void LevelSelectStartsOnlyTheGracePlaysOfflineThenOpensTheStoreSettingsAndFreeDrive()
 	{
-		for (int i = 1; i < 10; i++) EngineHost.RegisterAsset(i.ToString(), new Texture2D(64, 64));
+		Time.timeScale = 0;
 		Scene.Make("DateMaster").AddComponent<DateMaster>();
 		PlayerPrefs.SetInt("currentDay", 30);
 		Application.internetReachability = NetworkReachability.NotReachable;
@@ -219,6 +220,7 @@ public class AcademyTests
 			select.noInternetPopup.SetActive(false);
 		});
 		EngineHost.Step();
+		Assert.Equal(1, Time.timeScale);
 
 		select.StartLevel("Level_1_5");
 		EngineHost.Run(0.5f);

@@ -90,7 +90,7 @@ public class AdsTests
 	public void TheLevelEndVideoDoublesTheCoinsOnlyWhenItWasWatchedToTheEnd()
 	{
 		StartAds();
-		RALVENIXGameConstants.bonusCoinsEarned = 120;
+		RALVENIXGameConstants.RoadsignsCoinsEarned = 120;
 		var interim = Scene.Make("Interim").AddComponent<InterimScreen>();
 		interim.CoinsEarnedText = Scene.Make("Coins").AddComponent<Text>();
 		IronSourceEvents.RaiseRewardedVideoAvailabilityChanged(true);
@@ -114,6 +114,7 @@ public class AdsTests
 		UIManager ui = null;
 		EngineHost.Build(() =>
 		{
+			Scene.Make("GameManager").AddComponent<GameManager>();
 			game = Scene.Make("GamePlayManager").AddComponent<GamePlayManager>();
 			game.gameObject.AddComponent<AudioSource>();
 			ui = Scene.Make("HUD").AddComponent<UIManager>();

@@ -206,9 +206,10 @@ public class GarageTests
 		Assert.True(g.Turntable.eulerAngles.y > 10);
 
 		Tap(g.Next);
+		Scene.Loading();
 		Tap(g.Select);
 		Assert.Equal("ts_suv_007", PlayerPrefs.GetString("CurrentCar"));
-		Assert.Equal("Loading", SceneManager.GetActiveScene().name);
+		Assert.Equal("Level_1", SceneManager.GetActiveScene().name);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 

@@ -13,16 +13,17 @@ public class LevelTests
 	public LevelTests()
 	{
 		EngineHost.Reset();
-		GameConstants.isReviveOn = false;
 		RALVENIXGameConstants.currentStarCount = 0;
 		RALVENIXGameConstants.isWatchReviveVideo = false;
 		IronSourceEvents.RaiseRewardedVideoAvailabilityChanged(false);
 	}
 
-	// The academy level with this number: its scene built and one frame run.
-	static LevelScene Level(int number, Action<LevelScene> more = null)
+	// The level with this number (of the academy unless another chapter is given): its scene built and one frame run.
+	static LevelScene Level(int number, Action<LevelScene> more = null, GameMode chapter = GameMode.Academy)
 	{
 		EngineHost.Build(() => Scene.Make("GameManager").AddComponent<GameManager>());
+		GameManager.Instance.Worlds.SetSelected((int)chapter + 1);
+		GameManager.Instance.Levels = GameManager.Instance.Worlds.Selected.Levels;
 		GameManager.Instance.Levels.SetSelected(number);
 		LevelScene s = LevelScene.Build(more);
 		EngineHost.Step();
@@ -134,7 +135,11 @@ public class LevelTests
 		Scene.Store();
 		MoPubManager.RaiseAdLoaded(RALVENIXGameConstants.mopubBannerPhoneID, 50);
 		DA2PauseWindow pause = null;
-		LevelScene s = Level(1, l => pause = PauseWindow(l));
+		// The third Extreme level (36th in all), started from its tile.
+		RALVENIXGameConstants.gameMode = GameMode.Extreme;
+		RALVENIXGameConstants.LevelSceneToLoad = "Level_36";
+		Scene.Loading();
+		LevelScene s = Level(36, l => pause = PauseWindow(l), GameMode.Extreme);
 		s.UI.ShowStartButton();
 
 		s.UI._Pause();
@@ -153,9 +158,12 @@ public class LevelTests
 
 		s.UI._Pause();
 		pause.Restart();
-		EngineHost.Step();
-		Assert.Equal("abandoned_pause_restart", FirebaseAnalytics.Events.Last(e => e.Name == "end_level")["end_reason"]);
-		Assert.Equal("Loading", SceneManager.GetActiveScene().name);
+		EngineHost.Run(0.1f);
+		LoggedEvent end = FirebaseAnalytics.Events.Last(e => e.Name == "end_level");
+		Assert.Equal("abandoned_pause_restart", end["end_reason"]);
+		Assert.Equal<object>("extreme", end["chapter_name"]);
+		Assert.Equal<object>(3L, end["current_level_played"]);
+		Assert.Equal("Level_36", SceneManager.GetActiveScene().name);
 	}
 
 	[Fact]
@@ -273,7 +281,6 @@ public class LevelTests
 	[Fact]
 	public void WithReviveOnTheVideoRewardRevivesTheCarAndTheRunGoesOn()
 	{
-		GameConstants.isReviveOn = true;
 		IronSourceEvents.RaiseRewardedVideoAvailabilityChanged(true);
 		Scene.Make("Ads").AddComponent<RALVENIXAdHelper>();
 		RevivePopUp popup = null;
@@ -306,11 +313,12 @@ public class LevelTests
 	[Fact]
 	public void WithReviveOnAndNoVideoTheRunEndsInGameOverWithTimeRunning()
 	{
-		GameConstants.isReviveOn = true;
+		Scene.ForgetAnalytics();
 		LevelScene s = Level(3);
 
 		Hit(s, "Trains");
 
+		Assert.Equal("skip", FirebaseAnalytics.Events.Last(e => e.Name == "revive_popup_shown")["action"]);
 		Assert.Equal("GameOver", SceneManager.GetActiveScene().name);
 		Assert.Equal(1, Time.timeScale);
 	}
@@ -319,7 +327,19 @@ public class LevelTests
 	public void AWinScoresTheDamageLeftUnlocksAndSavesTheNextLevelAndOpensTheLevelEnd()
 	{
 		string saved = Application.persistentDataPath;
-		LevelScene s = Level(3);
+		// What an earlier level paid.
+		RALVENIXGameConstants.RoadsignsCoinsEarned = 60;
+		InterimScreen interim = null;
+		SceneManager.sceneLoaded += (scene, mode) =>
+		{
+			interim = Scene.Make("Interim").AddComponent<InterimScreen>();
+			interim.CoinsEarnedText = Scene.Make("Coins").AddComponent<Text>();
+		};
+		// Two hits cost one of the two damage points: half is left, percent2_Star's 50.
+		LevelScene s = Level(3, l => l.Manager.maxDamage = 2);
+		s.UI.ShowStartButton();
+		s.UI.StartEngine();
+		s.UI.SeatBelt();
 		Hit(s, "ai");
 		Hit(s, "ai");
 
@@ -329,6 +349,10 @@ public class LevelTests
 		Assert.Equal(2, RALVENIXGameConstants.currentStarCount);
 		Assert.True(RALVENIXGameConstants.Level_win_lose);
 		Assert.Equal("Interim", SceneManager.GetActiveScene().name);
+		Assert.Equal("40", interim.CoinsEarnedText.text);
+		interim.GiveDoubleCoins();
+		Assert.Equal("80", interim.CoinsEarnedText.text);
+		Assert.Equal(80, ScoreManager.GetCoinBalance());
 		EngineHost.Reset(saved);
 		EngineHost.Build(() => Scene.Make("GameManager").AddComponent<GameManager>());
 		Assert.True(GameManager.Instance.Levels.GetItem(4).IsUnlocked);

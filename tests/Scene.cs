@@ -1,6 +1,7 @@
 using System.Linq;
 using Firebase.Analytics;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // The engine's state is global, so the tests run one at a time.
@@ -31,6 +32,12 @@ static class Scene
 	{
 		EngineHost.Step();
 		FirebaseAnalytics.Events.Clear();
+	}
+
+	// The Loading scene's screen, built each time that scene loads.
+	public static void Loading()
+	{
+		SceneManager.sceneLoaded += (scene, mode) => { if (scene.name == "Loading") Make("Loading").AddComponent<LoadingTips>(); };
 	}
 
 	// The player's car: a body and a collider tagged "Car", as the rule triggers meet it.

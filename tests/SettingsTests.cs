@@ -85,6 +85,7 @@ public class SettingsTests
 		UIManager ui = null;
 		EngineHost.Build(() =>
 		{
+			Scene.Make("GameManager").AddComponent<GameManager>();
 			Scene.Make("GamePlayManager").AddComponent<GamePlayManager>();
 			ui = Scene.Make("HUD").AddComponent<UIManager>();
 			foreach (FieldInfo f in typeof(UIManager).GetFields().Where(f => f.FieldType == typeof(GameObject)))

@@ -15,7 +15,6 @@ public class TrafficRuleTests
 	{
 		EngineHost.Reset();
 		RALVENIXGameConstants.isDoubleFine = false;
-		GameConstants.isReviveOn = false;
 	}
 
 	// A level with the rule objects that `more` adds, started; `car` is the car's collider.
@@ -188,11 +187,11 @@ public class TrafficRuleTests
 		s.Manager.currentDamage = 0;
 		s.Car.speed = 80;
 
-		GameConstants.isReviveOn = true;
 		Drive(zone, car, "OnTriggerStay", "OnTriggerExit");
 		Assert.Equal(GamePlayManager.AllGameStates.INGAME, s.Manager.currentGameState);
 		GameConstants.isReviveOn = false;
 		Drive(zone, car, "OnTriggerStay");
+		GameConstants.isReviveOn = true;
 		Assert.Equal(GamePlayManager.AllGameStates.GAMELOSE, s.Manager.currentGameState);
 	}
 
@@ -349,6 +348,7 @@ public class TrafficRuleTests
 		Assert.Equal(GamePlayManager.AllGameStates.INGAME, s.Manager.currentGameState);
 		uturn.instantDeath = true;
 		Drive(uturn, car, "OnTriggerEnter");
+		EngineHost.Step();
 		Assert.Equal(GamePlayManager.AllGameStates.GAMELOSE, s.Manager.currentGameState);
 
 		Drive(restriction, car, "OnTriggerEnter");
