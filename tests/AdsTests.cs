@@ -19,9 +19,7 @@ public class AdsTests
 		Prime31.EtceteraAndroid.Alerts.Clear();
 		RALVENIXAdHelper.interstitialTimer = 0;
 		RALVENIXGameConstants.isInterstitialRequested = RALVENIXGameConstants.isInterstitialLoaded = false;
-		RALVENIXGameConstants.isWatchVideoForRewardScreen = false;
-		RALVENIXGameConstants.bonusCoinsEarned = RALVENIXGameConstants.rewardedCoinsEarned = 0;
-		RALVENIXGameConstants.isWatchVideoForInterimDoubleCoin = false;
+		RALVENIXGameConstants.isWatchVideoForRewardScreen = RALVENIXGameConstants.isWatchVideoForInterimDoubleCoin = false;
 	}
 
 	// The start scene's store (pack 11 removes the ads) and ad helper, both kept across scenes.
@@ -115,7 +113,7 @@ public class AdsTests
 	public void TheLevelEndVideoDoublesTheCoinsOnlyWhenItWasWatchedToTheEnd()
 	{
 		StartAds();
-		RALVENIXGameConstants.bonusCoinsEarned = 120;
+		RALVENIXGameConstants.RoadsignsCoinsEarned = 120;
 		var interim = Scene.Make("Interim").AddComponent<InterimScreen>();
 		interim.CoinsEarnedText = Scene.Make("Coins").AddComponent<Text>();
 		IronSourceEvents.RaiseRewardedVideoAvailabilityChanged(true);
