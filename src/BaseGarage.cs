@@ -411,6 +411,8 @@ public class BaseGarage : MonoBehaviour
                 CarDynamicData.carDynamicData.DynamicCars[carCounter]._IsCarUnlocked = true;
                 CarDynamicData.carDynamicData.DynamicCars[carCounter]._UnlockByCoin = false;
                 CarDynamicData.carDynamicData.DynamicCars[carCounter]._UnlockByIAP = false;
+                CarDynamicData.carDynamicData.DynamicCars[carCounter]._UnlockByBluePrints = false;
+                CarDynamicData.carDynamicData.DynamicCars[carCounter]._UnlockByKeys = false;
             }
         }
 
@@ -435,6 +437,8 @@ public class BaseGarage : MonoBehaviour
                 CarDynamicData.carDynamicData.DynamicCars[carCounter]._IsCarUnlocked = true;
                 CarDynamicData.carDynamicData.DynamicCars[carCounter]._UnlockByCoin = false;
                 CarDynamicData.carDynamicData.DynamicCars[carCounter]._UnlockByIAP = false;
+                CarDynamicData.carDynamicData.DynamicCars[carCounter]._UnlockByBluePrints = false;
+                CarDynamicData.carDynamicData.DynamicCars[carCounter]._UnlockByKeys = false;
             }
         }
         
@@ -1199,7 +1203,7 @@ Debug.Log ("prev Category" + cateNo);
 	}
 		
 	public IEnumerator LoadManifest(){
-        WWW wwwManifest = new WWW("https://cdn.example/content/driving_academy/android/1_6/cars/Android/" + AssetBundles.Utility.GetPlatformName());
+        WWW wwwManifest = new WWW(LevelPackManager.Instance.BundleURL + AssetBundles.Utility.GetPlatformName());
         yield return wwwManifest;
 		if (wwwManifest.error != null) {
 			Debug.Log ("Manifest download had an error:" + wwwManifest.error);
@@ -1435,7 +1439,7 @@ Debug.Log ("prev Category" + cateNo);
 				DownloadingPercentageText.text = (progressToAdd.ToString ()) + "/" + (tempCarCounter) + " Car";
 			}
 		}
-        if(tempCarCounter<1)
+        if(tempCarCounter<=1)
         StartCoroutine("DelayPopup");
 	}
 

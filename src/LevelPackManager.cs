@@ -33,7 +33,7 @@ public class LevelPackManager : MonoBehaviour
 	public readonly int IS_LOADED_IN_MEMORY = 2;
 	const int DOWNLOADING = 3;
 
-	[Tooltip("Where the packs are downloaded from; the pack name is the car name in lower case.")]
+	[Tooltip("Where the packs, and the garage's manifest under the platform name, are downloaded from; the pack name is the car name in lower case.")]
 	public string BundleURL = "https://cdn.example/content/driving_academy/android/1_6/cars/Android/";
 	public List<string> packNames = new List<string>();
 	[HideInInspector]
@@ -132,7 +132,6 @@ public class LevelPackManager : MonoBehaviour
 		}
 		if (counted && BaseGarage._inst)
 		{
-			BaseGarage._inst.tempCarCounter--;
 			AssetBundle bundle = www.error == null ? LoadPack(packName) : null;
 			if (bundle != null)
 			{
@@ -145,6 +144,7 @@ public class LevelPackManager : MonoBehaviour
 				// Nothing to hand over; the garage still counts the download as ended.
 				BaseGarage._inst.ShowDownloadProgress();
 			}
+			BaseGarage._inst.tempCarCounter--;
 		}
 	}
 

@@ -14,8 +14,8 @@ using Xunit;
 // The Garage scene's objects, and those kept from the start scene that it uses.
 sealed class Garage
 {
-	// The catalogue's cars with a prefab in Resources (ts_muscle_006 comes in an asset bundle).
-	static readonly string[] CarNames = { "ts_suv_002", "ts_suv_005", "ts_suv_007", "ts_muscle_001", "ts_muscle_003", "ts_bus_001" };
+	// The catalogue's cars with a prefab in Resources, and ts_muscle_006, which its asset bundle gives by its bare name.
+	static readonly string[] CarNames = { "ts_suv_002", "ts_suv_005", "ts_suv_007", "ts_muscle_001", "ts_muscle_003", "ts_bus_001", "ts_muscle_006" };
 
 	public BaseGarage Base;
 	public Transform Turntable;
@@ -45,7 +45,7 @@ sealed class Garage
 			cars.body = car.AddComponent<MeshRenderer>();
 			cars.myMaterials = new[] { new Material(), new Material(), new Material(), new Material(), new Material() };
 			cars.myDecalMaterials = new Material[0];
-			EngineHost.RegisterAsset("CarsPrefab/" + name, car);
+			EngineHost.RegisterAsset(name == "ts_muscle_006" ? name : "CarsPrefab/" + name, car);
 		}
 		EngineHost.Build(() =>
 		{
@@ -107,16 +107,17 @@ sealed class Garage
 	}
 }
 
-// A web server on 127.0.0.1 that answers every request "404 Not Found", as the bundle host answers for a car it lacks;
-// while Answer is reset it holds its answers back.
-sealed class NotFoundServer : IDisposable
+// A web server on 127.0.0.1 standing for the bundle host: it serves the Files by path and answers any other request
+// "404 Not Found", as the host answers for a car it lacks; while Answer is reset it holds its answers back.
+sealed class BundleServer : IDisposable
 {
 	readonly HttpListener http = new HttpListener();
 	public readonly string Url;
 	public readonly ManualResetEventSlim Answer = new ManualResetEventSlim(true);
+	public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
 	public int Requests;
 
-	public NotFoundServer()
+	public BundleServer()
 	{
 		var probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();
@@ -133,7 +134,8 @@ sealed class NotFoundServer : IDisposable
 					HttpListenerContext c = http.GetContext();
 					Interlocked.Increment(ref Requests);
 					Answer.Wait();
-					c.Response.StatusCode = 404;
+					if (Files.TryGetValue(c.Request.Url.AbsolutePath.TrimStart('/'), out byte[] file)) c.Response.OutputStream.Write(file);
+					else c.Response.StatusCode = 404;
 					c.Response.Close();
 				}
 			}
@@ -184,14 +186,13 @@ public class GarageTests
 		Garage g = Garage.Open();
 
 		var data = CarDynamicData.carDynamicData;
-		Assert.Equal(new[] { "ts_suv_002", "ts_suv_007", "ts_suv_005" }, Names(data.SortedCategoryCars[(int)VehicleCategory.SUV]._SortedCarsList));
-		Assert.Equal(new[] { "ts_muscle_001", "ts_muscle_003", "ts_muscle_006" }, Names(data.SortedCategoryCars[(int)VehicleCategory.MUSCLE]._SortedCarsList));
+		Assert.Equal(new[] { "ts_suv_002", "ts_suv_007", "ts_suv_005", "hm_suv_004", "hm_suv_010", "hm_suv_011" }, Names(data.SortedCategoryCars[(int)VehicleCategory.SUV]._SortedCarsList));
+		Assert.Equal(new[] { "ts_muscle_001", "ts_muscle_003", "ts_muscle_006" }, Names(data.SortedCategoryCars[(int)VehicleCategory.MUSCLE]._SortedCarsList).GetRange(0, 3));
 		Assert.Equal("ts_suv_002", g.Car.carName);
 		Assert.Same(g.Turntable, g.Base.CurrentVisibleCar.transform.parent);
 		Tap(g.Next);
 		Assert.Equal("ts_suv_007", g.Car.carName);
-		Tap(g.Next);
-		Tap(g.Next);
+		for (int i = 0; i < 5; i++) Tap(g.Next);
 		Assert.Equal("ts_muscle_001", g.Car.carName);
 		Assert.Equal("MUSCLE", RALVENIXGameConstants.CurrentCarCategory);
 		UIMagnifyScroller._inst.ScrollPrev();
@@ -234,37 +235,39 @@ public class GarageTests
 		Tap(g.Previous);
 		Assert.Equal("ts_bus_001", g.Car.carName);
 		Assert.Equal(0, RALVENIXGameConstants.Last_Current_Index);
-		Tap(g.Next);
+		for (int i = 0; i < 4; i++) Tap(g.Next);
 		Assert.Equal("ts_suv_002", g.Car.carName);
 		Assert.Equal(0, RALVENIXGameConstants.Last_Current_Index);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	[Fact]
-	public void CoinsBlueprintsAndKeysEachUnlockTheirCarForGood()
+	public void CoinsBlueprintsAndKeysEachUnlockTheirCarForGoodAndASecondTapChargesNothing()
 	{
 		ScoreManager.SetCoinBalance(6000);
-		ScoreManager.SetBluePrintsBalance(50);
-		ScoreManager.SetKeysBalance(12);
+		ScoreManager.SetBluePrintsBalance(90);
+		ScoreManager.SetKeysBalance(32);
 		Garage g = Garage.Open();
 
 		Tap(g.Next);
 		g.Base.BluePrintPurchaseButton();
+		g.Base.BluePrintPurchaseButton();
 		Tap(g.Next);
 		g.Base.CoinPurchaseButton();
-		Tap(g.Next);
+		for (int i = 0; i < 3; i++) Tap(g.Next);
+		g.Base.KeyPurchaseButton();
 		g.Base.KeyPurchaseButton();
 		EngineHost.Run(0.5f);
 
 		Assert.Equal(1000, ScoreManager.GetCoinBalance());
-		Assert.Equal(10, ScoreManager.GetBluePrintsBalance());
-		Assert.Equal(2, ScoreManager.GetKeysBalance());
-		foreach (string car in new[] { "ts_suv_007", "ts_suv_005", "ts_muscle_001" })
+		Assert.Equal(50, ScoreManager.GetBluePrintsBalance());
+		Assert.Equal(17, ScoreManager.GetKeysBalance());
+		foreach (string car in new[] { "ts_suv_007", "ts_suv_005", "hm_suv_011" })
 		{
 			Assert.True(PlayerPrefs.GetInt("CarIsUnlock_" + car) == 1, car);
 			Assert.True(Array.Find(CarDynamicData.carDynamicData.DynamicCars, c => c._CarName == car)._IsCarUnlocked, car);
 		}
-		Assert.False(Prime31.P31Prefs.getBool("CarIsUnlock_ts_muscle_003"));
+		Assert.False(Prime31.P31Prefs.getBool("CarIsUnlock_hm_suv_010"));
 	}
 
 	[Fact]
@@ -319,7 +322,7 @@ public class GarageTests
 	}
 
 	// Opens the garage on the car before the asset-bundle car, then goes online.
-	static Garage OpenBeforeTheBundleCar(NotFoundServer server)
+	static Garage OpenBeforeTheBundleCar(BundleServer server)
 	{
 		PlayerPrefs.SetString("CurrentCar", "ts_muscle_003");
 		LevelPackManager.Instance.BundleURL = server.Url;
@@ -332,7 +335,7 @@ public class GarageTests
 	[Fact]
 	public void ABundleCarDownloadShowsItsProgressAndWhenNotFoundGoesBackToThePreviousCar()
 	{
-		using var server = new NotFoundServer();
+		using var server = new BundleServer();
 		Garage g = OpenBeforeTheBundleCar(server);
 
 		g.Next.onClick.Invoke();
@@ -351,9 +354,37 @@ public class GarageTests
 	}
 
 	[Fact]
+	public void ABundleCarIsFetchedFromTheBundleHostAfterItsManifestAndShown()
+	{
+		using var server = new BundleServer();
+		server.Files["Android"] = new byte[] { 1 };
+		server.Files["ts_muscle_006"] = new byte[] { 2 };
+		RALVENIXGameConstants.CarsDynamicDataURL = server.Url + "car_data.json";
+		LevelPackManager.Instance.BundleURL = server.Url;
+		PlayerPrefs.SetString("CurrentCar", "ts_muscle_003");
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Garage g = Garage.Open();
+		RunUntil(() => LevelPackManager.Instance.isCarManifestLoaded);
+
+		g.Next.onClick.Invoke();
+		Assert.Equal("0/1 Car", g.Base.DownloadingPercentageText.text);
+		// The car is asked for, answered and taken in before frames go on, so the panel's filling is short of its end at
+		// the hand-over.
+		SpinWait.SpinUntil(() => server.Requests == 3, 5000);
+		Thread.Sleep(100);
+		EngineHost.Step();
+		RunUntil(() => g.Base.CurrentVisibleCar);
+
+		Assert.Equal("1/1 Car", g.Base.DownloadingPercentageText.text);
+		Assert.Equal("ts_muscle_006", g.Car.carName);
+		Assert.Same(g.Turntable, g.Base.CurrentVisibleCar.transform.parent);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
 	public void CancellingADownloadGoesBackToThePreviousCar()
 	{
-		using var server = new NotFoundServer();
+		using var server = new BundleServer();
 		Garage g = OpenBeforeTheBundleCar(server);
 		server.Answer.Reset();
 		Tap(g.Next);
@@ -372,7 +403,7 @@ public class GarageTests
 	[Fact]
 	public void WithoutInternetOrStorageABundleCarShowsTheNoticeAndTheGarageStaysOnThePreviousCar()
 	{
-		using var server = new NotFoundServer();
+		using var server = new BundleServer();
 		Garage g = OpenBeforeTheBundleCar(server);
 		Application.internetReachability = NetworkReachability.NotReachable;
 		Tap(g.Next);

@@ -101,6 +101,7 @@ public class MenuTests
 			hub.CharacterImginPermission = Scene.Make("Face").AddComponent<Image>();
 			hub.permissionPopup = Scene.Make("PermissionPopup");
 			hub.updateGamePopup = Scene.Make("UpdatePopup");
+			hub.GarageLoadingPopup = Scene.Make("GarageLoadingPopup");
 			hub.permissionPopup.SetActive(false);
 			hub.updateGamePopup.SetActive(false);
 		});
@@ -124,6 +125,23 @@ public class MenuTests
 		EngineHost.Run(0.2f);
 		Assert.Equal(new[] { "Intro", "Loading", "Roadsign_City" }, Loaded());
 		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void TheHubsGarageOpensTheGarageOnTheShippedCatalogueWhichHoldsTheChallengeCars()
+	{
+		EngineHost.Build(() =>
+		{
+			var cars = Scene.Make("CarDynamicData").AddComponent<CarDynamicData>();
+			for (int i = 0; i < cars.SortedCategoryCars.Length; i++) cars.SortedCategoryCars[i] = new _SortedCarsPerCategory();
+		});
+		ChapterSelect hub = Hub();
+
+		hub.Garage();
+		EngineHost.Step();
+
+		Assert.Equal(new[] { "Garage" }, Loaded());
+		Assert.All(RALVENIXGameConstants.PopularCars, car => Assert.Contains(CarDynamicData.carDynamicData.SortedDynamicCars, c => c._CarName == car));
 	}
 
 	[Fact]

@@ -288,15 +288,16 @@ public class ServicesTests : IDisposable
 		var cars = ScriptableObject.CreateInstance<CarData>();
 		cars.txtCD = Resources.Load<TextAsset>("Android/Car_Data_DA2_android_1_1");
 		cars.LoadValues();
-		Assert.Equal(new[] { "ts_suv_002", "ts_suv_007", "ts_suv_005", "ts_muscle_001", "ts_muscle_003", "ts_muscle_006", "ts_bus_001" }, cars.cardata.Select(c => c._CarName));
+		Assert.Equal(35, cars.cardata.Count);
+		Assert.Equal(new[] { "ts_suv_002", "ts_suv_007", "ts_suv_005", "hm_suv_004", "hm_suv_010", "hm_suv_011", "ts_muscle_001" }, cars.cardata.Take(7).Select(c => c._CarName));
 		Assert.Equal(2, cars.GetVehicleIndexinCategory("ts_suv_007"));
 		cars.cardata.RemoveAt(5);
-		_DynamicCarProperties bus = cars.cardata[5];
-		bus._CoinValue = 900;
-		cars.cardata[5] = bus;
+		_DynamicCarProperties car = cars.cardata[5];
+		car._CoinValue = 900;
+		cars.cardata[5] = car;
 		cars.UpdateValues();
-		Assert.Equal(8, cars.carDynamic_Data.Count);
-		Assert.Equal(("ts_bus_001", 900), ((string)cars.carDynamic_Data["6"]["CarName"], cars.carDynamic_Data["6"]["CoinValue"].AsInt));
+		Assert.Equal(36, cars.carDynamic_Data.Count);
+		Assert.Equal(("ts_muscle_001", 900), ((string)cars.carDynamic_Data["6"]["CarName"], cars.carDynamic_Data["6"]["CoinValue"].AsInt));
 
 		var events = ScriptableObject.CreateInstance<GameEventsData>();
 		events.txtCD = Resources.Load<TextAsset>("GameEventsData");
