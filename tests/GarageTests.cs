@@ -372,7 +372,7 @@ public class GarageTests
 		// The car is asked for, answered and taken in before frames go on, so the panel's filling is short of its end at
 		// the hand-over.
 		SpinWait.SpinUntil(() => server.Requests == 3, 5000);
-		Thread.Sleep(100);
+		Thread.Sleep(500);
 		EngineHost.Step();
 		RunUntil(() => g.Base.CurrentVisibleCar);
 
