@@ -364,6 +364,14 @@ public class RALVENIXAdHelper : MonoBehaviour
     }
 
     /// <summary>
+    /// No video is shown: no placement waits for its reward.
+    /// </summary>
+    static void ClearVideoFlags()
+    {
+        RALVENIXGameConstants.isWatchVideoForRewardDoubleCoin = RALVENIXGameConstants.isWatchVideoForInterimDoubleCoin = RALVENIXGameConstants.isWatchVideoForRewardScreen = RALVENIXGameConstants.isWatchVideoForCarUnlock = RALVENIXGameConstants.isWatchVideoforFreeDriveUnlock = RALVENIXGameConstants.isWatchReviveVideo = false;
+    }
+
+    /// <summary>
     /// The placement name is taken from the first flag that is true, in this order: gift double,
     /// interim double, reward screen, car unlock, open world. If no flag is set, the default
     /// placement is used.
@@ -447,7 +455,7 @@ public class RALVENIXAdHelper : MonoBehaviour
                     RALVENIXFirebaseHelper.LogFireBaseEvent("revive_popup_shown", "current_level_played", RALVENIXGameConstants.LastPlayedLevelNo, false);
                     RALVENIXFirebaseHelper.LogFireBaseEvent("revive_popup_shown", "popup", "no_ads", true);
                 }
-                RALVENIXGameConstants.isWatchVideoForRewardDoubleCoin = RALVENIXGameConstants.isWatchVideoForInterimDoubleCoin = RALVENIXGameConstants.isWatchVideoForRewardScreen = RALVENIXGameConstants.isWatchVideoForCarUnlock = RALVENIXGameConstants.isWatchVideoforFreeDriveUnlock = RALVENIXGameConstants.isWatchReviveVideo = false;
+                ClearVideoFlags();
                 Prime31.EtceteraAndroid.showAlert("No Video Available.", "Please Try Again Later.", "OK");
             }
         }
@@ -492,7 +500,7 @@ public class RALVENIXAdHelper : MonoBehaviour
                 RALVENIXFirebaseHelper.LogFireBaseEvent("revive_popup_shown", "current_level_played", RALVENIXGameConstants.LastPlayedLevelNo, false);
                 RALVENIXFirebaseHelper.LogFireBaseEvent("revive_popup_shown", "popup", "no_internet", true);
             }
-            RALVENIXGameConstants.isWatchVideoForRewardDoubleCoin = RALVENIXGameConstants.isWatchVideoForInterimDoubleCoin = RALVENIXGameConstants.isWatchVideoForRewardScreen = RALVENIXGameConstants.isWatchVideoForCarUnlock = RALVENIXGameConstants.isWatchVideoforFreeDriveUnlock = RALVENIXGameConstants.isWatchReviveVideo = false;
+            ClearVideoFlags();
             Prime31.EtceteraAndroid.showAlert("NO INTERNET CONNECTION.", "YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", "OK");
 
         }
