@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using GameFramework.GameStructure;
 using GameFramework.UI.Dialogs.Components;
@@ -104,49 +102,6 @@ sealed class Garage
 		});
 		EngineHost.Run(0.5f);
 		return g;
-	}
-}
-
-// A web server on 127.0.0.1 standing for the bundle host: it serves the Files by path and answers any other request
-// "404 Not Found", as the host answers for a car it lacks; while Answer is reset it holds its answers back.
-sealed class BundleServer : IDisposable
-{
-	readonly HttpListener http = new HttpListener();
-	public readonly string Url;
-	public readonly ManualResetEventSlim Answer = new ManualResetEventSlim(true);
-	public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
-	public int Requests;
-
-	public BundleServer()
-	{
-		var probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-		probe.Stop();
-		http.Prefixes.Add(Url);
-		http.Start();
-		new Thread(() =>
-		{
-			try
-			{
-				while (true)
-				{
-					HttpListenerContext c = http.GetContext();
-					Interlocked.Increment(ref Requests);
-					Answer.Wait();
-					if (Files.TryGetValue(c.Request.Url.AbsolutePath.TrimStart('/'), out byte[] file)) c.Response.OutputStream.Write(file);
-					else c.Response.StatusCode = 404;
-					c.Response.Close();
-				}
-			}
-			catch (Exception) { }
-		}) { IsBackground = true }.Start();
-	}
-
-	public void Dispose()
-	{
-		Answer.Set();
-		http.Close();
 	}
 }
 
@@ -323,7 +278,7 @@ public class GarageTests
 	}
 
 	// Opens the garage on the car before the asset-bundle car, then goes online.
-	static Garage OpenBeforeTheBundleCar(BundleServer server)
+	static Garage OpenBeforeTheBundleCar(LocalServer server)
 	{
 		PlayerPrefs.SetString("CurrentCar", "ts_muscle_003");
 		LevelPackManager.Instance.BundleURL = server.Url;
@@ -336,7 +291,7 @@ public class GarageTests
 	[Fact]
 	public void ABundleCarDownloadShowsItsProgressAndWhenNotFoundGoesBackToThePreviousCar()
 	{
-		using var server = new BundleServer();
+		using var server = new LocalServer();
 		Garage g = OpenBeforeTheBundleCar(server);
 
 		g.Next.onClick.Invoke();
@@ -357,7 +312,7 @@ public class GarageTests
 	[Fact]
 	public void ABundleCarIsFetchedFromTheBundleHostAfterItsManifestAndShown()
 	{
-		using var server = new BundleServer();
+		using var server = new LocalServer();
 		server.Files["Android"] = new byte[] { 1 };
 		server.Files["ts_muscle_006"] = new byte[] { 2 };
 		RALVENIXGameConstants.CarsDynamicDataURL = server.Url + "car_data.json";
@@ -385,7 +340,7 @@ public class GarageTests
 	[Fact]
 	public void CancellingADownloadGoesBackToThePreviousCar()
 	{
-		using var server = new BundleServer();
+		using var server = new LocalServer();
 		Garage g = OpenBeforeTheBundleCar(server);
 		server.Answer.Reset();
 		Tap(g.Next);
@@ -404,7 +359,7 @@ public class GarageTests
 	[Fact]
 	public void WithoutInternetOrStorageABundleCarShowsTheNoticeAndTheGarageStaysOnThePreviousCar()
 	{
-		using var server = new BundleServer();
+		using var server = new LocalServer();
 		Garage g = OpenBeforeTheBundleCar(server);
 		Application.internetReachability = NetworkReachability.NotReachable;
 		Tap(g.Next);

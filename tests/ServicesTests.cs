@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -237,30 +235,11 @@ public class ServicesTests : IDisposable
 	[Fact]
 	public void ThePromosFetchedFromTheDynamicDataLinkShowInTheMenusSlotsAndOpenTheirLinks()
 	{
-		var probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		string site = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-		probe.Stop();
+		using var server = new LocalServer();
+		string site = server.Url;
 		string promo(int i) => "\"" + i + "\": {\"image_url\": \"" + site + "img" + i + "\", \"click_url\": \"" + site + "click" + i + "\", \"campaign\": \"promo" + i + "\"}";
-		byte[] list = Encoding.UTF8.GetBytes("{\"result\": {\"ingame_multi_promo\": {" + string.Join(", ", Enumerable.Range(1, 6).Select(promo)) + "}}}");
-		using var server = new HttpListener();
-		server.Prefixes.Add(site);
-		server.Start();
-		new Thread(() =>
-		{
-			try
-			{
-				while (server.IsListening)
-				{
-					HttpListenerContext c = server.GetContext();
-					string path = c.Request.Url.AbsolutePath;
-					byte[] body = path == "/init" ? list : path.StartsWith("/img") ? new[] { (byte)path[4] } : new byte[0];
-					c.Response.OutputStream.Write(body, 0, body.Length);
-					c.Response.Close();
-				}
-			}
-			catch (Exception) { }
-		}) { IsBackground = true }.Start();
+		server.Files["init"] = Encoding.UTF8.GetBytes("{\"result\": {\"ingame_multi_promo\": {" + string.Join(", ", Enumerable.Range(1, 6).Select(promo)) + "}}}");
+		for (int i = 1; i <= 6; i++) server.Files["img" + i] = new[] { (byte)('0' + i) };
 		RALVENIXGameConstants.dynamicDataLink = site + "init";
 
 		Scene.Make("YoYo").AddComponent<RALVENIXYoYocaching>();
@@ -270,7 +249,7 @@ public class ServicesTests : IDisposable
 			EngineHost.Step();
 			Thread.Sleep(5);
 		}
-		server.Stop();
+		server.Dispose();
 		MoreGamesManager promos = Menu().promos;
 		promos.promoClick2();
 
