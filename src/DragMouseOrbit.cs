@@ -44,18 +44,21 @@ public class DragMouseOrbit : MonoBehaviour {
 
             // rotate
             Vector3 rot = transform.eulerAngles;
+            // eulerAngles gives 0 to 360, so a small negative tilt reads as about 359: it is taken
+            // as below zero, for the clamp and for the smoothing's start.
+            if (rot.x > 180) rot.x -= 360;
+            Vector3 current = rot;
 
             rot += _rotation;
 
-            // Pitch stays within 0 to 30 degrees; eulerAngles gives 0 to 360, so a small negative
-            // tilt reads as about 359 and clamps to 30.
+            // Pitch stays within 0 to 30 degrees.
             rot.x = Mathf.Clamp(rot.x, 0, 30);
 
 
 
             // Moves only part of the way toward the target each frame; at smoothing 10 and 60 fps
             // that is about 17% per frame.
-            transform.eulerAngles = Vector3.Lerp(transform.eulerAngles, rot, smoothing * Time.deltaTime);
+            transform.eulerAngles = Vector3.Lerp(current, rot, smoothing * Time.deltaTime);
 
 
             // store mouse

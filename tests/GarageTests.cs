@@ -160,6 +160,12 @@ public class GarageTests
 		Input.mousePosition = new Vector3(60, 0, 0);
 		EngineHost.Run(0.5f);
 		Assert.True(g.Turntable.eulerAngles.y > 10);
+		// Tipped just below level, the turntable reads about 359 degrees of pitch: a drag levels it, not tilts it fully.
+		g.Turntable.eulerAngles = new Vector3(-1, g.Turntable.eulerAngles.y, 0);
+		Input.mousePosition = new Vector3(90, 0, 0);
+		EngineHost.Run(0.5f);
+		float pitch = g.Turntable.eulerAngles.x;
+		Assert.True(pitch < 1 || pitch > 359, "pitch " + pitch);
 
 		Tap(g.Next);
 		Scene.Loading();
