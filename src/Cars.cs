@@ -300,6 +300,10 @@ public class Cars : MonoBehaviour
 						}
 					}
 				}
+				if (ralvenixLogo_1 != null) {
+					ralvenixLogo_1.gameObject.SetActive (true);
+					ralvenixLogo_2.gameObject.SetActive (true);
+				}
 				if (character != null) {
 					character.SetActive (true);
 				}

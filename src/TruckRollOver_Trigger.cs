@@ -12,6 +12,7 @@ public class TruckRollOver_Trigger : MonoBehaviour
 	/// -1 rolls the truck to its right, 1 to its left; set from isRollingRight when the trigger starts.
 	/// </summary>
 	float direction = 1;
+	bool gameOverStarted;
 
 	// Use this for initialization
 	void Start()
@@ -39,10 +40,10 @@ public class TruckRollOver_Trigger : MonoBehaviour
 			}
 
 
-			// Once the car's side faces mostly down, past a dot of 0.85, game over starts; it can
-			// start again every stay frame.
-			if (Vector3.Dot(-vCar.transform.right * direction, Vector3.down) > .85f)
+			// Once the car's side faces mostly down, past a dot of 0.85, game over starts, once.
+			if (!gameOverStarted && Vector3.Dot(-vCar.transform.right * direction, Vector3.down) > .85f)
 			{
+				gameOverStarted = true;
 				StartCoroutine(GameOver());
 
 			}

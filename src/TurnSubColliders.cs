@@ -64,6 +64,8 @@ public class TurnSubColliders : MonoBehaviour
                 print("Correct straight");
                 ScoreManager.UpdateCoinBalance(RALVENIXGameConstants.BlinkersCoinsReward);
                 UIManager.ui.ShowRewardPenaltyNotification(RALVENIXGameConstants.BlinkersCoinsReward, reason2);
+                RALVENIXGameConstants.RoadsignsCoinsEarned+=RALVENIXGameConstants.BlinkersCoinsReward;
+                RALVENIXGameConstants.CoinsEarned+=RALVENIXGameConstants.BlinkersCoinsReward;
             }
 
             else if (!GamePlayManager.gameManager.isFreeMode)

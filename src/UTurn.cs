@@ -36,7 +36,7 @@ public class UTurn : MonoBehaviour {
 
 			// The notification is chosen from the damage before instant death is applied, so an
 			// instant-death trigger still shows the message for the current damage.
-			if (GamePlayManager.gameManager.currentDamage==3 || GamePlayManager.gameManager.maxDamage==4)
+			if (GamePlayManager.gameManager.currentDamage==3 || GamePlayManager.gameManager.currentDamage==4)
 			{
 				RALVENIXGameConstants.SelectedInstructorMood="Happy";
 				UIManager.ui.ShowNotificationPanel(msg1,false);

@@ -25,7 +25,7 @@ public class WeightStation : MonoBehaviour
 			isWeightCheckOk = true;
 			DialogManager.Instance.Show("WeightStationPopup", null, null, null, null, null, null, null, DoneCallBack, DialogInstance.DialogButtonsType.Custom);
 		}
-		else
+		else if (GamePlayManager.gameManager.myCar.MyRigidbody.mass < WeightLimit)
 		{
 			isWeightCheckOk = false;
 		}
