@@ -42,8 +42,10 @@ public void isDown(){
 	blinked = true;
 
 	if(PlayerPrefs.GetInt("First Time") == 1)return; //DRIVING_TUT IS SHOWING
-	myAnimator.enabled =false;
-	myImage.color = new Vector4(1f , 1f , 1f , 1f);
+	if(myAnimator != null)
+		myAnimator.enabled =false;
+	if(myImage != null)
+		myImage.color = new Vector4(1f , 1f , 1f , 1f);
 }
 
 public void isUp(){

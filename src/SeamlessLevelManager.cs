@@ -76,7 +76,7 @@ public class SeamlessLevelManager : MonoBehaviour
         void DestroyRoadSigns()
         {
 
-            SceneManager.UnloadScene("Roadsign_City");
+            SceneManager.UnloadScene("roadsigns");
             CancelInvoke("DestroyRoadSigns");
         }
     IEnumerator LoadCity()

@@ -58,8 +58,13 @@ public class LevelTests
 		RALVENIXGameConstants.CurrentControlType = ControlType.STEERING;
 		RALVENIXGameConstants.IsManualTransmission = true;
 		RealisticEngineSound sound = null;
+		DrivingButtons gas = null, horn = null;
 		LevelScene s = Level(1, l =>
 		{
+			// A gas pedal without its blink Animator, and a button that is neither pedal.
+			gas = Scene.Make("GasPedal", l.Hud).AddComponent<Image>().gameObject.AddComponent<DrivingButtons>();
+			gas.isAcce = true;
+			horn = Scene.Make("HornButton", l.Hud).AddComponent<DrivingButtons>();
 			GameObject engine = Scene.Make("EngineSound", l.CarObject);
 			engine.AddComponent<AudioSource>();
 			sound = engine.AddComponent<RealisticEngineSound>();
@@ -96,6 +101,13 @@ public class LevelTests
 		Assert.Equal(250, s.Cars.speedometer.localEulerAngles.z, 0.5);
 		Assert.Equal(250, s.Cars.tacometer.localEulerAngles.z, 0.5);
 		Assert.True(sound.engineCurrentRPM == 1000 && sound.carCurrentSpeed == 40 && sound.gasPedalPressing);
+
+		// Pressed outside the tutorial, the pedal turns opaque and the other button just reads pressed.
+		PlayerPrefs.SetInt("First Time", 0);
+		gas.GetComponent<Image>().color = new Color(1, 1, 1, 0.3f);
+		gas.isDown();
+		horn.isDown();
+		Assert.True(gas.GetComponent<Image>().color == Color.white && gas.isPressed && horn.isPressed);
 
 		ui.ToggleHeadlights();
 		ui.NormalCam();
@@ -223,7 +235,9 @@ public class LevelTests
 			sign = Add<TowardsCam>("Sign");
 			signs = Add<freeDriveRoadsignsDisable>("RoadSigns");
 			(cityIn = Add<SeamlessLevelManager>("CityIn")).createCity = true;
+			cityIn.createRoadSigns = true;
 			(cityOut = Add<SeamlessLevelManager>("CityOut")).destroyCity = true;
+			cityOut.destroyRoadSigns = true;
 			(effects = Add<ParticleSpawner>("Effects"))._particleSystems = new[] { Scene.Make("Rain"), Scene.Make("Snow") };
 			temp = Add<tempCar>("TempCar");
 		});
@@ -242,10 +256,10 @@ public class LevelTests
 		Assert.False(signs.gameObject.activeSelf);
 		cityIn.SendMessage("OnTriggerEnter", s.CarCollider);
 		EngineHost.Step();
-		Assert.True(SceneManager.GetSceneByName("cityday").isLoaded);
+		Assert.True(SceneManager.GetSceneByName("cityday").isLoaded && SceneManager.GetSceneByName("roadsigns").isLoaded);
 		cityOut.SendMessage("OnTriggerEnter", s.CarCollider);
 		EngineHost.Run(2.1f);
-		Assert.False(SceneManager.GetSceneByName("cityday").isLoaded);
+		Assert.False(SceneManager.GetSceneByName("cityday").isLoaded || SceneManager.GetSceneByName("roadsigns").isLoaded);
 		Assert.True(effects.spawnedParticle.name.StartsWith("Snow") && PlayerPrefs.GetInt("pindex") == 0);
 		Assert.False(temp);
 		Assert.Equal(17, events.pixelDragThreshold);
