@@ -35,7 +35,7 @@ public class Checkpointer : MonoBehaviour {
 	}
 
 	void PointAt(){
-		if (lookAtIndex < 
+		if (arrow != null && lookAtIndex < 
 			cp.Length) {
 			Quaternion l = Quaternion.LookRotation (cpPosition - arrow.position);
 			arrow.rotation = Quaternion.Slerp (arrow.rotation, l, 5 * Time.deltaTime);
@@ -47,6 +47,8 @@ public class Checkpointer : MonoBehaviour {
 	/// </summary>
 	public void SetLast(int last){
 		lookAtIndex = last + 1;
+		if (arrow == null)
+			return;
 		if (lookAtIndex < 
 			cp.Length) {
 			cpPosition = cp [lookAtIndex].position;

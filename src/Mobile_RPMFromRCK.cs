@@ -17,7 +17,8 @@ public class Mobile_RPMFromRCK : MonoBehaviour
         car = transform.root.gameObject;
         mycar = car.GetComponent<VehicleControl>();
         res_mob = gameObject.GetComponent<RealisticEngineSound>();
-        // When either component is missing, the sound's RPM limit and top speed are never set.
+        // When either component is missing, the sound's RPM limit and top speed are left unset here;
+        // Update sets them once it finds the vehicle.
         if ((res_mob == null) || (mycar == null))
         {
             return;
@@ -74,6 +75,11 @@ public class Mobile_RPMFromRCK : MonoBehaviour
         {
             // Keeps looking for the vehicle each frame in case it is added after Start.
             mycar = car.GetComponent<VehicleControl>();
+            if (mycar != null)
+            {
+                res_mob.maxRPMLimit = MaxRPMLimit;
+                res_mob.carMaxSpeed = mycar.carSetting.LimitForwardSpeed;
+            }
         }
     }
 
