@@ -44,8 +44,8 @@ public class SeamlessLevelManager : MonoBehaviour
                 GameConstants.constants.cameraRot = Camera.main.transform.eulerAngles;
                 GameConstants.constants.playerVelocity = col.transform.parent.parent.GetComponent<Rigidbody>().velocity;
                 
-                Application.LoadLevelAsync("cityday");
-				// Adds scene index 140 on top of the city load.
+                Application.LoadLevel("cityday");
+				// Adds scene index 140 on top of the city load, which is done first.
 				Application.LoadLevelAdditive (140);
               
                 return;
