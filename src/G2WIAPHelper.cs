@@ -100,7 +100,7 @@ public class G2WIAPHelper : MonoBehaviour {
 				RALVENIXFirebaseHelper.LogFireBaseEvent("iap_get",
 					"store_type", ((StorePreference)ShopMenu.instance.shopIndex).ToString().ToLower());
 				RALVENIXFirebaseHelper.LogFireBaseEvent("iap_get",
-					"position_no", transform.parent.GetSiblingIndex() + 1);
+					"position_no", transform.parent ? transform.parent.GetSiblingIndex() + 1 : 0);
 			}
 
 			RALVENIXFirebaseHelper.LogFireBaseEvent("iap_get",
@@ -156,7 +156,7 @@ public class G2WIAPHelper : MonoBehaviour {
 					if(ShopMenu.instance)
 					{
 						RALVENIXFirebaseHelper.LogFireBaseEvent("iap_buy",
-							"position_no", transform.parent.GetSiblingIndex() + 1);
+							"position_no", transform.parent ? transform.parent.GetSiblingIndex() + 1 : 0);
 						RALVENIXFirebaseHelper.LogFireBaseEvent("iap_buy",
 							"store_type", ((StorePreference)ShopMenu.instance.shopIndex).ToString().ToLower());
 					}
@@ -219,7 +219,7 @@ public class G2WIAPHelper : MonoBehaviour {
 					RALVENIXFirebaseHelper.LogFireBaseEvent("iap_get",
                         "store_type", ((StorePreference)ShopMenu.instance.shopIndex).ToString().ToLower());
                     RALVENIXFirebaseHelper.LogFireBaseEvent("iap_get",
-                        "position_no", transform.parent.GetSiblingIndex() + 1);
+                        "position_no", transform.parent ? transform.parent.GetSiblingIndex() + 1 : 0);
                 }
 				RALVENIXFirebaseHelper.LogFireBaseEvent("iap_get",
 					"product_id", _currIAPpack._productID.ToString(), true);
@@ -273,7 +273,7 @@ public class G2WIAPHelper : MonoBehaviour {
 							if (RALVENIXGameConstants.CurrentScene == "Shop_Menu")
 							{
 								RALVENIXFirebaseHelper.LogFireBaseEvent("iap_buy",
-									"position_no", transform.parent.GetSiblingIndex() + 1);
+									"position_no", transform.parent ? transform.parent.GetSiblingIndex() + 1 : 0);
 								RALVENIXFirebaseHelper.LogFireBaseEvent("iap_buy",
 									"store_type", ((StorePreference)ShopMenu.instance.shopIndex).ToString().ToLower());
 							}

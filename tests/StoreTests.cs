@@ -141,10 +141,10 @@ public class StoreTests
 		var log = new StringWriter();
 		TextWriter console = Console.Out;
 		Console.SetOut(log);
-		try { Buy(b[0]); Buy(b[1]); }
+		try { Buy(b[0]); Buy(b[1]); helper.BuyIAPPack(b[0].Get_IAPPack()); helper.BuyIAPPack(b[1].Get_IAPPack()); }
 		finally { Console.SetOut(console); }
 
-		Assert.Contains("Purchase Error: " + IAP.UnpaidError, log.ToString());
+		Assert.Equal(4, log.ToString().Split("Purchase Error: " + IAP.UnpaidError).Length - 1);
 		Assert.True(Logged("iap_get", "coins_1000") && Logged("iap_get", "unlock_all"));
 		Assert.DoesNotContain(FirebaseAnalytics.Events, e => e.Name == "iap_buy");
 		Assert.Equal(0, ScoreManager.GetCoinBalance());
@@ -169,6 +169,11 @@ public class StoreTests
 		Assert.All(GameManager.Instance.Worlds.Items, w => Assert.True(w.IsUnlocked));
 		Assert.True(P31Prefs.getBool("isChapterUnlocked_Extreme"));
 		Assert.True(helper.GetIAPPack(IAP_StorePacks.ALL_CARS).IsPurchased);
+
+		helper.BuyIAPPack(helper.GetIAPPack(IAP_StorePacks.KEYS_25));
+		helper.BuyIAPPack(helper.GetIAPPack(IAP_StorePacks.REMOVE_ADS));
+		Assert.Equal(25, ScoreManager.GetKeysBalance());
+		Assert.True(helper.GetIAPPack(IAP_StorePacks.REMOVE_ADS).IsPurchased);
 	}
 
 	[Fact]
