@@ -185,7 +185,7 @@ public class Intro : MonoBehaviour
         exitGamePanel.SetActive(false);
         if (isDelay)
         {
-            Invoke("ContinueGame", DelayDuration);
+            Invoke("JustContinue", DelayDuration);
         }
     }
 

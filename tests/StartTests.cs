@@ -101,6 +101,7 @@ public class StartTests
 		Assert.True(GameManager.Instance.BackGroundAudioSource.isPlaying);
 		Assert.True(RALVENIXGameConstants.HasBeenAskedToLogin);
 
+		intro.isDelay = true;
 		Input.PressKey(KeyCode.Escape);
 		EngineHost.Step();
 		Assert.True(intro.exitGamePanel.activeSelf);
@@ -109,6 +110,9 @@ public class StartTests
 		Input.PressKey(KeyCode.Escape);
 		EngineHost.Step();
 		Assert.False(intro.exitGamePanel.activeSelf);
+		EngineHost.Run(intro.DelayDuration + 0.1f);
+		Assert.True(consent.IsShown);
+		Assert.Equal("Main", SceneManager.GetActiveScene().name);
 
 		intro.TapToContinue();
 		EngineHost.Step();
