@@ -21,10 +21,10 @@ public class SettingsBackButtonFunction : BackButtonFunction
         {
             if(RALVENIXGameConstants.MainMenuState==MENUSTATE.Shop_Menu)
             {
-                // The state is set before the unload starts, so anything that reads MainMenuState
-                // during the unload already sees the academy menu.
+                // With this screen the only scene there is no shop overlay to unload, so the Menu
+                // scene is loaded and opens on the academy menu set here.
                 RALVENIXGameConstants.MainMenuState=MENUSTATE.Academy_Menu;
-                SceneManager.UnloadSceneAsync(MENUSTATE.Shop_Menu.ToString());
+                SceneManager.LoadScene("Menu");
             }
             else
             {

@@ -436,14 +436,14 @@ public class G2WIAPHelper : MonoBehaviour {
 			{
                 Debug.Log("Product List Null!");
 			}
-		});
 
-        if(BaseGarage._inst != null)
-        {
-            BaseGarage._inst.GarageLoadingPopup.SetActive(false);
-            BaseGarage._inst.StartBackgroundDownload();
-            BaseGarage._inst.ReLoadLocalGarage();
-        }
+            if(BaseGarage._inst != null)
+            {
+                BaseGarage._inst.GarageLoadingPopup.SetActive(false);
+                BaseGarage._inst.StartBackgroundDownload();
+                BaseGarage._inst.ReLoadLocalGarage();
+            }
+		});
     }
 
 	void billingNotSupportedEvent(string error)

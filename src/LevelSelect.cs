@@ -101,9 +101,9 @@ public class LevelSelect : MonoBehaviour
 
     Sprite GetSpriteFromResources(string name)
     {
-        // The texture is loaded by name from Resources; the pivot is given in pixels at its centre
+        // The texture is loaded by name from Resources; the pivot is at its centre, normalized,
         // with 100 pixels per unit.
-        return Sprite.Create((Texture2D)Resources.Load(name), new Rect(0, 0, ((Texture2D)Resources.Load(name)).width, ((Texture2D)Resources.Load(name)).height), new Vector2(((Texture2D)Resources.Load(name)).width / 2, ((Texture2D)Resources.Load(name)).height / 2), 100);
+        return Sprite.Create((Texture2D)Resources.Load(name), new Rect(0, 0, ((Texture2D)Resources.Load(name)).width, ((Texture2D)Resources.Load(name)).height), new Vector2(0.5f, 0.5f), 100);
     }
 
     /// <summary>

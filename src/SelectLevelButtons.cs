@@ -88,6 +88,8 @@ public class SelectLevelButtons : MonoBehaviour
 	void OnEnable()
     {
 		_anim=GetComponent<Animator>();
+        // The first enable comes before Start, so the number is read from the name here too.
+        myButtonNumber = System.Convert.ToInt16(gameObject.name);
         if (PlayerPrefs.GetInt("Level" + myButtonNumber) == 1)
         {
             _anim.Play("pingpong");

@@ -66,13 +66,13 @@ public class ShowChapterRewardPopup : Singleton<ShowChapterRewardPopup> {
     {
         // Any other result grants nothing and leaves the "_rewarded" flag unset, so the check
         // offers the chapter again.
+        isPopUpShowing = false;
+        RALVENIXAdHelper.ToggleBanner(true);
         if (dialogInstance.DialogResult == DialogResult.OK)
         {
             ScoreManager.UpdateKeysBalance(_chapterRewardValue);
             RALVENIXGameConstants.TotalKeysEarned += _chapterRewardValue;
             P31Prefs.setBool(_chapterSubChapterName + "_rewarded", true);
-            isPopUpShowing = false;
-            RALVENIXAdHelper.ToggleBanner(true);
             // The chapter_name parameter carries the played game mode, not _chapterSubChapterName.
             RALVENIXFirebaseHelper.LogFireBaseEvent("chapter_reward_popup", "chapter_name", RALVENIXGameConstants.gameModePlayed.ToString().ToLower());
 
