@@ -1214,6 +1214,7 @@ Debug.Log ("prev Category" + cateNo);
 
 		AssetBundle bundle = AssetBundle.LoadFromFile(Application.persistentDataPath +  System.IO.Path.DirectorySeparatorChar+ AssetBundles.Utility.GetPlatformName() + ".bytes");
 		LevelPackManager.m_AssetBundleManifest = (AssetBundleManifest)bundle.LoadAsset("AssetBundleManifest");
+		bundle.Unload(false);
 		LevelPackManager.Instance.isCarManifestLoaded = true;
 	}
 
@@ -1398,6 +1399,7 @@ Debug.Log ("prev Category" + cateNo);
             DownloadingPanel.SetActive(false);
         }
         DownloadingCancelConfirmPanel.SetActive(false);
+        CancelInvoke("CheckProgress");
         LevelPackManager.Instance.CancelDownload();
         for (int i = 0; i < RALVENIXGameConstants.AssetBundleDownloadCarCount; i++) {
 			try {
@@ -1429,8 +1431,7 @@ Debug.Log ("prev Category" + cateNo);
 				DownloadingPercentageText.text = (progressToAdd.ToString ()) + "/" + (tempCarCounter) + " Car";
 		}
 		if (FillImage) {
-			progressToAdd = FillImage.fillAmount+(0.3f / tempCarCounter) * progressToAdd;
-			FillImage.fillAmount = 0.6f + (0.4f * ((6f - tempCarCounter) / (6f)));
+			FillImage.fillAmount = 0.6f + (0.4f * (progressToAdd / (progressToAdd + tempCarCounter - 1f)));
 		}
 		if (DownloadingPercentageText && progressToAdd >= (0.92f)) {
 			if (tempCarCounter > 1) {
@@ -1446,6 +1447,7 @@ Debug.Log ("prev Category" + cateNo);
     IEnumerator DelayPopup()
     {
         Debug.Log("FLOWS:BG  DelayPopup");
+        CancelInvoke("CheckProgress");
         LevelPackManager.Instance.LoadBundle(LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName);
         yield return new WaitForSeconds(1);
         StopCoroutine("DelayPopup");

@@ -28,8 +28,8 @@ public class CarData : ScriptableObject
 		cardata.Clear ();
 		string jsonString = txtCD.text;
 		carDynamic_Data = SimpleJSON.JSON.Parse(jsonString);
-		// Reads keys "1" up to Count-2, so the first top-level entry counted and the last key are
-		// never turned into cars; a catalogue of N top-level entries yields N-2 cars.
+		// Reads keys "1" up to Count-2: besides its cars the catalogue holds the Version and CarCount
+		// entries, so a catalogue of N top-level entries yields N-2 cars.
 		for(int i=1;i<(carDynamic_Data.Count-1);i++)
 		{
 			_DynamicCarProperties car = new _DynamicCarProperties ();

@@ -1224,8 +1224,7 @@ public class RALVENIXGameConstants : MonoBehaviour
     }
 
     /// <summary>
-    /// Both branches make the same call, so the result is the same whether or not carDynamicData is
-    /// set.
+    /// The current car's category from the car data, or the saved category while there is no car data.
     /// </summary>
     public static string GetCarCategoryForGarage
     {
@@ -1237,7 +1236,7 @@ public class RALVENIXGameConstants : MonoBehaviour
             }
             else
             {
-                return CarDynamicData.carDynamicData.GetCurrentCarCategory(RALVENIXGameConstants.CurrentCar).ToString();
+                return CurrentCarCategory;
             }
         }
     }

@@ -138,6 +138,8 @@ public class GarageTests
 	[Fact]
 	public void TheGarageShowsTheCurrentCarBrowsesInGarageOrderAndSelectStartsTheNextLevel()
 	{
+		// Before the car data exists the garage's category is the saved one.
+		Assert.Equal("SUV", RALVENIXGameConstants.GetCarCategoryForGarage);
 		Garage g = Garage.Open();
 
 		var data = CarDynamicData.carDynamicData;
@@ -334,6 +336,37 @@ public class GarageTests
 		Assert.Equal("1/1 Car", g.Base.DownloadingPercentageText.text);
 		Assert.Equal("ts_muscle_006", g.Car.carName);
 		Assert.Same(g.Turntable, g.Base.CurrentVisibleCar.transform.parent);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
+	public void ADownloadEndedBrowsingBackLeavesNoProgressCheckBehind()
+	{
+		using var server = new LocalServer();
+		server.Files["ts_muscle_006"] = new byte[] { 2 };
+		PlayerPrefs.SetString("CurrentCar", "hm_spt_033");
+		LevelPackManager.Instance.BundleURL = server.Url;
+		LevelPackManager.Instance.isCarManifestLoaded = true;
+		Garage g = Garage.Open();
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+
+		// Browsing back onto the bundle car starts its download and the 15 s check that it progresses.
+		g.Previous.onClick.Invoke();
+		EngineHost.Step();
+		RunUntil(() => g.Base.CurrentVisibleCar);
+		EngineHost.Run(31f);
+		Assert.Equal("ts_muscle_006", g.Car.carName);
+		Assert.False(g.NoInternet.activeSelf);
+
+		// A cancelled download ends the check too: the garage stays on the car it went back to.
+		Tap(g.Next);
+		LevelPackManager.Instance.SetPackStatus(0, LevelPackManager.Instance.NOT_DOWNLOADED);
+		server.Answer.Reset();
+		Tap(g.Previous);
+		g.Base.CancelDownloadYes();
+		EngineHost.Run(31f);
+		Assert.Equal("ts_muscle_003", g.Car.carName);
+		Assert.False(g.NoInternet.activeSelf);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
