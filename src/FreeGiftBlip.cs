@@ -6,14 +6,14 @@ public class FreeGiftBlip : MonoBehaviour {
 
     void Awake()
     {
-        blip = gameObject;
+        blip = transform.GetChild(0).gameObject;
     }
 
     void OnEnable()
     {
-        blip = gameObject;
-        // Checked twice a second while enabled and cancelled when disabled. Hiding this object
-        // disables it too, so the check stops.
+        blip = transform.GetChild(0).gameObject;
+        // Checked twice a second while enabled and cancelled when disabled. The blip shown or
+        // hidden is the first child, so this object stays enabled and the check goes on.
         InvokeRepeating("UpdateBlip", 0.1f, 0.5f);
     }
 

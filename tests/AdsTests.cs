@@ -200,8 +200,8 @@ public class AdsTests
 	[Fact]
 	public void ARewardBoxPaysItsCoinsOnceAndTheBlipHidesUntilTheNextGift()
 	{
-		GameObject blip = Scene.Make("Blip");
-		blip.AddComponent<FreeGiftBlip>();
+		GameObject blip = Scene.Make("Dot", Scene.Make("Blip"));
+		blip.transform.parent.gameObject.AddComponent<FreeGiftBlip>();
 		RewardInterface screen = FreeGift(out Button box);
 		EngineHost.Run(1f);
 		Assert.True(blip.activeSelf);
@@ -215,6 +215,10 @@ public class AdsTests
 		Assert.Equal("+50", screen.CoinsWonText.text);
 		Assert.True(screen.DoubleCoinsButton.activeSelf);
 		Assert.False(blip.activeSelf);
+
+		RewardSystem.instance.isRewardAvailablebyVideo = true;
+		EngineHost.Run(1f);
+		Assert.True(blip.activeSelf);
 	}
 
 	[Fact]
