@@ -115,8 +115,8 @@ public class GameEvent
 	{
 		get
 		{
-			// Exact match only, so progress that goes past the target does not count as completed.
-			return _currentValue == _valueToCheck;
+			// Progress that goes past the target counts as completed too.
+			return _currentValue >= _valueToCheck;
 		}
 	}
 	public bool isEventRunning

@@ -110,6 +110,11 @@ public class ChallengeTests
 		Assert.Equal(2, ScoreManager.GetKeysBalance());
 		Assert.Equal(2, RALVENIXGameConstants.TotalKeysEarned);
 		Assert.StartsWith("Drive 5 miles with gw_bus_002", button.Content.text);
+
+		// A step past the target completes the challenge too.
+		events.currentDailyEvent.UpdateEvent(600);
+		EngineHost.Run(0.6f);
+		Assert.True(button.ClaimButton.gameObject.activeSelf);
 	}
 
 	[Fact]
