@@ -100,10 +100,16 @@ public class FeedbackScript : MonoBehaviour {
 
     public void feedback()
     {
-        // When offline nothing is sent, yet the panel still closes and the success alert is shown.
+        // When offline nothing is sent: the panel stays open with the text, and the no-internet
+        // alert is shown instead of the success one.
         if (Application.internetReachability != NetworkReachability.NotReachable){
 		RALVENIXFirebaseHelper.LogFireBaseEvent("feedback","submit","tap",false);
             sendfeedback(feedbackText.text,FeedbackId);
+        }
+        else
+        {
+            Prime31.EtceteraAndroid.showAlert("NO INTERNET CONNECTION.", "YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", "OK");
+            return;
         }
         gameObject.SetActive(false);
         UIManager.ui.HideFeedbackPanel();

@@ -288,6 +288,8 @@ public class SettingsTests
 
 		Assert.Contains("NO INTERNET CONNECTION.: YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", EtceteraAndroid.Alerts);
 		Assert.Contains("Please check your network: You need to be online to continue.", EtceteraAndroid.Alerts);
+		Assert.DoesNotContain("SUCCESS: YOUR FEEDBACK IS SUCCESSFULLY SUBMITTED.", EtceteraAndroid.Alerts);
+		Assert.Equal("Hello", form.feedbackText.text);
 		Assert.Empty(EngineHost.OpenedUrls);
 		Assert.NotSame(post, await Task.WhenAny(post, Task.Delay(300)));
 	}
