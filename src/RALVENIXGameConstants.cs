@@ -1315,15 +1315,16 @@ public class RALVENIXGameConstants : MonoBehaviour
     }
 
     /// <summary>
-    /// The setter pushes the new value to GameFramework's XPLevel counter and to the SkillLevel
-    /// variable before storing it. skillLevel still reads the old stored total at that point, so
-    /// the pushed skill text lags one update behind.
+    /// The setter stores the new value, then pushes it to GameFramework's XPLevel counter and the
+    /// skill text it gives to the SkillLevel variable.
     /// </summary>
     public static int totalXPCount
     {
         get { return P31Prefs.getInt("totalXPCount", 0); }
         set
         {
+            P31Prefs.setInt("totalXPCount", value);
+
             GameFramework.GameObjects.Components.Singleton<GameFramework.GameStructure.GameManager>.
                 Instance.Player.GetCounter("XPLevel").Set(value);
 
@@ -1333,14 +1334,13 @@ public class RALVENIXGameConstants : MonoBehaviour
             GameFramework.GameObjects.Components.Singleton<GameFramework.GameStructure.GameManager>.Instance.Player.
                 Variables.GetString("SkillLevel").Value = skillLevel;
 
-            // The achievement fires only when the total is set to exactly 20. Jumping past 20 in
-            // one step skips it.
-            if (value == 20)
+            // The achievement fires once the total reaches 20, also when one step jumps past it;
+            // UnlockAchievements sends it only once.
+            if (value >= 20)
             {
                 GameServicesHelper.UnlockAchievements(RALVENIXGameConstants.ACH_Experience_gained);
             }
 
-            P31Prefs.setInt("totalXPCount", value);
             PlayerPrefs.Save();
         }
     }
