@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// J5-J7: the academy's tiers, the level list and the level end.
+// The academy's tiers, the level list and the level end.
 public class AcademyTests
 {
 	readonly List<string> loaded = new List<string>();
@@ -278,7 +278,7 @@ public class AcademyTests
 		PlayerPrefs.SetInt("NOVICE_KeysReward", 5);
 		SceneManager.sceneLoaded += (scene, mode) => LevelEnd();
 		Academy(1).StarsWon = 3;
-		// What the level end does on a win (GamePlayManager, issue 9): the stars won, kept on the level.
+		// What the level end does on a win (GamePlayManager): the stars won, kept on the level.
 		GameManager.Instance.Levels.Selected = Academy(2);
 		Academy(2).StarsWon = RALVENIXGameConstants.currentStarCount = 2;
 		SceneManager.LoadScene("Interim");

@@ -52,7 +52,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J8_TheHudFollowsTheSettingsAndCarriesTheDriversInputsToTheCar()
+	public void TheHudFollowsTheSettingsAndCarriesTheDriversInputsToTheCar()
 	{
 		RALVENIXGameConstants.CurrentDrivingType = DrivingType.LEFTHAND;
 		RALVENIXGameConstants.CurrentControlType = ControlType.STEERING;
@@ -121,7 +121,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J9_HitsCostDamageAsCountedAndAPedestrianEndsTheRunInGameOver()
+	public void HitsCostDamageAsCountedAndAPedestrianEndsTheRunInGameOver()
 	{
 		LevelScene s = Level(3);
 
@@ -141,7 +141,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J10_PauseHidesTheHudShowsItsPanelsResumeBringsTheHudBackAndRestartEndsTheLevel()
+	public void PauseHidesTheHudShowsItsPanelsResumeBringsTheHudBackAndRestartEndsTheLevel()
 	{
 		Scene.Make("Ads").AddComponent<RALVENIXAdHelper>();
 		Scene.Store();
@@ -179,7 +179,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J11_ANotificationZoneShowsItsMessageWithTheChosenInstructorsHappyFace()
+	public void ANotificationZoneShowsItsMessageWithTheChosenInstructorsHappyFace()
 	{
 		LevelScene s = Level(1);
 		var happy = new Sprite();
@@ -196,7 +196,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J25_TheWorldAroundTheCarFollowsItAndTheLevel()
+	public void TheWorldAroundTheCarFollowsItAndTheLevel()
 	{
 		RALVENIXGameConstants.gameMode = GameMode.Open_World;
 		PlayerPrefs.SetInt("pindex", 1);

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 using Xunit;
 
-// The main menu's tabs (J3), the chapter hub (J4) and the back buttons of the menu screens.
+// The main menu's tabs, the chapter hub and the back buttons of the menu screens.
 public class MenuTests
 {
 	SegmentedControl tabs;
@@ -95,7 +95,7 @@ public class MenuTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// J3: home from a level opens the academy tab; the store from the rewards tab reloads the menu on the shop tab.
+	// Home from a level opens the academy tab; the store from the rewards tab reloads the menu on the shop tab.
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]

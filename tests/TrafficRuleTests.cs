@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The traffic rules and road features (J13 to J22) met by the car in a level scene.
+// The traffic rules and road features met by the car in a level scene.
 public class TrafficRuleTests
 {
 	LevelScene s;
@@ -44,7 +44,7 @@ public class TrafficRuleTests
 		foreach (string m in messages) trigger.gameObject.SendMessage(m, col);
 	}
 
-	// J13
+	// Stop and yield signs
 	[Fact]
 	public void StoppingAtAStopSignPaysOnceAndRunningTheStopperFlagsTheRule()
 	{
@@ -142,7 +142,7 @@ public class TrafficRuleTests
 		Assert.Equal(before + 1, GameConstants.signaldemage);
 	}
 
-	// J14
+	// Speed limits and school zones
 	[Fact]
 	public void SpeedingFinesOncePerPass()
 	{
@@ -216,7 +216,7 @@ public class TrafficRuleTests
 		Assert.Equal(0, Coins);
 	}
 
-	// J15
+	// Traffic lights
 	[Fact]
 	public void TheLightCyclesAndCrossingOnGreenPays()
 	{
@@ -274,7 +274,7 @@ public class TrafficRuleTests
 		return t;
 	}
 
-	// J16
+	// Blinkers at crossroads
 	[Fact]
 	public void TheBlinkerOnTheSideOfTheTurnPaysAtACrossroads()
 	{
@@ -343,7 +343,7 @@ public class TrafficRuleTests
 		Drive(sides[1].transform.parent, car, "OnTriggerExit");
 	}
 
-	// J17
+	// U-turns and turn restrictions
 	[Fact]
 	public void AUTurnWarnsOrEndsTheRunAndATurnRestrictionShowsItsSignUntilItsExit()
 	{
@@ -376,7 +376,7 @@ public class TrafficRuleTests
 		Assert.False(restriction.isActive);
 	}
 
-	// J18
+	// School bus stop, bike distance, bus stop
 	[Fact]
 	public void TheSchoolBusStopFinesOnceAndGoesAndTheBikeZoneFinesEveryEntry()
 	{
@@ -404,7 +404,7 @@ public class TrafficRuleTests
 		Assert.True(bike.gameObject.activeSelf);
 	}
 
-	// J19
+	// Toll booth
 	[Fact]
 	public void TheTollBoothStopsTheCarUntilTheTollIsPaid()
 	{
@@ -452,7 +452,7 @@ public class TrafficRuleTests
 		Assert.Equal(1f, Time.timeScale);
 	}
 
-	// J20
+	// Weigh station
 	[Fact]
 	public void OnlyAVehicleAtTheWeightLimitGetsTheWeighStationPopupAndOkRaisesItsEvent()
 	{
@@ -477,7 +477,7 @@ public class TrafficRuleTests
 		Assert.Equal(1, checkedOk);
 	}
 
-	// J21
+	// Slippery road
 	[Fact]
 	public void OverTheSkidSpeedTheCarLosesGripUntilItSlowsOrLeaves()
 	{
@@ -498,7 +498,7 @@ public class TrafficRuleTests
 		Assert.Equal(1f, setting.stiffness);
 	}
 
-	// J22
+	// Truck rollover
 	[Fact]
 	public void TooFastInTheCurveTipsTheTruckAndLosesTheLevel()
 	{
