@@ -68,7 +68,7 @@ public class ShowChapterRewardPopup : Singleton<ShowChapterRewardPopup> {
         // offers the chapter again.
         isPopUpShowing = false;
         RALVENIXAdHelper.ToggleBanner(true);
-        if (dialogInstance.DialogResult == DialogResult.OK)
+        if (dialogInstance.DialogResult == DialogInstance.DialogResults.OK)
         {
             ScoreManager.UpdateKeysBalance(_chapterRewardValue);
             RALVENIXGameConstants.TotalKeysEarned += _chapterRewardValue;

@@ -34,6 +34,6 @@ public class WeightStation : MonoBehaviour
 	private void DoneCallBack(DialogInstance _dialogInstance)
 	{
 		// Only an OK result fires OnWeightChekOK; any other result leaves it silent.
-		if (_dialogInstance.DialogResult == DialogResults.Ok) OnWeightChekOK.Invoke();
+		if (_dialogInstance.DialogResult == DialogInstance.DialogResults.OK) OnWeightChekOK.Invoke();
 	}
 }
