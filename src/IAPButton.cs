@@ -212,7 +212,7 @@ public class IAPButton : MonoBehaviour
 
                     _currIAPpack.IsPurchased = true;
 
-                    P31Prefs.SetInt(RALVENIXGameConstants.KEY_COINSBALANCEPURCHASED,
+                    P31Prefs.setInt(RALVENIXGameConstants.KEY_COINSBALANCEPURCHASED,
                         ScoreManager.GetCoinBalancePurchased() + _currIAPpack.RewardValue);
                     PlayerPrefs.Save();
                 }

@@ -255,12 +255,12 @@ public class RALVENIXGameConstants : MonoBehaviour
     {
         get
         {
-            return P31Prefs.GetInt("FreeDriveUnlockVideoCounter", FreeDriveUnlockVideoCount);
+            return P31Prefs.getInt("FreeDriveUnlockVideoCounter", FreeDriveUnlockVideoCount);
         }
 
         set
         {
-            P31Prefs.SetInt("FreeDriveUnlockVideoCounter", value);
+            P31Prefs.setInt("FreeDriveUnlockVideoCounter", value);
             PlayerPrefs.Save();
         }
     }
@@ -2137,12 +2137,12 @@ public class RALVENIXGameConstants : MonoBehaviour
     {
         get
         {
-            return P31Prefs.GetInt("FreeDriveUnlockVideoCount", 25);
+            return P31Prefs.getInt("FreeDriveUnlockVideoCount", 25);
         }
 
         set
         {
-            P31Prefs.SetInt("FreeDriveUnlockVideoCount", value);
+            P31Prefs.setInt("FreeDriveUnlockVideoCount", value);
             PlayerPrefs.Save();
         }
     }
@@ -2206,12 +2206,12 @@ public class RALVENIXGameConstants : MonoBehaviour
     {
         get
         {
-            return P31Prefs.GetFloat("XPBonusMultiplier", 1.25f);
+            return P31Prefs.getFloat("XPBonusMultiplier", 1.25f);
         }
 
         set
         {
-            P31Prefs.SetFloat("XPBonusMultiplier", value);
+            P31Prefs.setFloat("XPBonusMultiplier", value);
             PlayerPrefs.Save();
         }
     }
@@ -2220,12 +2220,12 @@ public class RALVENIXGameConstants : MonoBehaviour
     {
         get
         {
-            return P31Prefs.GetFloat("RewardInterval", 7f);
+            return P31Prefs.getFloat("RewardInterval", 7f);
         }
 
         set
         {
-            P31Prefs.SetFloat("RewardInterval", value);
+            P31Prefs.setFloat("RewardInterval", value);
             PlayerPrefs.Save();
         }
     }
@@ -2234,12 +2234,12 @@ public class RALVENIXGameConstants : MonoBehaviour
     {
         get
         {
-            return P31Prefs.GetInt("YoyoFrequency", 5);
+            return P31Prefs.getInt("YoyoFrequency", 5);
         }
 
         set
         {
-            P31Prefs.SetInt("YoyoFrequency", value);
+            P31Prefs.setInt("YoyoFrequency", value);
             PlayerPrefs.Save();
         }
     }

@@ -30,22 +30,12 @@ namespace Prime31
 			PlayerPrefs.SetInt(key, value);
 		}
 
-		public static int GetInt(string key, int defaultValue = 0)
-		{
-			return getInt(key, defaultValue);
-		}
-
-		public static void SetInt(string key, int value)
-		{
-			setInt(key, value);
-		}
-
-		public static float GetFloat(string key, float defaultValue = 0f)
+		public static float getFloat(string key, float defaultValue = 0f)
 		{
 			return PlayerPrefs.GetFloat(key, defaultValue);
 		}
 
-		public static void SetFloat(string key, float value)
+		public static void setFloat(string key, float value)
 		{
 			PlayerPrefs.SetFloat(key, value);
 		}
