@@ -65,10 +65,10 @@ public class ShopBackButtonFunction : BackButtonFunction
             }
         }
         // When the bottom toggle bar exists, the shop is a tab of the menu, so going back selects
-        // tab 0 instead of unloading a scene.
+        // the academy tab instead of unloading a scene.
         if(MenuBottomToggle.instance)
         {
-            MenuBottomToggle.instance.MenuButtons.selectedSegmentIndex=0;
+            MenuBottomToggle.instance.MenuButtons.selectedSegmentIndex=(int)MENUSTATE.Academy_Menu;
             if(ShowUpdatePopUp.instance) ShowUpdatePopUp.instance.ShowPopUp();
         }
         else

@@ -1225,12 +1225,12 @@ Debug.Log ("prev Category" + cateNo);
     void GA_IAPUsedEvent()
     {
         string iapName = string.Empty;
-        if (G2WIAPHelper.instance.Store_IAPPacks [0].IsPurchased) {
-            iapName = G2WIAPHelper.instance.Store_IAPPacks [0].IAPName;
+        if (G2WIAPHelper.instance.Store_IAPPacks [(int)IAP_StorePacks.UNLOCK_ALL].IsPurchased) {
+            iapName = G2WIAPHelper.instance.Store_IAPPacks [(int)IAP_StorePacks.UNLOCK_ALL].IAPName;
 			RALVENIXFirebaseHelper.LogFireBaseEvent("iap_car_used", "pack_name", iapName);
 			RALVENIXFirebaseHelper.LogFireBaseEvent("iap_car_used", "car_id", RALVENIXGameConstants.CurrentCar);
-        } else if (G2WIAPHelper.instance.Store_IAPPacks [1].IsPurchased) {
-            iapName = G2WIAPHelper.instance.Store_IAPPacks [1].IAPName;
+        } else if (G2WIAPHelper.instance.Store_IAPPacks [(int)IAP_StorePacks.ALL_CARS].IsPurchased) {
+            iapName = G2WIAPHelper.instance.Store_IAPPacks [(int)IAP_StorePacks.ALL_CARS].IAPName;
 			RALVENIXFirebaseHelper.LogFireBaseEvent("iap_car_used", "pack_name", iapName);
 			RALVENIXFirebaseHelper.LogFireBaseEvent("iap_car_used", "car_id", RALVENIXGameConstants.CurrentCar);
         } else {
@@ -1331,8 +1331,7 @@ Debug.Log ("prev Category" + cateNo);
 			BaseGarageUIManager.instance.PurchaseSlider.SetActive (true);
 			RALVENIXGameConstants.IsColorPickerPurchased = true;
 
-			Color SliderVal = new Color (1, 0, 0,1);
-			SliderColorApplication(SliderVal);
+			SliderColorApplication(Color.red);
 			ScoreManager.UpdateCoinBalance (-RALVENIXGameConstants.colorsliderunlock_coins);
 			string coins_source = RALVENIXGameConstants.IsCoinsBought (RALVENIXGameConstants.colorsliderunlock_coins);
 		}

@@ -535,7 +535,7 @@ public class CarDynamicData : MonoBehaviour
             DynamicCars[dynamicCarCount]._UnlockByIAP = false;
             DynamicCars[dynamicCarCount]._UnlockByXP = false;
         }
-        G2WIAPHelper.instance.Store_IAPPacks[1]._isUnlocked = true;
+        G2WIAPHelper.instance.Store_IAPPacks[(int)IAP_StorePacks.ALL_CARS]._isUnlocked = true;
         foreach (VehicleCategory c in System.Enum.GetValues(typeof(VehicleCategory)))
         {
             G2WIAPHelper.instance.Category_IAPPacks[(int)c]._isUnlocked = true;

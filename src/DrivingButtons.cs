@@ -45,7 +45,7 @@ public void isDown(){
 	if(myAnimator != null)
 		myAnimator.enabled =false;
 	if(myImage != null)
-		myImage.color = new Vector4(1f , 1f , 1f , 1f);
+		myImage.color = Color.white;
 }
 
 public void isUp(){

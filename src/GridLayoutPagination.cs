@@ -47,12 +47,12 @@ public class GridLayoutPagination : MonoBehaviour, IPointerClickHandler {
     {
         get
         {
-            Debug.Log("Levels " + Singleton<GameManager>.Instance.Worlds.Items[0].Levels.Items.Length);
-            // Searches only the first world; each level there must be an AcademyLevel or the cast
+            Debug.Log("Levels " + Singleton<GameManager>.Instance.Worlds.Items[(int)GameMode.Academy].Levels.Items.Length);
+            // Searches only the academy world; each level there must be an AcademyLevel or the cast
             // throws.
-            for(int i = 0; i< Singleton<GameManager>.Instance.Worlds.Items[0].Levels.Items.Length; i++)
+            for(int i = 0; i< Singleton<GameManager>.Instance.Worlds.Items[(int)GameMode.Academy].Levels.Items.Length; i++)
             {
-                AcademyLevel a = (AcademyLevel)Singleton<GameManager>.Instance.Worlds.Items[0].Levels.Items[i];
+                AcademyLevel a = (AcademyLevel)Singleton<GameManager>.Instance.Worlds.Items[(int)GameMode.Academy].Levels.Items[i];
                 if(a.Difficulty == Difficulty)
                 {
                     return i;

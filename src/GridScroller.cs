@@ -31,13 +31,13 @@ public class GridScroller : MonoBehaviour
     ScrollRect scrollRect;
 
     /// <summary>
-    /// Returns the index of the first level in world 0 whose Difficulty equals the given value, or
-    /// 0 when none matches, so "not found" and "first level" look the same.
+    /// Returns the index of the first level in the academy world whose Difficulty equals the given
+    /// value, or 0 when none matches, so "not found" and "first level" look the same.
     /// </summary>
     public int GetLevelIndex(int difficulty) {
-        Debug.Log ("Levels "+GameManager.Instance.Worlds.Items[0].Levels.Items.Length);
-        for (int i=0; i<GameManager.Instance.Worlds.Items[0].Levels.Items.Length; i++) {
-            AcademyLevel lvl = (AcademyLevel) GameManager.Instance.Worlds.Items[0].Levels.Items[i];
+        Debug.Log ("Levels "+GameManager.Instance.Worlds.Items[(int)GameMode.Academy].Levels.Items.Length);
+        for (int i=0; i<GameManager.Instance.Worlds.Items[(int)GameMode.Academy].Levels.Items.Length; i++) {
+            AcademyLevel lvl = (AcademyLevel) GameManager.Instance.Worlds.Items[(int)GameMode.Academy].Levels.Items[i];
             if ((int)lvl.Difficulty == difficulty) {
                 return i;
             }
@@ -189,16 +189,16 @@ public class GridScroller : MonoBehaviour
 
     /// <summary>
     /// The panel position is not used; the page comes from the first active element, read from
-    /// world 0's levels offset by 4.
+    /// the academy world's levels offset by 4.
     /// </summary>
     int GetScreenNumber(float panelposition)
     {
         for (int i = 0; i < _arrayOfElements.Length; i++)
         {
             if (_arrayOfElements[i].activeInHierarchy) {
-                // Requires world 0 to hold at least i+5 levels and each to be an AcademyLevel, or
-                // the index or cast throws.
-                AcademyLevel lvl = (AcademyLevel) GameManager.Instance.Worlds.Items[0].Levels.Items[i+4];
+                // Requires the academy world to hold at least i+5 levels and each to be an
+                // AcademyLevel, or the index or cast throws.
+                AcademyLevel lvl = (AcademyLevel) GameManager.Instance.Worlds.Items[(int)GameMode.Academy].Levels.Items[i+4];
                 return (int)lvl.Difficulty;
             }
         }

@@ -1,8 +1,8 @@
 /// <summary>
 /// Store packs by name: G2WIAPHelper.GetIAPPack finds the pack whose IAPName (the IAP config's name,
 /// upper case with underscores) equals the value's name, else the first pack. The values follow the
-/// store packs of Resources/IAPConfig.json in order: the code reads pack 1 as the all-cars pack and
-/// pack 11 as remove-ads.
+/// store packs of Resources/IAPConfig.json in order, so the code also indexes Store_IAPPacks with
+/// them.
 /// </summary>
 public enum IAP_StorePacks
 {

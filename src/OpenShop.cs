@@ -46,7 +46,7 @@ public class OpenShop : MonoBehaviour
             }
             else if (MenuBottomToggle.instance)
             {
-                MenuBottomToggle.instance.MenuButtons.selectedSegmentIndex = 4;
+                MenuBottomToggle.instance.MenuButtons.selectedSegmentIndex = (int)MENUSTATE.Shop_Menu;
             }
             else
             {

@@ -200,9 +200,9 @@ public class RALVENIXAdHelper : MonoBehaviour
         // Until a banner has loaded, calls are ignored. This includes calls that try to hide it.
         if (!isBannerAdLoaded)
             return;
-        // Pack 11 is the pack checked before every ad in this class. Once it is purchased, the
+        // The remove-ads pack is checked before every ad in this class. Once it is purchased, the
         // banner is destroyed instead of shown.
-        if (G2WIAPHelper.instance.Store_IAPPacks[11].IsPurchased == true)
+        if (G2WIAPHelper.instance.Store_IAPPacks[(int)IAP_StorePacks.REMOVE_ADS].IsPurchased == true)
         {
             isOn = false;
             DestroyBanner();
@@ -278,7 +278,7 @@ public class RALVENIXAdHelper : MonoBehaviour
             MoPubAndroid.LoadConsentDialog();
         }
 
-        if (G2WIAPHelper.instance && !G2WIAPHelper.instance.Store_IAPPacks[11].IsPurchased)
+        if (G2WIAPHelper.instance && !G2WIAPHelper.instance.Store_IAPPacks[(int)IAP_StorePacks.REMOVE_ADS].IsPurchased)
         {
             
         }
@@ -287,14 +287,14 @@ public class RALVENIXAdHelper : MonoBehaviour
 
     #region INTERSTITIAL - FUNCTIONS
     /// <summary>
-    /// Interstitials are skipped when the remote switch is 0, when pack 11 is purchased, or when
-    /// there is no network.
+    /// Interstitials are skipped when the remote switch is 0, when the remove-ads pack is purchased,
+    /// or when there is no network.
     /// </summary>
     public void CheckForInterstitial()
     {
         if (RALVENIXGameConstants.isInterstitialOn == 0)
             return;
-        if (G2WIAPHelper.instance.Store_IAPPacks[11].IsPurchased == true)
+        if (G2WIAPHelper.instance.Store_IAPPacks[(int)IAP_StorePacks.REMOVE_ADS].IsPurchased == true)
             return;
         if (Application.internetReachability == NetworkReachability.NotReachable)
             return;
@@ -907,7 +907,7 @@ public class RALVENIXAdHelper : MonoBehaviour
         Debug.Log("Removing Ads");
         // The pack is marked unlocked and the banner is removed at once. The other ad checks read
         // IsPurchased on the same pack.
-        G2WIAPHelper.instance.Store_IAPPacks[11]._isUnlocked = true;
+        G2WIAPHelper.instance.Store_IAPPacks[(int)IAP_StorePacks.REMOVE_ADS]._isUnlocked = true;
         DestroyBanner();
     }
 
