@@ -1333,7 +1333,7 @@ Debug.Log ("prev Category" + cateNo);
 
 			SliderColorApplication(Color.red);
 			ScoreManager.UpdateCoinBalance (-RALVENIXGameConstants.colorsliderunlock_coins);
-			string coins_source = RALVENIXGameConstants.IsCoinsBought (RALVENIXGameConstants.colorsliderunlock_coins);
+			RALVENIXGameConstants.IsCoinsBought (RALVENIXGameConstants.colorsliderunlock_coins);
 		}
 		else
 		{

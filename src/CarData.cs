@@ -26,8 +26,7 @@ public class CarData : ScriptableObject
 	public void LoadValues()
 	{
 		cardata.Clear ();
-		string jsonString = txtCD.text;
-		carDynamic_Data = SimpleJSON.JSON.Parse(jsonString);
+		carDynamic_Data = SimpleJSON.JSON.Parse(txtCD.text);
 		// Reads keys "1" up to Count-2: besides its cars the catalogue holds the Version and CarCount
 		// entries, so a catalogue of N top-level entries yields N-2 cars.
 		for(int i=1;i<(carDynamic_Data.Count-1);i++)
@@ -35,11 +34,11 @@ public class CarData : ScriptableObject
 			_DynamicCarProperties car = new _DynamicCarProperties ();
 			car._CarName = (string)carDynamic_Data[i.ToString()]["CarName"];
 			car._CarAssetName = (string)carDynamic_Data[i.ToString()]["CarAssetName"];
-			car._CarNumbInGarage = (int)(carDynamic_Data[i.ToString()]["CarNumbInGarage"].AsInt);
-			car._Health = (int)(carDynamic_Data[i.ToString()]["Health"].AsInt);
-			car._Speed = (int)(carDynamic_Data[i.ToString()]["Speed"].AsInt);
-			car._GarageCamMargin = (float)(carDynamic_Data[i.ToString()]["GarageCamMargin"].AsFloat);
-			car._heightOffset=(float)(carDynamic_Data[i.ToString()]["HeightOffset"].AsFloat);
+			car._CarNumbInGarage = carDynamic_Data[i.ToString()]["CarNumbInGarage"].AsInt;
+			car._Health = carDynamic_Data[i.ToString()]["Health"].AsInt;
+			car._Speed = carDynamic_Data[i.ToString()]["Speed"].AsInt;
+			car._GarageCamMargin = carDynamic_Data[i.ToString()]["GarageCamMargin"].AsFloat;
+			car._heightOffset=carDynamic_Data[i.ToString()]["HeightOffset"].AsFloat;
 			// An unknown or missing CarType falls back to CAR rather than failing.
 			car._CarType = EnumHelper.ToEnum<VehicleTypes>((string)carDynamic_Data[i.ToString()]["CarType"],VehicleTypes.CAR);
 			// An unknown or missing ColorOption falls back to ALL_COLOR.
@@ -49,7 +48,7 @@ public class CarData : ScriptableObject
 			car._PalleteColor_3 = ( Color32) CarDynamicData.hexToColor((string)carDynamic_Data[i.ToString()]["PalleteColor_3"]);
 			car._PalleteColor_4 = ( Color32) CarDynamicData.hexToColor((string)carDynamic_Data[i.ToString()]["PalleteColor_4"]);
 
-			car._SelectedColor = (int)(carDynamic_Data[i.ToString()]["SelectedColor"].AsInt);
+			car._SelectedColor = carDynamic_Data[i.ToString()]["SelectedColor"].AsInt;
 			car._IsCarUnlocked =  (carDynamic_Data[i.ToString()]["IsCarUnlocked"].AsBool);
 			car._UnlockByCoin =  (carDynamic_Data[i.ToString()]["UnlockByCoin"].AsBool);		
 			car._UnlockByIAP =  (carDynamic_Data[i.ToString()]["UnlockByIAP"].AsBool);
@@ -60,12 +59,12 @@ public class CarData : ScriptableObject
 			car._IAP_id = (string)carDynamic_Data[i.ToString()]["IAP_id"];
 			car._IAPValue = (string)carDynamic_Data[i.ToString()]["IAPValue"];
 			
-			car._CoinValue= (int)(carDynamic_Data[i.ToString()]["CoinValue"].AsInt);
-			car._KeysValue= (int)(carDynamic_Data[i.ToString()]["KeysValue"].AsInt);
-			car._LoanCoinValue= (int)(carDynamic_Data[i.ToString()]["LoanCoinValue"].AsInt);
-			car._XPValue= (int)(carDynamic_Data[i.ToString()]["XPValue"].AsInt);
-			car._BluePrintsValue= (int)(carDynamic_Data[i.ToString()]["BluePrintsValue"].AsInt);
-			car._AdsValue= (int)(carDynamic_Data[i.ToString()]["AdsValue"].AsInt);
+			car._CoinValue= carDynamic_Data[i.ToString()]["CoinValue"].AsInt;
+			car._KeysValue= carDynamic_Data[i.ToString()]["KeysValue"].AsInt;
+			car._LoanCoinValue= carDynamic_Data[i.ToString()]["LoanCoinValue"].AsInt;
+			car._XPValue= carDynamic_Data[i.ToString()]["XPValue"].AsInt;
+			car._BluePrintsValue= carDynamic_Data[i.ToString()]["BluePrintsValue"].AsInt;
+			car._AdsValue= carDynamic_Data[i.ToString()]["AdsValue"].AsInt;
 
 			car._IsAssetBundle = (carDynamic_Data[i.ToString()]["IsAssetBundle"].AsBool);
 			// An unknown or missing CarCategory falls back to SUV.
@@ -88,9 +87,7 @@ public class CarData : ScriptableObject
 		if (cardata.Exists (x => x._CarName == carName))
 			carCat = cardata.Find (x => x._CarName == carName)._CarCategory;
 
-		int index = 0;
-		index = cardata.Where (x => x._CarCategory==carCat).OrderBy (x => x._CarNumbInGarage).ToList<_DynamicCarProperties>().FindIndex(x => x._CarName == carName);
-		return index+1;
+		return cardata.Where (x => x._CarCategory==carCat).OrderBy (x => x._CarNumbInGarage).ToList<_DynamicCarProperties>().FindIndex(x => x._CarName == carName)+1;
 	}
 
 	/// <summary>
@@ -99,8 +96,7 @@ public class CarData : ScriptableObject
 	/// </summary>
 	public void UpdateValues()
 	{
-		string jsonString = txtCD.text;
-		carDynamic_Data = SimpleJSON.JSON.Parse(jsonString);
+		carDynamic_Data = SimpleJSON.JSON.Parse(txtCD.text);
 		// Drops surplus keys from the top down, e.g. 30 keys and 28 cars removes "30" and "29".
 		if(carDynamic_Data.Count>cardata.Count)
 		{
@@ -115,9 +111,9 @@ public class CarData : ScriptableObject
 		{
 			carDynamic_Data[i.ToString()]["CarName"] = (SimpleJSON.JSONNode)cardata[i-1]._CarName;
 			carDynamic_Data[i.ToString()]["CarAssetName"] = (SimpleJSON.JSONNode)cardata[i-1]._CarAssetName;
-			carDynamic_Data[i.ToString()]["CarNumbInGarage"].AsInt = (int)(cardata[i-1]._CarNumbInGarage);
-			carDynamic_Data[i.ToString()]["Health"].AsInt = (int)(cardata[i-1]._Health);
-			carDynamic_Data[i.ToString()]["Speed"].AsInt = (int)(cardata[i-1]._Speed);
+			carDynamic_Data[i.ToString()]["CarNumbInGarage"].AsInt = cardata[i-1]._CarNumbInGarage;
+			carDynamic_Data[i.ToString()]["Health"].AsInt = cardata[i-1]._Health;
+			carDynamic_Data[i.ToString()]["Speed"].AsInt = cardata[i-1]._Speed;
 			// Floats are stored as strings rounded to two decimals, so finer values are lost on a
 			// save and reload.
 			carDynamic_Data[i.ToString()]["GarageCamMargin"] =  (SimpleJSON.JSONNode)(cardata[i-1]._GarageCamMargin.ToString("F2"));
@@ -128,7 +124,7 @@ public class CarData : ScriptableObject
 			carDynamic_Data[i.ToString()]["PalleteColor_2"] = (SimpleJSON.JSONNode)ColorUtility.ToHtmlStringRGBA(cardata[i-1]._PalleteColor_2);
 			carDynamic_Data[i.ToString()]["PalleteColor_3"] = (SimpleJSON.JSONNode)ColorUtility.ToHtmlStringRGBA(cardata[i-1]._PalleteColor_3);
 			carDynamic_Data[i.ToString()]["PalleteColor_4"] = (SimpleJSON.JSONNode)ColorUtility.ToHtmlStringRGBA(cardata[i-1]._PalleteColor_4);
-			carDynamic_Data[i.ToString()]["SelectedColor"].AsInt = (int)(cardata[i-1]._SelectedColor);
+			carDynamic_Data[i.ToString()]["SelectedColor"].AsInt = cardata[i-1]._SelectedColor;
 			// Booleans are stored as their ToString text, which AsBool reads back on load.
 			carDynamic_Data[i.ToString()]["IsCarUnlocked"] =  (SimpleJSON.JSONNode)(cardata[i-1]._IsCarUnlocked.ToString());
 			carDynamic_Data[i.ToString()]["UnlockByCoin"] =  (SimpleJSON.JSONNode)(cardata[i-1]._UnlockByCoin.ToString());		
@@ -139,12 +135,12 @@ public class CarData : ScriptableObject
 			carDynamic_Data[i.ToString()]["UnlockByAds"] =  (SimpleJSON.JSONNode)(cardata[i-1]._UnlockByAds.ToString());
 			carDynamic_Data[i.ToString()]["IAP_id"] = (SimpleJSON.JSONNode)(cardata[i-1]._IAP_id);
 			carDynamic_Data[i.ToString()]["IAPValue"] = (SimpleJSON.JSONNode)(cardata[i-1]._IAPValue);
-			carDynamic_Data[i.ToString()]["CoinValue"].AsInt= (int)(cardata[i-1]._CoinValue);
-			carDynamic_Data[i.ToString()]["LoanCoinValue"].AsInt= (int)(cardata[i-1]._LoanCoinValue);
-			carDynamic_Data[i.ToString()]["XPValue"].AsInt= (int)(cardata[i-1]._XPValue);
-			carDynamic_Data[i.ToString()]["BluePrintsValue"].AsInt= (int)(cardata[i-1]._BluePrintsValue);
-			carDynamic_Data[i.ToString()]["KeysValue"].AsInt= (int)(cardata[i-1]._KeysValue);
-			carDynamic_Data[i.ToString()]["AdsValue"].AsInt= (int)(cardata[i-1]._AdsValue);
+			carDynamic_Data[i.ToString()]["CoinValue"].AsInt= cardata[i-1]._CoinValue;
+			carDynamic_Data[i.ToString()]["LoanCoinValue"].AsInt= cardata[i-1]._LoanCoinValue;
+			carDynamic_Data[i.ToString()]["XPValue"].AsInt= cardata[i-1]._XPValue;
+			carDynamic_Data[i.ToString()]["BluePrintsValue"].AsInt= cardata[i-1]._BluePrintsValue;
+			carDynamic_Data[i.ToString()]["KeysValue"].AsInt= cardata[i-1]._KeysValue;
+			carDynamic_Data[i.ToString()]["AdsValue"].AsInt= cardata[i-1]._AdsValue;
 			carDynamic_Data[i.ToString()]["IsAssetBundle"] =  (SimpleJSON.JSONNode)(cardata[i-1]._IsAssetBundle.ToString());
 			carDynamic_Data[i.ToString()]["CarCategory"] =  (SimpleJSON.JSONNode)(cardata[i-1]._CarCategory.ToString());
 		}

@@ -569,9 +569,7 @@ public class CarDynamicData : MonoBehaviour
     /// </summary>
     public bool CheckifCarIsUnlockablebyCoinBalance()
     {
-		bool ret = false;
-		ret = SortedDynamicCars.Exists(x => (Prime31.P31Prefs.getBool(RALVENIXGameConstants.KEY_ISCARUNLOCKED + x._CarName) == false) && (x._CoinValue < ScoreManager.GetCoinBalance()));
-		return ret;
+		return SortedDynamicCars.Exists(x => (Prime31.P31Prefs.getBool(RALVENIXGameConstants.KEY_ISCARUNLOCKED + x._CarName) == false) && (x._CoinValue < ScoreManager.GetCoinBalance()));
     }
 
 }

@@ -32,7 +32,6 @@ public class DateMaster : MonoBehaviour
 		currentDate = System.DateTime.Now;
 		// When the key is missing, the fallback is now, which makes the difference zero.
 		oldDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("DateString", System.DateTime.Now.ToBinary().ToString())));
-		TimeSpan difference = currentDate.Subtract(oldDate);
 	}
 
 	private void Update()
@@ -42,8 +41,6 @@ public class DateMaster : MonoBehaviour
 			currentDate = System.DateTime.Now;
 		}
 	}
-
-	long temp;
 
 	//time check after a day
 	public double returnDays()

@@ -35,7 +35,6 @@ public class EarnFreeStars : MonoBehaviour {
     }
 
     public void ShowOffers() {
-        string[] options = { "OK"};
         Prime31.EtceteraAndroid.showAlert("NO INTERNET CONNECTION.", "YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", "OK");
     }
 	public void CloseThankYouPopUp(){
@@ -59,7 +58,6 @@ public class EarnFreeStars : MonoBehaviour {
             numOfAdsWatched++;
             eventParams.Add("Property",numOfAdsWatched.ToString());
         }else{
-            string[] options = { "OK"};
             Prime31.EtceteraAndroid.showAlert("NO INTERNET CONNECTION.", "YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", "OK");
         }
 #endif

@@ -41,7 +41,7 @@ public class FeedbackScript : MonoBehaviour {
         print("age "+age.value);
         gender.ClearOptions();
 		submitButton.GetComponent<Image>().color = new Color(1f,1f,1f,0.25f);
-		SubmitButtonText.GetComponent<Text>().color = new Color(0f,0f,0f,0.25f);
+		SubmitButtonText.color = new Color(0f,0f,0f,0.25f);
         var options = new System.Collections.Generic.List<Dropdown.OptionData>();
 
         Dropdown.OptionData option1 = new Dropdown.OptionData();
@@ -115,7 +115,6 @@ public class FeedbackScript : MonoBehaviour {
         UIManager.ui.HideFeedbackPanel();
         age.value = 0;
         gender.value = 0;
-        string[] options = { "OK"};
         Prime31.EtceteraAndroid.showAlert("SUCCESS", "YOUR FEEDBACK IS SUCCESSFULLY SUBMITTED.", "OK");
         print("HELLO");
     }
@@ -137,7 +136,7 @@ public class FeedbackScript : MonoBehaviour {
         if (feedbackText.text != null) {
             submitButton.interactable = true;
 			submitButton.GetComponent<Image>().color = new Color(1f,1f,1f,1f);
-			SubmitButtonText.GetComponent<Text>().color = new Color(0f,0f,0f,1f);
+			SubmitButtonText.color = new Color(0f,0f,0f,1f);
             foreach (char c in chars)
             {
                 if (c != ' ')
@@ -151,19 +150,19 @@ public class FeedbackScript : MonoBehaviour {
         {
             submitButton.interactable = true;
 			submitButton.GetComponent<Image>().color = new Color(1f,1f,1f,1f);
-			SubmitButtonText.GetComponent<Text>().color = new Color(0f,0f,0f,1f);
+			SubmitButtonText.color = new Color(0f,0f,0f,1f);
         }
         if (hasOneKey)
         {
             submitButton.interactable = true;
 			submitButton.GetComponent<Image>().color = new Color(1f,1f,1f,1f);
-			SubmitButtonText.GetComponent<Text>().color = new Color(0f,0f,0f,1f);
+			SubmitButtonText.color = new Color(0f,0f,0f,1f);
         }
         else
         {
             submitButton.interactable = false;
 			submitButton.GetComponent<Image>().color = new Color(1f,1f,1f,0.25f);
-			SubmitButtonText.GetComponent<Text>().color = new Color(0f,0f,0f,0.25f);
+			SubmitButtonText.color = new Color(0f,0f,0f,0.25f);
         }
 	}
 

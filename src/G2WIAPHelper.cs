@@ -466,8 +466,7 @@ public class G2WIAPHelper : MonoBehaviour {
             if (CarDynamicData.carDynamicData.DynamicCars[i]._UnlockByIAP)
                 SkuIds.Add(CarDynamicData.carDynamicData.DynamicCars[i]._IAP_id);
         }
-        string[] returnSkus = SkuIds.ToArray();
-        return returnSkus;
+        return SkuIds.ToArray();
     }
 
     private string[]AddIAPPacksIAPIds(string[] skus)
@@ -489,8 +488,7 @@ public class G2WIAPHelper : MonoBehaviour {
         {
             SkuIds.Add(Category_IAPPacks[i]._productID);
         }
-        string[] returnSkus = SkuIds.ToArray();
-        return returnSkus;
+        return SkuIds.ToArray();
     }
 
 	public void RestorePurchases()

@@ -16,26 +16,24 @@ public class GameEventsData : ScriptableObject
 	public void LoadValues()
 	{
 		hourlyEventData.Clear ();
-		string jsonString = txtCD.text;
-		hourlyEventsDynamic_Data = SimpleJSON.JSON.Parse(jsonString);
+		hourlyEventsDynamic_Data = SimpleJSON.JSON.Parse(txtCD.text);
 		// Same key range as the car catalogue: keys "1" to Count-2, so N top-level entries give
 		// N-2 events.
 		for (int i = 1; i < (hourlyEventsDynamic_Data.Count - 1); i++) 
 		{
 			HourlyGameEvent evt = new HourlyGameEvent (i,
 				        	(string)hourlyEventsDynamic_Data [i.ToString ()] ["RewardType"],
-				        	(int)(hourlyEventsDynamic_Data [i.ToString ()] ["RewardValue"].AsInt),
+				        	hourlyEventsDynamic_Data [i.ToString ()] ["RewardValue"].AsInt,
 				        	(string)hourlyEventsDynamic_Data [i.ToString ()] ["EventType"],
-				       		(int)(hourlyEventsDynamic_Data [i.ToString ()] ["ValueToCheck"].AsInt),
-				     		(int)(hourlyEventsDynamic_Data [i.ToString ()] ["EventDuration"].AsInt));
+				       		hourlyEventsDynamic_Data [i.ToString ()] ["ValueToCheck"].AsInt,
+				     		hourlyEventsDynamic_Data [i.ToString ()] ["EventDuration"].AsInt);
 			hourlyEventData.Add (evt);
 		}
 	}
 
 	public void UpdateValues()
 	{
-		string jsonString = txtCD.text;
-		hourlyEventsDynamic_Data = SimpleJSON.JSON.Parse(jsonString);
+		hourlyEventsDynamic_Data = SimpleJSON.JSON.Parse(txtCD.text);
 
 		// Stops when the text does not parse, leaving the node null.
 		if (hourlyEventsDynamic_Data == null) {

@@ -27,7 +27,7 @@ public class ParticleSpawner : MonoBehaviour {
 
     void SpawnEffect()
     {
-            spawnedParticle = Instantiate(_particleSystems[_pindex % _particleSystems.Length]) as GameObject;
+            spawnedParticle = Instantiate(_particleSystems[_pindex % _particleSystems.Length]);
             // The index wraps around. With 3 effects, index 2 goes back to 0.
             _pindex = (int)Mathf.Repeat(_pindex + 1, _particleSystems.Length);
     }

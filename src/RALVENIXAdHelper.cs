@@ -126,13 +126,11 @@ public class RALVENIXAdHelper : MonoBehaviour
     /// </summary>
     void Start()
     {
-        string userID = advertisingID;
         PlayerPrefs.SetString("adid", advertisingID);
         RALVENIXGameConstants.advertising_ID = advertisingID;
-        string appKey = RALVENIXGameConstants.SUPERSONIC_APPLICATION_KEY;
-        IronSource.Agent.setUserId(userID);
+        IronSource.Agent.setUserId(advertisingID);
         // IronSource is started for rewarded video and interstitial. The banner comes from MoPub.
-        IronSource.Agent.init(appKey, IronSourceAdUnits.REWARDED_VIDEO, IronSourceAdUnits.INTERSTITIAL);
+        IronSource.Agent.init(RALVENIXGameConstants.SUPERSONIC_APPLICATION_KEY, IronSourceAdUnits.REWARDED_VIDEO, IronSourceAdUnits.INTERSTITIAL);
         IronSource.Agent.validateIntegration();
     }
 
@@ -709,7 +707,6 @@ public class RALVENIXAdHelper : MonoBehaviour
     void VideoAvailabilityChangedEvent(bool available)
     {
         Debug.Log("VideoAvailabilityChangedEvent");
-        bool rewardedVideoAvailability = available;
     }
 
     //The Rewarded Video ad view has started playing

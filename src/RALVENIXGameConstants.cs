@@ -230,8 +230,7 @@ public class RALVENIXGameConstants : MonoBehaviour
         get
         {
             // Converts the stored seconds to minutes. Example: the default 120 gives 2.0.
-            double secondsLeft = ((float)Pause_Interstitial_Timer / 60f);
-            return secondsLeft;
+            return Pause_Interstitial_Timer / 60f;
         }
     }
     public static int Pause_Interstitial_Timer

@@ -9,7 +9,6 @@ public class RALVENIXYoYocaching : MonoBehaviour
 {
     public static RALVENIXYoYocaching yoyo;
     RawImage yoyoImage;
-    private Dictionary<int, byte[]> savedYoYos = new Dictionary<int, byte[]>();
 
     public static bool yoyoLoaded = false;
     public static string yoyoClickURL = null;
@@ -100,9 +99,7 @@ public class RALVENIXYoYocaching : MonoBehaviour
                                     PlayerPrefs.SetString("yoyo_image_url" + i, yoyo_["image_url"].ToString());
                                     PlayerPrefs.SetString("also_play_click_url_" + (i + 1), yoyo_["click_url"].ToString());
                                     PlayerPrefs.SetString("also_play_campaign_" + (i + 1), yoyo_["campaign"].ToString());
-                                    savedYoYos.Clear();
-                                    savedYoYos.Add(i, www_yoyoImage.texture.EncodeToPNG());
-                                    File.WriteAllBytes(Application.persistentDataPath + "/alsoPlayImg_" + (i + 1) + ".alsoplay", savedYoYos[i]);
+                                    File.WriteAllBytes(Application.persistentDataPath + "/alsoPlayImg_" + (i + 1) + ".alsoplay", www_yoyoImage.texture.EncodeToPNG());
                                 }
                             }
                             else

@@ -309,7 +309,7 @@ public class UIManager : MonoBehaviour {
 			CancelInvoke("HideNotificationPanel");
 
 			notificationPanel.SetActive(true);
-			notificationTextCenter.text = (message.ToString()).ToUpper();
+			notificationTextCenter.text = message.ToUpper();
 			Invoke("HideNotificationPanel",GamePlayManager.gameManager.notificationTime-1);
 			isShowingImportantNotifiacation=true;
 			pendingNotification=string.Empty;
@@ -321,14 +321,14 @@ public class UIManager : MonoBehaviour {
 				CancelInvoke("HideNotificationPanel");
 			
 				notificationPanel.SetActive(true);
-				notificationTextCenter.text = (message.ToString()).ToUpper();
+				notificationTextCenter.text = message.ToUpper();
 				Invoke("HideNotificationPanel",GamePlayManager.gameManager.notificationTime);
 				isShowingImportantNotifiacation=false;
 				pendingNotification=string.Empty;
 			}
 			else
 			{
-				pendingNotification=message.ToString();
+				pendingNotification=message;
 			}
 		}
 			
@@ -390,7 +390,6 @@ public class UIManager : MonoBehaviour {
 		{
 			
 			#if UNITY_ANDROID	
-			string[] temp= new string[]{"OK"};
 			Prime31.EtceteraAndroid.showAlert("NO INTERNET CONNECTION.", "YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", "OK");
 			#endif
 			return;
@@ -598,7 +597,7 @@ public class UIManager : MonoBehaviour {
         if(engineButton)
         {
             engineButton.image.sprite = engineStartedSprite;
-            engineButton.GetComponent<Button>().interactable = false;
+            engineButton.interactable = false;
         }
 		if (engineStarted == true)
         {
@@ -663,7 +662,7 @@ public class UIManager : MonoBehaviour {
 		if(engineButton)
 		{
 			engineButton.image.sprite=engineStartedSprite;
-			engineButton.GetComponent<Button>().interactable=false;
+			engineButton.interactable=false;
 		}
 
 		if (engineStarted == true)
@@ -729,7 +728,6 @@ public class UIManager : MonoBehaviour {
 		if(Application.internetReachability==NetworkReachability.NotReachable)
 		{
 			#if UNITY_ANDROID	
-			string[] temp= new string[]{"OK"};
 			Prime31.EtceteraAndroid.showAlert("NO INTERNET CONNECTION.", "YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", "OK");
 			#endif
 			return;
@@ -761,8 +759,7 @@ public class UIManager : MonoBehaviour {
 	public Sprite GetSpriteFromResources(string name)
 	{
 		Texture2D tex = Resources.Load(name) as Texture2D;
-		Sprite sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100.0f);
-		return sprite;
+		return Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100.0f);
 	}
 
 	public void ShowOfferWall()
@@ -773,7 +770,7 @@ public class UIManager : MonoBehaviour {
 	//Update stars of ended level
 	public void UpdateStars()
 	{
-		FindObjectOfType<LevelEnd> ().GetComponent<LevelEnd> ().UpdateStars ();
+		FindObjectOfType<LevelEnd> ().UpdateStars ();
 	}
 
     public void StartEngine()
@@ -782,7 +779,7 @@ public class UIManager : MonoBehaviour {
         if (engineStarted)
         {
             engineButton.image.sprite = engineStartedSprite;
-            engineButton.GetComponent<Button>().interactable = false;
+            engineButton.interactable = false;
 
             ScoreManager.UpdateCoinBalance(RALVENIXGameConstants.EngineStartReward);
             ShowRewardPenaltyNotification(RALVENIXGameConstants.EngineStartReward, "Engine Started!");
@@ -922,7 +919,7 @@ public class UIManager : MonoBehaviour {
 
     public void ToggleUpperDipper()
 	{
-        GamePlayManager.gameManager.myCar.GetComponent<VehicleControl>().ToggleUpperDipper();
+        GamePlayManager.gameManager.myCar.ToggleUpperDipper();
     }
 
     public void UpdateHeadlightButton(int state)
