@@ -37,8 +37,8 @@ public class Checkpointer : MonoBehaviour {
 	void PointAt(){
 		if (arrow != null && lookAtIndex < 
 			cp.Length) {
-			Quaternion l = Quaternion.LookRotation (cpPosition - arrow.position);
-			arrow.rotation = Quaternion.Slerp (arrow.rotation, l, 5 * Time.deltaTime);
+			Quaternion targetRotation = Quaternion.LookRotation (cpPosition - arrow.position);
+			arrow.rotation = Quaternion.Slerp (arrow.rotation, targetRotation, 5 * Time.deltaTime);
 		}
 	}
 

@@ -10,10 +10,8 @@ public class TowardsCam : MonoBehaviour {
 	void Update() 
 	{
 		
-		// The direction is the camera position minus this object's position, worked out on the
-		// next line.
-		Vector3 direction = CarCameras.instance.transform.position;
-		Quaternion rotation = Quaternion.LookRotation(direction - transform.position);
+		Vector3 cameraPosition = CarCameras.instance.transform.position;
+		Quaternion rotation = Quaternion.LookRotation(cameraPosition - transform.position);
 		
 		// A factor of 500*deltaTime is usually above 1, so the slerp snaps to the target almost at
 		// once.

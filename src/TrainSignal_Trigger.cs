@@ -11,14 +11,14 @@ public class TrainSignal_Trigger : MonoBehaviour
     /// </summary>
     void EnableObject(Object target)
     {
-        GameObject gameObject = (GameObject)target;
-        gameObject.SetActive(true);
+        GameObject targetObject = (GameObject)target;
+        targetObject.SetActive(true);
     }
 
     void DisableObject(Object target)
     {
-        GameObject gameObject = (GameObject)target;
-        gameObject.SetActive(false);
+        GameObject targetObject = (GameObject)target;
+        targetObject.SetActive(false);
     }
     /// <summary>
     /// Only 1 turns the objects on; any other value turns them off, which suits int-only animation
@@ -26,18 +26,18 @@ public class TrainSignal_Trigger : MonoBehaviour
     /// </summary>
     public void RedSignalOn(int isOn)
     {
-        foreach (GameObject gameObject in RedSignalObjects)
+        foreach (GameObject signalObject in RedSignalObjects)
         {
-            gameObject.SetActive(isOn == 1 ? true : false);
+            signalObject.SetActive(isOn == 1 ? true : false);
 
         }
     }
 
     public void GreenSignalOn(int isOn)
     {
-        foreach (GameObject gameObject in GreenSignalObjects)
+        foreach (GameObject signalObject in GreenSignalObjects)
         {
-            gameObject.SetActive(isOn == 1?true:false);
+            signalObject.SetActive(isOn == 1?true:false);
         }
     }
 }

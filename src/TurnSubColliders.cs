@@ -7,20 +7,20 @@ using UnityEngine;
 public class TurnSubColliders : MonoBehaviour
 {
 
-    BlinkerReward rewardCol;
+    BlinkerReward blinkerReward;
 	public TurnSubColliders leftSide;
 	public TurnSubColliders rightSide;
     public TurnSubColliders straightSide;
 	public bool enterFromThisSide;
 
-	private string reason="Use correct blinkers at cross roads!";
-	private string reason2="Blinkers used correctly!";
+	private string wrongBlinkersMessage="Use correct blinkers at cross roads!";
+	private string correctBlinkersMessage="Blinkers used correctly!";
 
     // Use this for initialization
     void Start()
     {
         // The parent must carry a BlinkerReward, since every branch of OnTriggerEnter reads it.
-        rewardCol = transform.parent.GetComponent<BlinkerReward>();
+        blinkerReward = transform.parent.GetComponent<BlinkerReward>();
     }
 
     void OnTriggerEnter(Collider col)
@@ -30,40 +30,40 @@ public class TurnSubColliders : MonoBehaviour
             
 
             
-            // While the reward collider is inactive, touching this trigger only records the entry
+            // While the blinker reward is inactive, touching this trigger only records the entry
             // side; scoring happens later at the exit trigger.
-            if ((rewardCol.isActive == false) && (rewardCol != null))
+            if ((blinkerReward.isActive == false) && (blinkerReward != null))
             {
                 enterFromThisSide = true;
             }
 
-            else if (rewardCol.myCar.isLeftBlinkerOn && rightSide.enterFromThisSide)
+            else if (blinkerReward.myCar.isLeftBlinkerOn && rightSide.enterFromThisSide)
             {
                 print("Correct left");
                 ScoreManager.UpdateCoinBalance(RALVENIXGameConstants.BlinkersCoinsReward);
-				UIManager.ui.ShowRewardPenaltyNotification(RALVENIXGameConstants.BlinkersCoinsReward, reason2);
+				UIManager.ui.ShowRewardPenaltyNotification(RALVENIXGameConstants.BlinkersCoinsReward, correctBlinkersMessage);
 
 				RALVENIXGameConstants.RoadsignsCoinsEarned+=RALVENIXGameConstants.BlinkersCoinsReward;
 				RALVENIXGameConstants.CoinsEarned+=RALVENIXGameConstants.BlinkersCoinsReward;
 
             }
 
-            else if (rewardCol.myCar.isRightBlinkerOn && leftSide.enterFromThisSide)
+            else if (blinkerReward.myCar.isRightBlinkerOn && leftSide.enterFromThisSide)
             {
                 print("Correct right");
 
                 ScoreManager.UpdateCoinBalance(RALVENIXGameConstants.BlinkersCoinsReward);
-				UIManager.ui.ShowRewardPenaltyNotification(RALVENIXGameConstants.BlinkersCoinsReward, reason2);
+				UIManager.ui.ShowRewardPenaltyNotification(RALVENIXGameConstants.BlinkersCoinsReward, correctBlinkersMessage);
 
 
 				RALVENIXGameConstants.RoadsignsCoinsEarned+=RALVENIXGameConstants.BlinkersCoinsReward;
 				RALVENIXGameConstants.CoinsEarned+=RALVENIXGameConstants.BlinkersCoinsReward;
             }
-            else if (!rewardCol.myCar.isLeftBlinkerOn && !rewardCol.myCar.isRightBlinkerOn && straightSide.enterFromThisSide)
+            else if (!blinkerReward.myCar.isLeftBlinkerOn && !blinkerReward.myCar.isRightBlinkerOn && straightSide.enterFromThisSide)
             {
                 print("Correct straight");
                 ScoreManager.UpdateCoinBalance(RALVENIXGameConstants.BlinkersCoinsReward);
-                UIManager.ui.ShowRewardPenaltyNotification(RALVENIXGameConstants.BlinkersCoinsReward, reason2);
+                UIManager.ui.ShowRewardPenaltyNotification(RALVENIXGameConstants.BlinkersCoinsReward, correctBlinkersMessage);
                 RALVENIXGameConstants.RoadsignsCoinsEarned+=RALVENIXGameConstants.BlinkersCoinsReward;
                 RALVENIXGameConstants.CoinsEarned+=RALVENIXGameConstants.BlinkersCoinsReward;
             }
@@ -74,7 +74,7 @@ public class TurnSubColliders : MonoBehaviour
 					ScoreManager.UpdateCoinBalance(-RALVENIXGameConstants.BlinkersCoinsPenalty);
 					RALVENIXGameConstants.totallevelCoinsDeducted+=RALVENIXGameConstants.BlinkersCoinsPenalty;
 
-					UIManager.ui.ShowRewardPenaltyNotification(-RALVENIXGameConstants.BlinkersCoinsPenalty, reason);
+					UIManager.ui.ShowRewardPenaltyNotification(-RALVENIXGameConstants.BlinkersCoinsPenalty, wrongBlinkersMessage);
 				}
 
         }

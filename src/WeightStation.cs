@@ -10,7 +10,7 @@ public class WeightStation : MonoBehaviour
 	/// Set once the popup is shown so it appears once per heavy pass; a light vehicle clears it
 	/// again.
 	/// </summary>
-	private bool isWeightCheckOk;
+	private bool isPopUpShown;
 
 	public float WeightLimit = 2000;
 
@@ -20,14 +20,14 @@ public class WeightStation : MonoBehaviour
 	public void ShowPopUp()
 	{
 		// Mass at or above WeightLimit triggers the popup, e.g. 2000 with the default limit.
-		if (GamePlayManager.gameManager.myCar.MyRigidbody.mass >= WeightLimit && !isWeightCheckOk)
+		if (GamePlayManager.gameManager.myCar.MyRigidbody.mass >= WeightLimit && !isPopUpShown)
 		{
-			isWeightCheckOk = true;
+			isPopUpShown = true;
 			DialogManager.Instance.Show("WeightStationPopup", null, null, null, null, null, null, null, DoneCallBack, DialogInstance.DialogButtonsType.Custom);
 		}
 		else if (GamePlayManager.gameManager.myCar.MyRigidbody.mass < WeightLimit)
 		{
-			isWeightCheckOk = false;
+			isPopUpShown = false;
 		}
 	}
 

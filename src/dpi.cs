@@ -5,12 +5,12 @@ public class dpi : MonoBehaviour
 {
     public EventSystem dragValue;
     
-    GameObject panel;
+    GameObject canvas;
     void Start()
     {
-        if (panel == null)
+        if (canvas == null)
         {
-            panel = GameObject.Find("Canvas");
+            canvas = GameObject.Find("Canvas");
         }
         if (dragValue == null)
         {
@@ -21,11 +21,11 @@ public class dpi : MonoBehaviour
 
     void SetDragThreshold()
     {
-        if (panel != null && dragValue != null)
+        if (canvas != null && dragValue != null)
         {
             // Drag threshold is 5 pixels scaled by the canvas scale vector's length; a uniform
             // scale of 1 gives about 8 pixels.
-            dragValue.pixelDragThreshold = (int)(5 * panel.GetComponent<RectTransform>().localScale.magnitude);
+            dragValue.pixelDragThreshold = (int)(5 * canvas.GetComponent<RectTransform>().localScale.magnitude);
         }
     }
 

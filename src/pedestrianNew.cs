@@ -11,7 +11,7 @@ public class pedestrianNew : MonoBehaviour {
 
 	int currentWaypoint = 0;
 	GameObject target;
-	Vector3 targetPoint;
+	Vector3 targetDirection;
 	Quaternion targetRotation;
 
 	// Use this for initialization
@@ -25,8 +25,8 @@ public class pedestrianNew : MonoBehaviour {
 
 		target = waypoints[currentWaypoint].gameObject;
 		// Target uses the pedestrian's own height, so it turns only around the vertical axis.
-		targetPoint = new Vector3(target.transform.position.x, transform.position.y, target.transform.position.z) - transform.position;
-		targetRotation = Quaternion.LookRotation(targetPoint, Vector3.up);
+		targetDirection = new Vector3(target.transform.position.x, transform.position.y, target.transform.position.z) - transform.position;
+		targetRotation = Quaternion.LookRotation(targetDirection, Vector3.up);
 		transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * 2);
 		// Force is applied along the facing direction, so movement follows the gradual turn above.
 		rb.AddForce(transform.forward * 5000 * Time.deltaTime);
