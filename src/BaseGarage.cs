@@ -544,36 +544,36 @@ public class BaseGarage : MonoBehaviour
 	}
 
 	void SetCamera2(){
-		Transform camtrFove = Camera.main.transform;
+		Transform camtr = Camera.main.transform;
 		if (curVehicleType == VehicleTypes.BUS) {
-			camtrFove.localPosition = Vector3.Lerp (camtrFove.localPosition, new Vector3 (-1.56f,-0.86f,-10.17f), 1 * Time.deltaTime);
+			camtr.localPosition = Vector3.Lerp (camtr.localPosition, new Vector3 (-1.56f,-0.86f,-10.17f), 1 * Time.deltaTime);
 		} else if (curVehicleType == VehicleTypes.MINI_BUS) {
-			camtrFove.localPosition = Vector3.Lerp (camtrFove.localPosition, new Vector3 (-1.56f,-0.86f,-10.17f), 1 * Time.deltaTime);
+			camtr.localPosition = Vector3.Lerp (camtr.localPosition, new Vector3 (-1.56f,-0.86f,-10.17f), 1 * Time.deltaTime);
         } else if (curVehicleType == VehicleTypes.CAR) {
-            camtrFove.localPosition = Vector3.Lerp (camtrFove.localPosition, new Vector3 (-0.43f,-2.06f,-11.95f), 1 * Time.deltaTime);
+            camtr.localPosition = Vector3.Lerp (camtr.localPosition, new Vector3 (-0.43f,-2.06f,-11.95f), 1 * Time.deltaTime);
         } else if (curVehicleType == VehicleTypes.NEW_CAR) {
-            camtrFove.localPosition = Vector3.Lerp (camtrFove.localPosition, new Vector3 (-0.43f,-2.06f,-11.95f), 1 * Time.deltaTime);
+            camtr.localPosition = Vector3.Lerp (camtr.localPosition, new Vector3 (-0.43f,-2.06f,-11.95f), 1 * Time.deltaTime);
         } else if (curVehicleType == VehicleTypes.NEW_SUV) {
-            camtrFove.localPosition = Vector3.Lerp (camtrFove.localPosition, new Vector3 (-1.03f,-1.28f,-10.74f), 1 * Time.deltaTime);
+            camtr.localPosition = Vector3.Lerp (camtr.localPosition, new Vector3 (-1.03f,-1.28f,-10.74f), 1 * Time.deltaTime);
         } else if (curVehicleType == VehicleTypes.NEW_BUS) {
-            camtrFove.localPosition = Vector3.Lerp (camtrFove.localPosition, new Vector3 (-1.56f,-0.86f,-10.17f), 1 * Time.deltaTime);
+            camtr.localPosition = Vector3.Lerp (camtr.localPosition, new Vector3 (-1.56f,-0.86f,-10.17f), 1 * Time.deltaTime);
         } else if (curVehicleType == VehicleTypes.NEW_MINI_BUS) {
-            camtrFove.localPosition = Vector3.Lerp (camtrFove.localPosition, new Vector3 (-1.56f,-0.86f,-10.17f), 1 * Time.deltaTime);
+            camtr.localPosition = Vector3.Lerp (camtr.localPosition, new Vector3 (-1.56f,-0.86f,-10.17f), 1 * Time.deltaTime);
         } else if (curVehicleType == VehicleTypes.MONSTER_CAR) {
-            camtrFove.localPosition = Vector3.Lerp (camtrFove.localPosition, new Vector3 (-3.78f,0.9f,-6.66f), 1 * Time.deltaTime);
+            camtr.localPosition = Vector3.Lerp (camtr.localPosition, new Vector3 (-3.78f,0.9f,-6.66f), 1 * Time.deltaTime);
         }else if (curVehicleType == VehicleTypes.SUV) {
-            camtrFove.localPosition = Vector3.Lerp (camtrFove.localPosition, new Vector3 (-1.03f,-1.28f,-10.74f), 1 * Time.deltaTime);
+            camtr.localPosition = Vector3.Lerp (camtr.localPosition, new Vector3 (-1.03f,-1.28f,-10.74f), 1 * Time.deltaTime);
         }
 	}
 
 
 	void SetCamera3(){
-		Transform camtrFove = Camera.main.transform;
+		Transform camtr = Camera.main.transform;
 		LoadCarTypeData (curVehicleType.ToString());
 		if (!AutoAdjustCam) {
 			
 			camTargetPos = carTypeData._camTargetPositon;
-				camtrFove.localPosition = Vector3.Lerp (camtrFove.localPosition, camTargetPos, 1 * Time.deltaTime);
+				camtr.localPosition = Vector3.Lerp (camtr.localPosition, camTargetPos, 1 * Time.deltaTime);
 
 			newFOV = carTypeData._garageFOV;
 		}
@@ -1146,10 +1146,10 @@ Debug.Log ("prev Category" + cateNo);
 	public void UnlockCarbyAds()
 	{
 		 _DynamicCarProperties chosenCar = LocalGarageOrder [RALVENIXGameConstants.Last_Current_Index];
-		int NoAdsWatched = PlayerPrefs.GetInt (chosenCar._CarName + "_NoAdsWatched",chosenCar._AdsValue);
-		if (NoAdsWatched <= 0)
+		int adsLeftToWatch = PlayerPrefs.GetInt (chosenCar._CarName + "_NoAdsWatched",chosenCar._AdsValue);
+		if (adsLeftToWatch <= 0)
 			return;
-		NoAdsWatched--;
+		adsLeftToWatch--;
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock_by_watchvideo","car_name",chosenCar._CarName);
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock_by_watchvideo","car_no", RALVENIXGameConstants.Last_Current_Index+1);
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock_by_watchvideo","chapter_name", RALVENIXGameConstants.gameModePlayed.ToString ().ToLower ());
@@ -1160,10 +1160,10 @@ Debug.Log ("prev Category" + cateNo);
 		else
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock_by_watchvideo","chapter_played", "day");
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock_by_watchvideo","current_level_played", RALVENIXGameConstants.LastPlayedLevelNo);
-		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock_by_watchvideo","video_count", (chosenCar._AdsValue - NoAdsWatched).ToString ());
+		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock_by_watchvideo","video_count", (chosenCar._AdsValue - adsLeftToWatch).ToString ());
 		RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock_by_watchvideo","vehicle_category", RALVENIXGameConstants.CurrentCarCategory, true);
-		PlayerPrefs.SetInt (chosenCar._CarName + "_NoAdsWatched", NoAdsWatched);
-		if (NoAdsWatched <= 0) {
+		PlayerPrefs.SetInt (chosenCar._CarName + "_NoAdsWatched", adsLeftToWatch);
+		if (adsLeftToWatch <= 0) {
 			Prime31.P31Prefs.setBool (RALVENIXGameConstants.KEY_ISCARUNLOCKED + chosenCar._CarName, true);
 			PlayerPrefs.Save ();
 			RALVENIXFirebaseHelper.LogFireBaseEvent ("car_unlock","car_name", LocalGarageOrder [RALVENIXGameConstants.Last_Current_Index]._CarName );

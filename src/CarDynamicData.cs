@@ -544,22 +544,22 @@ public class CarDynamicData : MonoBehaviour
         }
     }
     /// <summary>
-    /// v must be a valid category slot, from 0 to the category count minus one.
+    /// categoryIndex must be a valid category slot, from 0 to the category count minus one.
     /// </summary>
-    public void UnlockAllCategoryCars(int v)
+    public void UnlockAllCategoryCars(int categoryIndex)
     {
-        for (int dynamicCarCount = 0; dynamicCarCount < SortedCategoryCars[v]._SortedCarsList.Count; dynamicCarCount++)
+        for (int dynamicCarCount = 0; dynamicCarCount < SortedCategoryCars[categoryIndex]._SortedCarsList.Count; dynamicCarCount++)
         {
-            _DynamicCarProperties tempDynamicCar = SortedCategoryCars[v]._SortedCarsList[dynamicCarCount];
+            _DynamicCarProperties tempDynamicCar = SortedCategoryCars[categoryIndex]._SortedCarsList[dynamicCarCount];
             Prime31.P31Prefs.setBool(RALVENIXGameConstants.KEY_ISCARUNLOCKED + tempDynamicCar._CarName, true);
             PlayerPrefs.Save();
             tempDynamicCar._IsCarUnlocked = true;
             tempDynamicCar._UnlockByCoin = false;
             tempDynamicCar._UnlockByIAP = false;
             tempDynamicCar._UnlockByXP = false;
-            SortedCategoryCars[v]._SortedCarsList[dynamicCarCount] = tempDynamicCar;
+            SortedCategoryCars[categoryIndex]._SortedCarsList[dynamicCarCount] = tempDynamicCar;
         }
-        Prime31.P31Prefs.setBool(RALVENIXGameConstants.KEY_ISCARCATEGORYPURCHASED + v.ToString(), true);
+        Prime31.P31Prefs.setBool(RALVENIXGameConstants.KEY_ISCARCATEGORYPURCHASED + categoryIndex.ToString(), true);
         PlayerPrefs.Save();
     }
 

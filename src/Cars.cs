@@ -124,17 +124,17 @@ public class Cars : MonoBehaviour
 			interiorPoint2.localPosition = new Vector3(0, interiorPoint2.localPosition.y, interiorPoint2.localPosition.z);
 		}
 		// Missing keys read as 0, so a never-saved colour comes out black.
-		Color c1 = new Color ();
-		c1.r = PlayerPrefs.GetFloat ("ColorCodeOf5thMat_red_" + carName);
-		c1.g = PlayerPrefs.GetFloat ("ColorCodeOf5thMat_green_" + carName);
-		c1.b = PlayerPrefs.GetFloat ("ColorCodeOf5thMat_blue_" + carName);
+		Color savedColor = new Color ();
+		savedColor.r = PlayerPrefs.GetFloat ("ColorCodeOf5thMat_red_" + carName);
+		savedColor.g = PlayerPrefs.GetFloat ("ColorCodeOf5thMat_green_" + carName);
+		savedColor.b = PlayerPrefs.GetFloat ("ColorCodeOf5thMat_blue_" + carName);
 		if (CarDynamicData.carDynamicData && RALVENIXGameConstants.Last_Current_Index < CarDynamicData.carDynamicData.SortedDynamicCars.Count) {
 			
 			// Only the fifth material is tinted, and only when it exists and the car's colour
 			// option is not NO_COLOR.
 			if (CarDynamicData.carDynamicData.SortedDynamicCars.Find (x => x._CarName == carName)._ColorOption != VehicleColorTypes.NO_COLOR
 				&& myMaterials.Length > 4) {
-				myMaterials [4].color = c1;
+				myMaterials [4].color = savedColor;
 			}
 
 		}

@@ -31,9 +31,9 @@ public class CreateLanguageButtons : MonoBehaviour
     void Awake() {
         for (var index = 0; index < GlobalLocalisation.SupportedLanguages.Length; index++)
         {
-            var bar = Instantiate(Prefab);
-            bar.transform.SetParent(transform, false);
-            bar.GetComponentInChildren<UnityEngine.UI.Text>().text = GlobalLocalisation.SupportedLanguages[index].ToUpper();
+            var languageButton = Instantiate(Prefab);
+            languageButton.transform.SetParent(transform, false);
+            languageButton.GetComponentInChildren<UnityEngine.UI.Text>().text = GlobalLocalisation.SupportedLanguages[index].ToUpper();
         }
 
         // If the current language is not in the list, IndexOf returns -1 and that value is passed

@@ -24,7 +24,7 @@ public class DA2LevelButton : LevelButton
 
     public GameObject Glow;
 
-    private int l;
+    private int itemNumber;
 
     /// <summary>
     /// SetupDisplay is called again after base Start so this class's display logic runs last.
@@ -38,7 +38,7 @@ public class DA2LevelButton : LevelButton
     public override void SetupDisplay()
     {
         var item = GetGameItem<Level>();
-        l = item.Number;
+        itemNumber = item.Number;
 
         if (LevelStatus)
         {
@@ -138,7 +138,7 @@ public class DA2LevelButton : LevelButton
     
     private void LoadLevelDirectly() {
         // Selection is saved before loading so the loading scene reads the right level.
-        Singleton<GameManager>.Instance.Levels.Selected = Singleton<GameManager>.Instance.Levels.GetItem (l);
+        Singleton<GameManager>.Instance.Levels.Selected = Singleton<GameManager>.Instance.Levels.GetItem (itemNumber);
         Singleton<GameManager>.Instance.Levels.Selected.UpdatePlayerPrefs ();
         PlayerPrefs.Save ();
         LoadLevel();

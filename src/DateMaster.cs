@@ -62,8 +62,8 @@ public class DateMaster : MonoBehaviour
 	{
 		// Both dates use midnight, so only calendar days count. With no saved date, the result is
 		// 0.
-		DateTime oldDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("lastSavedDateString", System.DateTime.Now.Date.ToBinary().ToString())));
-		double totalDays = (System.DateTime.Now.Date - oldDate).TotalDays;
+		DateTime lastSavedDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("lastSavedDateString", System.DateTime.Now.Date.ToBinary().ToString())));
+		double totalDays = (System.DateTime.Now.Date - lastSavedDate).TotalDays;
 		return (int)totalDays;
 	}
 }

@@ -42,47 +42,47 @@ public class FeedbackScript : MonoBehaviour {
         gender.ClearOptions();
 		submitButton.GetComponent<Image>().color = new Color(1f,1f,1f,0.25f);
 		SubmitButtonText.color = new Color(0f,0f,0f,0.25f);
-        var options = new System.Collections.Generic.List<Dropdown.OptionData>();
+        var genderOptions = new System.Collections.Generic.List<Dropdown.OptionData>();
 
-        Dropdown.OptionData option1 = new Dropdown.OptionData();
-        option1.text = "Boy";
-        Dropdown.OptionData option2 = new Dropdown.OptionData();
-        option2.text = "Girl";
-        Dropdown.OptionData option0 = new Dropdown.OptionData();
-        option0.text = "<CHOOSE>";
+        Dropdown.OptionData boyOption = new Dropdown.OptionData();
+        boyOption.text = "Boy";
+        Dropdown.OptionData girlOption = new Dropdown.OptionData();
+        girlOption.text = "Girl";
+        Dropdown.OptionData chooseOption = new Dropdown.OptionData();
+        chooseOption.text = "<CHOOSE>";
         // Caption text is the dropdown's first child.
         gender.transform.GetChild(0).GetComponent<Text>().text = "I am a";
         // Gender order is <CHOOSE>, Girl, Boy, matching GetGender where 1 is F and 2 is M.
-        options.Add(option0);
-        options.Add(option2);
-        options.Add(option1);
+        genderOptions.Add(chooseOption);
+        genderOptions.Add(girlOption);
+        genderOptions.Add(boyOption);
 		gender.value = 0;
 
-        gender.AddOptions(options);
+        gender.AddOptions(genderOptions);
         gender.RefreshShownValue();
 
         age.ClearOptions();
-        var options1 = new System.Collections.Generic.List<Dropdown.OptionData>();
+        var ageOptions = new System.Collections.Generic.List<Dropdown.OptionData>();
 
-        Dropdown.OptionData option11 = new Dropdown.OptionData();
-        option11.text = "Below 13";
-        Dropdown.OptionData option12 = new Dropdown.OptionData();
-        option12.text = "13 - 16";
-        Dropdown.OptionData option13 = new Dropdown.OptionData();
-        option13.text = "17 - 20";
-        Dropdown.OptionData option14 = new Dropdown.OptionData();
-        option14.text = "Above 21";
+        Dropdown.OptionData below13Option = new Dropdown.OptionData();
+        below13Option.text = "Below 13";
+        Dropdown.OptionData from13To16Option = new Dropdown.OptionData();
+        from13To16Option.text = "13 - 16";
+        Dropdown.OptionData from17To20Option = new Dropdown.OptionData();
+        from17To20Option.text = "17 - 20";
+        Dropdown.OptionData above21Option = new Dropdown.OptionData();
+        above21Option.text = "Above 21";
         age.transform.GetChild(0).GetComponent<Text>().text = "My age group is";
         // The <CHOOSE> option is shared with gender, so age index 0 is also unselected and GetAge
         // returns "NONE" for it.
-        options1.Add(option0);
-        options1.Add(option11);
-        options1.Add(option12);
-        options1.Add(option13);
-        options1.Add(option14);
+        ageOptions.Add(chooseOption);
+        ageOptions.Add(below13Option);
+        ageOptions.Add(from13To16Option);
+        ageOptions.Add(from17To20Option);
+        ageOptions.Add(above21Option);
 		age.value = 0;
 
-        age.AddOptions(options1);
+        age.AddOptions(ageOptions);
         age.RefreshShownValue();
 
     }

@@ -118,16 +118,16 @@ public class LevelSelect : MonoBehaviour
     public void StartLevel(string levelNo)
     {
         // The level's number is the name's last part, e.g. 2 for "Level_1_2".
-        string _permission = levelNo.Substring(levelNo.LastIndexOf('_') + 1);
-        Debug.Log("String replace " + _permission);
-        if (int.Parse(_permission) > RALVENIXGameConstants.Grace_plays && Application.internetReachability == NetworkReachability.NotReachable)
+        string levelNumber = levelNo.Substring(levelNo.LastIndexOf('_') + 1);
+        Debug.Log("String replace " + levelNumber);
+        if (int.Parse(levelNumber) > RALVENIXGameConstants.Grace_plays && Application.internetReachability == NetworkReachability.NotReachable)
             noInternetPopup.SetActive(true);
-        else if (int.Parse(_permission) > RALVENIXGameConstants.Grace_plays && Application.internetReachability != NetworkReachability.NotReachable)
+        else if (int.Parse(levelNumber) > RALVENIXGameConstants.Grace_plays && Application.internetReachability != NetworkReachability.NotReachable)
         {
             Application.LoadLevelAdditive("Loading");
             StartCoroutine("StartSceneCo", levelNo);
         }
-        else if (int.Parse(_permission) <= RALVENIXGameConstants.Grace_plays)
+        else if (int.Parse(levelNumber) <= RALVENIXGameConstants.Grace_plays)
         {
             Application.LoadLevelAdditive("Loading");
             StartCoroutine("StartSceneCo", levelNo);

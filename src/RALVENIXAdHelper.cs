@@ -184,8 +184,8 @@ public class RALVENIXAdHelper : MonoBehaviour
         get
         {
             // Worked example: a start time 90 seconds ago gives a value of 1.5.
-            double tts = (System.DateTime.Now - _adbreakStartTime).TotalMinutes;
-            Debug.Log("Time lapsed since ad break start " + tts);
+            double minutesSinceAdBreakStart = (System.DateTime.Now - _adbreakStartTime).TotalMinutes;
+            Debug.Log("Time lapsed since ad break start " + minutesSinceAdBreakStart);
             return false;
         }
     }
@@ -519,7 +519,7 @@ public class RALVENIXAdHelper : MonoBehaviour
 
     #region BANNER - HANDLERS
 
-    private void onAdLoadedEvent(string s, float height)
+    private void onAdLoadedEvent(string adUnitId, float height)
     {
         // A loaded banner is hidden at once unless the scene name contains Roadsign_City, Interim
         // or GameOver.
@@ -564,7 +564,7 @@ public class RALVENIXAdHelper : MonoBehaviour
         RALVENIXGameConstants.isInterstitialRequested = false;
     }
 
-    private void onInterstitialFailedEvent(string errorMsg, string s)
+    private void onInterstitialFailedEvent(string errorMsg, string adUnitId)
     {
         Debug.Log("onInterstitialFailedEvent: " + errorMsg);
         RALVENIXGameConstants.isInterstitialLoaded = false;

@@ -863,12 +863,12 @@ public class RALVENIXGameConstants : MonoBehaviour
     /// </summary>
     public static bool DailyRewardAvailable()
     {
-        bool[] isDailyOfCurrentDay = RALVENIXGameConstants.DayDailyRewardCollected;
+        bool[] collectedDays = RALVENIXGameConstants.DayDailyRewardCollected;
         int currentDay = PlayerPrefs.GetInt("currentDay"); //starts from 0 to 29
         Debug.Log("Current day " + currentDay);
         if ((currentDay <= 29))
         {
-            if ((!isDailyOfCurrentDay[currentDay]))
+            if ((!collectedDays[currentDay]))
             {
                 return true;
             }
@@ -1077,16 +1077,16 @@ public class RALVENIXGameConstants : MonoBehaviour
             {
                 // Computed before TotalBlueprintsBought is reduced, for the same ordering reason
                 // as the coin version.
-                int amttoSubtractFromEarnedCoins = amt - TotalBlueprintsBought;
+                int amttoSubtractFromEarnedBlueprints = amt - TotalBlueprintsBought;
                 TotalBlueprintsBought -= amt;
-                TotalBlueprintsEarned -= amttoSubtractFromEarnedCoins;
+                TotalBlueprintsEarned -= amttoSubtractFromEarnedBlueprints;
                 return "BOUGHT";
             }
             else
             {
-                int amttoSubtractFromEarnedCoins = amt - TotalBlueprintsBought;
+                int amttoSubtractFromEarnedBlueprints = amt - TotalBlueprintsBought;
                 TotalBlueprintsBought -= amt;
-                TotalBlueprintsEarned -= amttoSubtractFromEarnedCoins;
+                TotalBlueprintsEarned -= amttoSubtractFromEarnedBlueprints;
                 return "EARNED";
             }
         }
@@ -1149,16 +1149,16 @@ public class RALVENIXGameConstants : MonoBehaviour
             if ((TotalKeysBought) >= (TotalKeysEarned))
             {
                 // Computed before TotalKeysBought is reduced, since the setter clamps it to zero.
-                int amttoSubtractFromEarnedCoins = amt - TotalKeysBought;
+                int amttoSubtractFromEarnedKeys = amt - TotalKeysBought;
                 TotalKeysBought -= amt;
-                TotalKeysEarned -= amttoSubtractFromEarnedCoins;
+                TotalKeysEarned -= amttoSubtractFromEarnedKeys;
                 return "BOUGHT";
             }
             else
             {
-                int amttoSubtractFromEarnedCoins = amt - TotalKeysBought;
+                int amttoSubtractFromEarnedKeys = amt - TotalKeysBought;
                 TotalKeysBought -= amt;
-                TotalKeysEarned -= amttoSubtractFromEarnedCoins;
+                TotalKeysEarned -= amttoSubtractFromEarnedKeys;
                 return "EARNED";
             }
         }

@@ -72,21 +72,21 @@ public class RALVENIXYoYocaching : MonoBehaviour
                 Hashtable result = reqData["result"] as Hashtable;
                 if (result != null)
                 {
-                    Hashtable yoyo = result["ingame_multi_promo"] as Hashtable;
-                    if (yoyo != null)
+                    Hashtable promos = result["ingame_multi_promo"] as Hashtable;
+                    if (promos != null)
                     {
-                        for (int i = 0; i < yoyo.Count; i++)
+                        for (int i = 0; i < promos.Count; i++)
                         {
-                            Hashtable yoyo_ = yoyo[(i + 1).ToString()] as Hashtable;
-                            if (yoyo_ != null && PlayerPrefs.GetString("yoyo_image_url" + i) != yoyo_["image_url"].ToString())
+                            Hashtable promo = promos[(i + 1).ToString()] as Hashtable;
+                            if (promo != null && PlayerPrefs.GetString("yoyo_image_url" + i) != promo["image_url"].ToString())
                             {
-                                WWW www_yoyoImage = new WWW(yoyo_["image_url"].ToString());
+                                WWW www_yoyoImage = new WWW(promo["image_url"].ToString());
                                 yield return www_yoyoImage;
 
-                                WWW www_yoyoClickurl = new WWW(yoyo_["click_url"].ToString());
+                                WWW www_yoyoClickurl = new WWW(promo["click_url"].ToString());
                                 yield return www_yoyoClickurl;
 
-                                WWW www_yoyoType = new WWW(yoyo_["campaign"].ToString());
+                                WWW www_yoyoType = new WWW(promo["campaign"].ToString());
                                 yield return www_yoyoType;
 
                                 if (!string.IsNullOrEmpty(www_yoyoImage.error))
@@ -95,10 +95,10 @@ public class RALVENIXYoYocaching : MonoBehaviour
                                 {
                                     yoyoLoaded = true;
 
-                                    PlayerPrefs.SetInt("yoyoCount", yoyo.Count);
-                                    PlayerPrefs.SetString("yoyo_image_url" + i, yoyo_["image_url"].ToString());
-                                    PlayerPrefs.SetString("also_play_click_url_" + (i + 1), yoyo_["click_url"].ToString());
-                                    PlayerPrefs.SetString("also_play_campaign_" + (i + 1), yoyo_["campaign"].ToString());
+                                    PlayerPrefs.SetInt("yoyoCount", promos.Count);
+                                    PlayerPrefs.SetString("yoyo_image_url" + i, promo["image_url"].ToString());
+                                    PlayerPrefs.SetString("also_play_click_url_" + (i + 1), promo["click_url"].ToString());
+                                    PlayerPrefs.SetString("also_play_campaign_" + (i + 1), promo["campaign"].ToString());
                                     File.WriteAllBytes(Application.persistentDataPath + "/alsoPlayImg_" + (i + 1) + ".alsoplay", www_yoyoImage.texture.EncodeToPNG());
                                 }
                             }
