@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.SceneManagement;
 using System.IO;
-using System.Collections.Generic;
 using UnityEngine.UI;
 
 public class RALVENIXYoYocaching : MonoBehaviour
